@@ -1,0 +1,46 @@
+namespace GenogramMaker {
+using com.zallatix.client;
+using static com.zallatix.client.App;
+
+public abstract class CsColors {
+
+	private static System.Drawing.Color[] c;
+
+	//--------------------------------------------
+
+	public static System.Drawing.Color CsColorFromAwtRgb ( int rgb ) {
+		return System.Drawing.Color.FromArgb( rgb );
+	}
+
+	public static int AwtRgbFromCsColor ( System.Drawing.Color c ) {
+		return c.ToArgb();
+	}
+
+	//--------------------------------------------
+
+	public static void init ( Framework.Record[] a ) {
+		// Thirteen slots; a group-2 record whose index is 13 or more throws, and unset slots stay
+		// the empty colour.
+		c = new System.Drawing.Color[ 13 ];
+		for ( int i = 0; i < a.Length; i++ ) {
+			Framework.Record r = a[i];
+			if ( r.group == 2 ) {
+				c[r.index] = CsColorFromAwtRgb( r.rgb );
+			}
+		}
+	}
+
+	public static System.Drawing.Color lookup ( int index ) {
+		return c[index];
+	}
+
+	public static System.Drawing.Color lookup ( int index1, int index2 ) {
+		int f = c[index1].ToArgb();
+		int b = c[index2].ToArgb();
+		// XOR of both colours with all bits set, alpha included, gives the complement of their
+		// XOR; equal colours give opaque white.
+		int x = f ^ b ^ ~0;
+		return System.Drawing.Color.FromArgb( x );
+	}
+}
+}

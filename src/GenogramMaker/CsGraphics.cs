@@ -1,0 +1,226 @@
+namespace GenogramMaker {
+
+using System;
+
+using com.zallatix.client;
+using com.zallatix.util;
+
+/// <summary>
+/// GDI+ drawing target; video means on screen, otherwise printing or a snapshot, which is filled
+/// white and omits pen modes 3 and 4.
+/// </summary>
+public class CsGraphics : DeviceGraphics {
+
+	/// <summary>
+	/// Slots 1 to 16 match tag bits; slot 0 stays unused.
+	/// </summary>
+	private static Bitmap16[] tagImages = new Bitmap16[ 17 ];
+
+	private System.Drawing.Graphics g;
+	private bool _isVideo;
+
+	//---------------------------------
+
+	public CsGraphics ( System.Drawing.Graphics g, bool isVideo ) {
+		this.g = g;
+		this._isVideo = isVideo;
+
+		if ( !isVideo ) {
+			g.FillRectangle( new System.Drawing.SolidBrush( System.Drawing.Color.White ), g.ClipBounds );
+		}
+	}
+
+	public static void onConfigChange () {
+		for ( int i = 1; i <= 16; i++ ) {
+			TagImage t = App.app.getExpandedCurrentConfig().tags[ i ];
+			Bitmap16 b = t != null ? new Bitmap16( t.image ) : null;
+			tagImages[ i ] = b;
+		}
+	}
+
+	//---------------------------------
+
+	public bool isVideo () {
+		return _isVideo;
+	}
+
+	public override Rectangle getClip () {
+		System.Drawing.RectangleF r = g.ClipBounds;
+		return new Rectangle( (int) r.X, (int) r.Y, (int) r.Width, (int) r.Height );
+	}
+
+	public override int getScale () {
+		if ( g.PageUnit == System.Drawing.GraphicsUnit.Document ) {
+			return 3;
+		} else {
+			// Document units give 3; otherwise the average DPI divided by 100, at least 1, so 96
+			// DPI gives 1 and 600 gives 6.
+			return GMath.max( 1, (int) ( g.DpiX + g.DpiY ) / 200 );
+		}
+	}
+
+	//------------------------
+	// lines
+	//------------------------
+
+	private bool skipVideoOnly ( CsPen csPen ) {
+		if ( _isVideo ) {
+			return false;
+		}
+		int mode = csPen.mode;
+		if ( mode == 3 ) {
+			return true;
+		}
+		if ( mode == 4 ) {
+			return true;
+		}
+		return false;
+	}
+
+	public override void drawLine ( object pen, Point p1, Point p2 ) {
+		CsPen csPen = (CsPen) pen;
+		if ( skipVideoOnly( csPen ) ) {
+			return;
+		}
+		int x1 = p1.x;
+		int x2 = p2.x;
+		int y1 = p1.y;
+		int y2 = p2.y;
+		// draw pixel at same points, else it is missing
+		if ( x1 == x2 && y1 == y2 ) {
+			g.FillRectangle( System.Drawing.Brushes.Black,  x1, y1, 1, 1 );
+			return;
+		}
+		g.DrawLine( csPen.pen, new System.Drawing.Point( x1, y1 ), new System.Drawing.Point( x2, y2 ) );
+	}
+
+	public override void fillRectangle ( object pen, Rectangle r ) {
+		CsPen csPen = (CsPen) pen;
+		if ( skipVideoOnly( csPen ) ) {
+			return;
+		}
+		g.FillRectangle( csPen.brush, r.p1.x, r.p1.y, r.p2.x - r.p1.x, r.p2.y - r.p1.y );
+	}
+
+	//------------------------
+	// arcs
+	//------------------------
+
+	public override void drawArc ( object pen, Rectangle r, int startAngle, int sweepAngle ) {
+		// sometimes, can be exception "Out of memory"
+		try {
+			CsPen csPen = (CsPen) pen;
+			// Width and height lose one pixel so the arc fits inside the same right and bottom
+			// edges as a filled rectangle.
+			g.DrawArc( csPen.pen, r.p1.x, r.p1.y, r.p2.x - r.p1.x - 1, r.p2.y - r.p1.y - 1, startAngle, sweepAngle );
+		} catch ( Exception ) {
+			// ignore
+		}
+	}
+
+	public override void fillPie ( object pen, Rectangle r, int startAngle, int sweepAngle ) {
+		CsPen csPen = (CsPen) pen;
+		if ( skipVideoOnly( csPen ) ) {
+			return;
+		}
+		g.FillPie( csPen.brush, r.p1.x, r.p1.y, r.p2.x - r.p1.x - 1, r.p2.y - r.p1.y - 1, startAngle, sweepAngle );
+	}
+
+	//------------------------
+	// polygons
+	//------------------------
+
+	public override void fillPolygonForeground ( object pen, Point[] p ) {
+		CsPen csPen = (CsPen) pen;
+		if ( skipVideoOnly( csPen ) ) {
+			return;
+		}
+		polygon( csPen.fbrush, p );
+	}
+
+	public override void fillPolygonBackground ( object pen, Point[] p ) {
+		CsPen csPen = (CsPen) pen;
+		if ( skipVideoOnly( csPen ) ) {
+			return;
+		}
+		polygon( csPen.brush, p );
+	}
+
+	private void polygon ( System.Drawing.Brush brush, Point[] p ) {
+		System.Drawing.Point[] array = new System.Drawing.Point[ p.Length ];
+		for ( int i = 0; i < p.Length; i++ ) {
+			array[ i ] = new System.Drawing.Point( p[ i ].x, p[ i ].y );
+		}
+		g.FillPolygon( brush, array );
+	}
+
+	//------------------------
+	// strings
+	//------------------------
+
+	private string fixAmpersand ( string s ) {
+		return s;
+	}
+
+	public override void drawString ( object font, int h, string s, Point p ) {
+		s = fixAmpersand( s );
+		CsFont f1 = (CsFont) font;
+		System.Drawing.Font f2 = f1.getFont( h );
+		g.DrawString( s, f2, new System.Drawing.SolidBrush( f1.getColor() ), p.x, p.y );
+	}
+
+	public override int getStringWidth ( object font, int h, string s ) {
+		s = fixAmpersand( s );
+		CsFont f1 = (CsFont) font;
+		System.Drawing.Font f2 = f1.getFont( h );
+		return (int) g.MeasureString( s, f2 ).Width;
+	}
+
+	//------------------------
+	// tags
+	//------------------------
+
+	public override void drawTags ( int flags, int size, Point p ) {
+		int x = p.x;
+		int y = p.y;
+		// Bit 0 of flags is tag 1; each set bit draws its image and moves x right by size.
+		for ( int i = 1; i <= 16; i++ ) {
+			if ( ( flags & 1 ) != 0 ) {
+				Bitmap16 image = tagImages[i];
+				if ( _isVideo ) {
+					g.DrawImage( image.toBitmap(), x + 1, y + 1, size, size );
+				} else {
+					// Off screen each of the 16 by 16 pixels becomes a filled square, at least 1
+					// unit wide, so size 48 gives 3-unit squares.
+					int m = GMath.max( size / 16, 1 );
+					for ( int x2 = 0; x2 < 16; x2++ ) {
+						for ( int y2 = 0; y2 < 16; y2++ ) {
+							System.Drawing.Color c = image.toBitmap().GetPixel( x2, y2 );
+							g.FillRectangle( new System.Drawing.SolidBrush( c ), x + x2 * size / 16, y + y2 * size / 16, m, m );
+						}
+					}
+				}
+				x = x + size;
+			}
+			flags = flags >> 1;
+		}
+	}
+
+	//------------------------
+	// factories
+	//------------------------
+
+	public override object getPen ( int fcolor, int bcolor, int mode ) {
+		return new CsPen( fcolor, bcolor, mode );
+	}
+
+	public override object getFont ( int face, int style, int color ) {
+		return new CsFont( face, style, color );
+	}
+
+	public void dispose () {
+		g.Dispose();
+		g = null;
+	}
+}
+}

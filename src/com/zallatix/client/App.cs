@@ -1,0 +1,1332 @@
+namespace com.zallatix.client {
+   using System;
+   using System.Windows.Forms;
+   using System.IO;
+   using com.zallatix.blob;
+   using com.zallatix.util;
+	using com.zallatix.doc;
+
+
+/** Genogram-Maker framework major version 2.2.0.0.
+ * Client code in com.zallatix.client.App may inherit from this class.
+ * The client code must implement methods for
+ * accessing the clipboard through the system framework and through
+ * any communications media if any.
+ * 
+ * Client code is responsible also to implement the user interface by
+ * calling methods of the runtime.
+ * 
+ * @version 2.2.0.0
+ * @since 2.2.0.0
+ */
+public abstract class App : ClipboardListener {
+
+   /** The running application instance. */
+   public static App app;
+
+   /** The system clipboard used for copy, paste, import and export. */
+   public static SystemClipboard clipboard;
+
+   /** The platform-dependent filename separator character. */
+   public const char FILE_SEPARATOR = '\\';
+
+   /** When showing a response-dialog, select from one or
+    * two buttons having the words "Ok" or "Cancel". */
+   public const int STYLE_OK = 0;
+
+   /** When showing a response-dialog, select from one or
+    * two buttons having the words "Ok" or "Cancel". */
+   public const int STYLE_OK_CANCEL = 1;
+
+   /** When showing a response-dialog, select from three
+    * buttons having the words "Yes", "No" or "Cancel". */
+	public const int STYLE_YES_NO_CANCEL = 2;
+
+   /** A response-dialog was dismissed by a default response. */
+   public const int RESPONSE_OK = 0;
+
+   /** A response-dialog was dismissed by a non-default response. */
+   public const int RESPONSE_NO = 1;
+
+   /** A response-dialog was dismissed by cancellation. */
+   public const int RESPONSE_CANCEL = 2;
+
+   /** The separator used between the parts of the window title. */
+   public const string TITLE_SEPARATOR = " - ";
+
+
+/** ZOOM_MAX is a zoom state bound.  When the zoom state is at or
+  * greater than ZOOM_MAX, the zoom-in command is disabled.  When
+  * the zoom state is less than ZOOM_MAX, the zoom-in command is
+  * enabled. */
+const int ZOOM_MAX = 3;
+
+/** ZOOM_MIN is a zoom state bound.  When the zoom state is at or
+  * smaller than ZOOM_MIN, the zoom-out command is disabled.  When
+  * the zoom state is greater than ZOOM_MIN, the zoom-out command is
+  * enabled. */
+const int ZOOM_MIN = -2;
+
+
+
+   /** A "blob" holding the default genogram to be saved to disk.
+     * @since 3.0.6.6 */
+	private Blob defaultGenogram;
+
+   /** A "blob" holding the default config to be saved to disk.
+     * @since 3.0.6.6 */
+	private Blob defaultConfig;
+
+   /** A "blob" holding the master version of the genogram while
+     * the user is working on this document.  (If the user's edits
+     * make the genogram empty, we can disrupt the master version.)
+     * @since 3.0.6.7 */
+	private Blob originalGenogram;
+
+   /** A non-functional "blob" containing a well-formed genogram
+     * to appear in the new-document state, and also at startup
+     * when the default cannot be loaded.
+     * @since 3.0.6.6 */
+	private Blob factoryGenogram;
+
+
+   /** The command line argument of the program. */
+	public static string filename;
+
+   /** The config object contains parameters for default drawing
+     * and behavior.
+     * @since 3.0.6.7 */
+	private Config config; 
+
+
+   /** A state index ranging from ZOOM_MIN to ZOOM_MAX governing
+     * how many times the user has pressed the zoom-in or zoom-out
+     * commands.
+     * @since 3.0.6.9 */
+	private int zoomState;
+
+   /** A "margin state" describing the page layout. */
+	private Rectangle marginState = null;
+
+   /** The page width in screen pixels. */
+	int pageWidth;
+
+   /** The page height in screen pixels. */
+	int   pageHeight;
+
+   /** The scaling factor from logical space to screen space. */
+	int pageScale;
+
+
+public App(){
+   app = this;
+} // constructor
+
+//====================================================
+//  A P P     I N T E R F A C E   methods
+//====================================================
+
+abstract public string querySaveFilename (string filename);
+
+abstract public string queryLoadFilename (string filename);
+
+abstract public void writeFile(string filename, string contents);
+
+abstract public string readFile(string filename);
+
+abstract public void writeDefault (string contents); // 2.5.8
+
+abstract public string readDefault (); // 2.5.8
+
+abstract public void doSnapshot (Rectangle r, bool isSelection);
+abstract public void doPrint (Rectangle r, bool isSelection);
+abstract public void doPageSetup ();
+
+abstract public void doQuickPrint (Rectangle r, bool isSelection);
+
+abstract public void doConfig ();
+
+abstract public void doTutorial (); // 2.5.8
+
+abstract public void doAbout (); // 2.2.0.0
+
+abstract public void doExit ();
+
+abstract public  int doPopupMessage (string message, int style); // 2.6.9
+
+
+abstract public void doHelp ();
+
+//=====================================================
+//  G U I     S T A T E    M A N I P U L A T I O N
+//=====================================================
+
+/** Call the platform routine to set Enabled or Disabled the
+  * menu command.
+  * @param menuIndex the index constant specifying a command.
+  * @param boolean b true to Enable, or false to Disable. */
+abstract public void setMenuEnabled (int menuIndex, bool b);
+
+/** Call the platform routine to set the toolbar button
+  * to be Enabled or Disabled.
+  * @param buttonIndex the index constant specifying a button.
+  * @param boolean b true to Enable, or false to Disable. */
+abstract public void setButtonEnabled (int buttonIndex, bool b);
+
+
+/** For the implementation: tell which command is checked
+  * in the specified named menu.
+  * @param menuIndex the integer index specifying a
+  * command-set.
+  * @param valueIndex the integer index specifying the
+  * checked command in the command set.
+  */
+abstract public void setMenuChecked (int menuIndex, int valueIndex);
+
+/** Call the platform routine to press or unpress the given
+  * toolbar button.
+  * @param buttonIndex the index specifying a unique button.
+  * @param boolean b true to press, or false to unpress it.
+  * @since 2.6.9 */
+abstract public void setButtonPushed (int buttonIndex, bool b);
+
+/** Call the platform code that sets the state of the viewport's
+  * scroll bars.
+  * @param hEnabled true to enable horizontal scrolling.
+  * @param hMin the minimum horizontal scrolling position
+  *    (should be zero).
+  * @param hMax the maximum horizontal scrolling position.
+  * @param hPos the current horizontal scrolling position.
+  * @param hWidth the width of the scrolling thumb (a 3D shape
+  *    on some platforms).
+  * @param vEnabled true to enable vertical scrolling.
+  * @param vMin the minimum vertical scrolling position
+  *    (should be zero).
+  * @param vMax the maximum horizontal scrolling position.
+  * @param vPos the current horizontal scrolling position.
+  * @param vWidth the width of the scrolling thumb (a 3D shape
+  *    on some platforms).
+  * @since 2.6.9 */
+abstract public void setScrollbarState(bool hEnabled, int hMin, int hMax, int hPos, int hWidth, bool vEnabled, int vMin, int vMax, int vPos, int vWidth);
+
+/** Display the specified property panel.
+  * @param barIndex the one of the propertybar indexes,
+  *    propz.PILL, propz.LINE, etc. (but NOT propz.TEXT). */
+abstract public void showPropertyBar (int barIndex);
+
+
+
+/** Display the named menu entry as (&Q)uit, (&U)ndo, etc.
+  * @param i index of the menu
+  * @param s name of the menu
+  * @since 3.0.0 */
+abstract public void setMenuText(int i, string s);
+
+
+//================================================================
+//   V I E W P O R T      M A N I P U L A T I O N    methods
+//================================================================
+
+/** Call required methods of the AWT to clear the viewport
+  * whenever a repaint command is interpreted.
+  * @since 2.6.9 */
+abstract public void viewportInvalidate (Rectangle r);
+
+/** Scroll the viewport contents by the specified number of
+  * dots.
+  * @param int x the left side of the bounding box of the region
+  *    to be preserved.
+  * @param int y the top side of the bounding box of the region
+  *    to be preserved.
+  * @param int width the width of the bounding box of the region
+  *    to be preserved.
+  * @param int height the height of the bounding box of the
+  *    region to be preserved.
+  * @param int dx the number of horizontal pixels by which to
+  *    scroll. May be positive or negative.
+  * @param int dy the number of vertical pixels by which to
+  *    scroll. May be positive or negative.
+  * @since 2.6.9 */
+abstract public void doViewportScroll (int x, int y, int width, int height, int dx, int dy);
+
+//======================================================================
+//  R E C O R D    V I E W    M A N I P U L A T I O N     methods
+//======================================================================
+
+/* 3.0.5.4 R E C O R D    V I E W    I N T E R F A C E    methods
+
+	** Set a new focus within the record view identified by the
+	* client's table index.  If the record view does not exist,
+	* create it, and request the focus for it.  If the record
+	* view exists, request the focus for the old engine.
+	* @since 3.0.5.3
+   * @since 3.0.6.1 (was packaged) */
+abstract public void showRecordView (int tableIndex);
+
+
+/** Show whether the existing record view has a focus.
+  * @return the RecordView of the existing engine, null if it's not
+  * alive.
+  * @since 3.0.6.1 (was packaged)
+  */
+abstract public RecordView getRecordView();
+
+//============================================================
+//    V I E W P O R T    F U N C T I O N S
+//============================================================
+/** Get a drawing object that draws on the viewport.
+  * @since 2.6.9. */
+abstract public Graphics getViewportGraphics();
+
+/** Tell the Operating-System interface to change the cursor.
+  * @param int i the index denoting the cursor to install. */
+abstract public void setViewportCursor(int cursorIndex);
+
+
+
+/** Tell the Operating-System interface to show or hide the
+  * edit panel.
+  * @since 3.0.5.4 */
+abstract public void showEditPanel (bool b);
+
+
+
+//==========================================
+//     I N S T A L L    M E T H O D S
+//==========================================
+
+
+/** Perform the initial setup. Call other setup methods in Graphics,
+  * Operations, Properties, Records, and the desktop interface.
+  * Interpret a default genogram in the method for Known files.
+  * @param rec a list of constant-translation records.
+  * @since 2.5.5
+  * @since 2.6.9 Do not set originalGenogram until we know whether we are successful.
+  * @since 3.0.5.1 Install the record-processor objects.
+  * @since 3.0.5.5 Create a Blob for assigning the defaultGenogram.
+  * @since 3.0.6.7 Remember the factory-new genogram and factory-new config.
+  */
+public void init(Framework.Record [] rec){
+   // The setup order is kept as is; the pressed shape button matches the tool state set up before
+   // Properties and Operations.
+   Graphics.init(rec);
+   Config.init(rec);
+   Menus.init(rec);
+   Buttons.init(rec);
+   setButtonPushed(Buttons.BUT_SHAPE, true);
+   Properties.init(rec);
+   Operations.init (rec);
+
+      // The factory genogram is both the fallback default and the reference that updateGUI
+      // compares with to tell a factory-new document. If this parse fails the application exits.
+      try {
+		  defaultGenogram = factoryGenogram = new Blob ("Genogram{unP0XLWdw30004000KGJunvOW16Oa18ObgOE_#_rl3cOZjGiHaliuNVmMRVrrLJQJaBsYw_NW16MLfriE648WCgiuCJEnSK8pSo9lKBkO6W00fVc0YD4iPCZ6vhD#cJDbOPIdP1Jhka#wZkapTMNGV98djt7#vPoCVYhQU4VXV1PWXDMuP_63Y6GnLcS6vdJ#f3sSBeeyJAdKp59pbPWKUMnScxadOnCxe47zxzh1BSn#HTQ15407om2_CreJ68W5W4gL7U0GnYG3M4dBsRir3y87JiG51nNdIUsNNwaBPPlr7zcU#lxadxxrzxxkxttGijU0rVmTyQoIyuIOecvTS1Sw2oxyw5zGkNkRRkqBufyRwCBeBEhvobaM5BEmU_b6inqww9HpvwSb#uVSh58ZhRObDSIMMLeodesBiqZcZV9Vbi_stPvGo#LlE7pRUdzgmqjifl_swYsvuuw7Q_hZpaaR#kFLwWlQtvytpjRflIoTrrVBwzscXNhSvCjyrSAbIwzdD_wTPfX4e85Sx7VJfEgSdB__P0VJwqMAvn_S0tKWpQgaD__wAr_ZLyD_bSbw7RflXKuvxtZpd#CRpOcRbz3#fy5h8ngjOVKQ3xu57yfHky_lK5JsmPdahkDFUUuQjzc_suZNDp1NuwD_N5y5MVKW#p13ywOE9dFmmR5ICfIBELa2dP18U5WY_adB9aGY_v_CCuXsR93B9S7SWfL7ZRUncZxrWeSqD6NjCsLmZE2dM8zJOR2phhkORHVvH5nFFnRHnDcpVLO1BSHVS_BUnDhpUFH9kxAh1MLY7u07wX___s__6VuAPqyDlGLQKayNGB7c5ZECpB9Ttuvm_dzebuVtlXPzn7SEcdqPjOZDym_tEtyyV#Puc2ArIEksde7fTmOzKeLzjCD32O1oVtruOIinmTUR6#p0NkKKffZXVWLWKiNnSMw44iSMCKaMVExYm6NTpThEbOY9k032GY8YG6WfKQin6RbzMFWJ9am24Gc8Y82D4Zhc_CpWKt1TGnBKSUn7qALhsd_avmo#q_xn#WptpZbmlNrpx__ZNUc7wdFUEdfwh55tMVUF_pPcJiYkZz6rYojKJU_#av8VLeAts1oIx4vRzNalzQk6cfqTEgVElVU#8V5xoNTf0#QyxlV5_aDFa#AzcKxD_4PkoCLfzxVGhpwTRs_NqykOyJHsUiTjfcUrloezGizKjpbppSnxD#6#5ZwTf0pDhBOLptzftuUfantBis8#N0cmokIszFFx7NHLTNa5lB4FQAfs_aaUuw7Fu1jKal7ezU5ZTFN#dUx5fB3i7I#9bOo9dFIXFi147U5pviNCGkOG1EO#2tz_Xix8_QWAes6ta2xdhQKUjJf_kSuMpFj5OP9xVo9oh#LPgI5nmPbzovylU_MEhzxrP_5dp7rvNrvHRIk9nVZME_pzl6vhL__aMehlI3CX1c38rIWQNC1t#ODaCB97OHHW0o0cazWBDfiIDPGgNMeI8AOIE0AH98f56Xh5MSEHmnro2LK8gd5NIi4Ogb9e#GWcYpvdRkfcN9WAVYTeoeDIg2YAPnl4p5Pdc8Wq9SUSvVo9NQ19MIcvd7GUYXapd5ugZTNyt9TTnVNGono9KZ72WP7J7aDmFYqdWnG0SuJ#9Ziv3ploE2LWa_0cRt8e#IEGICc1RkywRY5LKc9cUgAa2Y056WgK4k9E3kaYIDlqB93GcAFG5KDec2ZWvnZBPMM#5bCA64ZGD84XGS40a2hXPEC2rSO3kvmbJvNQUfaOHPcACrm4Krm9Sr0HCM0R_e7Zm9gX685U1p59AKN4ZuCyI5ec3dmC6009O25v3000800000000000y#n0Z9}");
+	  } catch (Exception e){ showException (e); // this really shouldn't happen
+	     System.Windows.Forms.Application.Exit ();
+	  }
+
+   // When the saved default cannot be read or parsed, b stays null.
+   Blob b = null;
+   try {
+      b = new Blob (readDefault());
+	} catch (Exception ){}
+
+	// With no usable saved default, the factory text is written out as the new default so the next
+	// start finds one.
+	if (b == null){
+      try {
+	      b = factoryGenogram;
+			writeDefault ("Genogram{unP0XLWdw30004000KGJunvOW16Oa18ObgOE_#_rl3cOZjGiHaliuNVmMRVrrLJQJaBsYw_NW16MLfriE648WCgiuCJEnSK8pSo9lKBkO6W00fVc0YD4iPCZ6vhD#cJDbOPIdP1Jhka#wZkapTMNGV98djt7#vPoCVYhQU4VXV1PWXDMuP_63Y6GnLcS6vdJ#f3sSBeeyJAdKp59pbPWKUMnScxadOnCxe47zxzh1BSn#HTQ15407om2_CreJ68W5W4gL7U0GnYG3M4dBsRir3y87JiG51nNdIUsNNwaBPPlr7zcU#lxadxxrzxxkxttGijU0rVmTyQoIyuIOecvTS1Sw2oxyw5zGkNkRRkqBufyRwCBeBEhvobaM5BEmU_b6inqww9HpvwSb#uVSh58ZhRObDSIMMLeodesBiqZcZV9Vbi_stPvGo#LlE7pRUdzgmqjifl_swYsvuuw7Q_hZpaaR#kFLwWlQtvytpjRflIoTrrVBwzscXNhSvCjyrSAbIwzdD_wTPfX4e85Sx7VJfEgSdB__P0VJwqMAvn_S0tKWpQgaD__wAr_ZLyD_bSbw7RflXKuvxtZpd#CRpOcRbz3#fy5h8ngjOVKQ3xu57yfHky_lK5JsmPdahkDFUUuQjzc_suZNDp1NuwD_N5y5MVKW#p13ywOE9dFmmR5ICfIBELa2dP18U5WY_adB9aGY_v_CCuXsR93B9S7SWfL7ZRUncZxrWeSqD6NjCsLmZE2dM8zJOR2phhkORHVvH5nFFnRHnDcpVLO1BSHVS_BUnDhpUFH9kxAh1MLY7u07wX___s__6VuAPqyDlGLQKayNGB7c5ZECpB9Ttuvm_dzebuVtlXPzn7SEcdqPjOZDym_tEtyyV#Puc2ArIEksde7fTmOzKeLzjCD32O1oVtruOIinmTUR6#p0NkKKffZXVWLWKiNnSMw44iSMCKaMVExYm6NTpThEbOY9k032GY8YG6WfKQin6RbzMFWJ9am24Gc8Y82D4Zhc_CpWKt1TGnBKSUn7qALhsd_avmo#q_xn#WptpZbmlNrpx__ZNUc7wdFUEdfwh55tMVUF_pPcJiYkZz6rYojKJU_#av8VLeAts1oIx4vRzNalzQk6cfqTEgVElVU#8V5xoNTf0#QyxlV5_aDFa#AzcKxD_4PkoCLfzxVGhpwTRs_NqykOyJHsUiTjfcUrloezGizKjpbppSnxD#6#5ZwTf0pDhBOLptzftuUfantBis8#N0cmokIszFFx7NHLTNa5lB4FQAfs_aaUuw7Fu1jKal7ezU5ZTFN#dUx5fB3i7I#9bOo9dFIXFi147U5pviNCGkOG1EO#2tz_Xix8_QWAes6ta2xdhQKUjJf_kSuMpFj5OP9xVo9oh#LPgI5nmPbzovylU_MEhzxrP_5dp7rvNrvHRIk9nVZME_pzl6vhL__aMehlI3CX1c38rIWQNC1t#ODaCB97OHHW0o0cazWBDfiIDPGgNMeI8AOIE0AH98f56Xh5MSEHmnro2LK8gd5NIi4Ogb9e#GWcYpvdRkfcN9WAVYTeoeDIg2YAPnl4p5Pdc8Wq9SUSvVo9NQ19MIcvd7GUYXapd5ugZTNyt9TTnVNGono9KZ72WP7J7aDmFYqdWnG0SuJ#9Ziv3ploE2LWa_0cRt8e#IEGICc1RkywRY5LKc9cUgAa2Y056WgK4k9E3kaYIDlqB93GcAFG5KDec2ZWvnZBPMM#5bCA64ZGD84XGS40a2hXPEC2rSO3kvmbJvNQUfaOHPcACrm4Krm9Sr0HCM0R_e7Zm9gX685U1p59AKN4ZuCyI5ec3dmC6009O25v3000800000000000y#n0Z9}");
+		} catch (Exception e){ showException (e); } // this really shouldn't happen
+	}
+
+   // defaultGenogram is replaced only after the load succeeds, so a corrupt saved default leaves
+   // the factory blob in place.
+   try {
+		load (b, "Cannot load the default genogram.  The file may be corrupted.");
+		defaultGenogram = b;
+	} catch (Exception e){ showException (e); } // maybe the file was corrupted
+
+	// This runs even when the load failed, so the default config is taken from whatever document
+	// load left behind, which after a failure is the one doNew made.
+	defaultConfig = getCurrentConfig();
+
+}  // init method
+
+
+//======================================================
+//   F I L E    I N T E R E A C T I O N    methods
+//======================================================
+
+/** The client code's Exit button or command calls here.
+  * This function activates a method in class App to which the
+  * call is delegated.
+  * 
+  * @since 3.0.1
+  * @since 3.0.2 Call App.
+  */
+public void doMenuExit (){
+   doExit ();
+} // doExit
+
+public void setTitle () { setTitle (filename); }
+
+/** Set the window title to the client-implemented App.setTitle method.
+  * @param filename the current file name.  
+  * @since 3.0.0
+  * @since 3.0.2 fixed to do nothing!
+  */
+public virtual void setTitle (string filename){}
+
+
+/** Load the given genogram text and make it the default genogram
+  * and the default config.
+  * @param s the genogram source text. */
+private void loadAsDefault (string s){
+   // The default is read back from the document after loading, not kept as the input text, so it
+   // compares equal to what getCurrentGenogram returns later.
+   load (s);
+   defaultGenogram = getCurrentGenogram();
+   defaultConfig = getCurrentConfig();
+}
+
+/** Load a genogram from its source text.
+  * @param s the genogram source text. */
+public void load (string s){ load (new Blob (s)); }
+
+/** Load the given genogram into the document.
+  * @param genogram the genogram to load. */
+public void load (Blob genogram){
+   load (genogram, "Cannot load this genogram.  The file may be corrupted, or it may invoke features not supported in this version of Genogram-Maker.");
+}
+
+/** Load the given genogram into the document.  On failure, start a
+  * new document and report the given message.
+  * @param genogram the genogram to load.
+  * @param errormsg the message of the exception thrown on failure. */
+private void load (Blob genogram, string errormsg){
+   // If parsing fails, a new document is started before the error is thrown, so the view never
+   // holds a half-loaded genogram.
+   setViewportCursor (3);
+   showPropertyBar (0);
+   try {
+      Operations.load (genogram);
+   } catch (Exception){
+      doNew ();
+      throw new GenogramIOException (errormsg);
+   }
+   // The freshly loaded state becomes the baseline for canDiscard.
+   originalGenogram = getCurrentGenogram ();
+   updateGUI ();
+   ScrollManager.repaintAll ();
+   ScrollManager.center ();
+} // load
+
+/** Returns the genogram currently in the document. */
+public Blob getCurrentGenogram () { return Operations.getCurrentGenogram (); }
+
+/** Returns the config currently associated with the document. */
+public Blob getCurrentConfig () { return Operations.getCurrentConfig (); }
+
+/** Apply the given config to the document.
+  * @param b the config to apply. */
+public bool setConfig (Blob b) { return Operations.setConfig (b); }
+
+/** Rebuild the expanded config object from the current config. */
+public virtual void onConfigChange (){
+   // If the current config cannot be expanded, the previous Config object is kept.
+   try {
+      config = new Config (getCurrentConfig ());
+   } catch (Exception){}
+}
+
+/** Returns the expanded config object. */
+public Config getExpandedCurrentConfig () { return config; }
+
+
+/** Implement the Defaults Revert To Default menu command.
+  * Write the factory genogram to disk as the default, load it, and reset
+  * the defaultGenogram and defaultConfig variables from the document.
+  * @since 3.0.6.7 Save defaultGenogram and defaultConfig.
+  * @since 3.0.6.9 Save and reuse raw toString output.
+  */
+public void defaultRevert () { 
+	try {
+      string s =  "Genogram{unP0XLWdw30004000KGJunvOW16Oa18ObgOE_#_rl3cOZjGiHaliuNVmMRVrrLJQJaBsYw_NW16MLfriE648WCgiuCJEnSK8pSo9lKBkO6W00fVc0YD4iPCZ6vhD#cJDbOPIdP1Jhka#wZkapTMNGV98djt7#vPoCVYhQU4VXV1PWXDMuP_63Y6GnLcS6vdJ#f3sSBeeyJAdKp59pbPWKUMnScxadOnCxe47zxzh1BSn#HTQ15407om2_CreJ68W5W4gL7U0GnYG3M4dBsRir3y87JiG51nNdIUsNNwaBPPlr7zcU#lxadxxrzxxkxttGijU0rVmTyQoIyuIOecvTS1Sw2oxyw5zGkNkRRkqBufyRwCBeBEhvobaM5BEmU_b6inqww9HpvwSb#uVSh58ZhRObDSIMMLeodesBiqZcZV9Vbi_stPvGo#LlE7pRUdzgmqjifl_swYsvuuw7Q_hZpaaR#kFLwWlQtvytpjRflIoTrrVBwzscXNhSvCjyrSAbIwzdD_wTPfX4e85Sx7VJfEgSdB__P0VJwqMAvn_S0tKWpQgaD__wAr_ZLyD_bSbw7RflXKuvxtZpd#CRpOcRbz3#fy5h8ngjOVKQ3xu57yfHky_lK5JsmPdahkDFUUuQjzc_suZNDp1NuwD_N5y5MVKW#p13ywOE9dFmmR5ICfIBELa2dP18U5WY_adB9aGY_v_CCuXsR93B9S7SWfL7ZRUncZxrWeSqD6NjCsLmZE2dM8zJOR2phhkORHVvH5nFFnRHnDcpVLO1BSHVS_BUnDhpUFH9kxAh1MLY7u07wX___s__6VuAPqyDlGLQKayNGB7c5ZECpB9Ttuvm_dzebuVtlXPzn7SEcdqPjOZDym_tEtyyV#Puc2ArIEksde7fTmOzKeLzjCD32O1oVtruOIinmTUR6#p0NkKKffZXVWLWKiNnSMw44iSMCKaMVExYm6NTpThEbOY9k032GY8YG6WfKQin6RbzMFWJ9am24Gc8Y82D4Zhc_CpWKt1TGnBKSUn7qALhsd_avmo#q_xn#WptpZbmlNrpx__ZNUc7wdFUEdfwh55tMVUF_pPcJiYkZz6rYojKJU_#av8VLeAts1oIx4vRzNalzQk6cfqTEgVElVU#8V5xoNTf0#QyxlV5_aDFa#AzcKxD_4PkoCLfzxVGhpwTRs_NqykOyJHsUiTjfcUrloezGizKjpbppSnxD#6#5ZwTf0pDhBOLptzftuUfantBis8#N0cmokIszFFx7NHLTNa5lB4FQAfs_aaUuw7Fu1jKal7ezU5ZTFN#dUx5fB3i7I#9bOo9dFIXFi147U5pviNCGkOG1EO#2tz_Xix8_QWAes6ta2xdhQKUjJf_kSuMpFj5OP9xVo9oh#LPgI5nmPbzovylU_MEhzxrP_5dp7rvNrvHRIk9nVZME_pzl6vhL__aMehlI3CX1c38rIWQNC1t#ODaCB97OHHW0o0cazWBDfiIDPGgNMeI8AOIE0AH98f56Xh5MSEHmnro2LK8gd5NIi4Ogb9e#GWcYpvdRkfcN9WAVYTeoeDIg2YAPnl4p5Pdc8Wq9SUSvVo9NQ19MIcvd7GUYXapd5ugZTNyt9TTnVNGono9KZ72WP7J7aDmFYqdWnG0SuJ#9Ziv3ploE2LWa_0cRt8e#IEGICc1RkywRY5LKc9cUgAa2Y056WgK4k9E3kaYIDlqB93GcAFG5KDec2ZWvnZBPMM#5bCA64ZGD84XGS40a2hXPEC2rSO3kvmbJvNQUfaOHPcACrm4Krm9Sr0HCM0R_e7Zm9gX685U1p59AKN4ZuCyI5ec3dmC6009O25v3000800000000000y#n0Z9}";
+		// The default is written to disk before it is loaded. If the write throws, the load is
+		// skipped, but the default fields below are still reset from the current document.
+		writeDefault (s);
+		load(s);
+   }catch (Exception e){ showException (e); }
+
+   defaultGenogram = getCurrentGenogram();
+   defaultConfig = getCurrentConfig();
+}
+
+/** Implement the Save as default menu command.
+  * defaultRevert, but use the current config instead of the config on disk.
+  * @since 3.0.6.7 Save the defaultGenogram and defaultConfig variables.
+  */
+public void defaultUpdate () {
+	try {
+      // The default is updated in memory only after the disk write succeeds.
+      writeDefault (getCurrentGenogram ().toString());
+      defaultGenogram = getCurrentGenogram();
+      defaultConfig = getCurrentConfig();
+   }catch (Exception e){ showException (e); }
+} // defaultUpdate
+
+
+/** @since 2.4.0
+* implement the Standardize menu command.
+*  defaultStandardize, but don't load the genogram (affects zoom and window position)
+* @since 2.4.0 Modified in 3.0.4 to call setConfig. 
+* @since 3.0.6.3 Use the defaultConfig structure. */
+public void defaultStandardize (){
+	// Only the config is applied; the document is not reloaded, so zoom and window position are
+	// kept.
+	setConfig (defaultConfig);
+} // defaultStandardize
+
+/** Returns the program's default genogram.
+  * @return the defaultGenogram instance. */
+public Blob getDefaultGenogram () { return defaultGenogram; }
+
+/** Returns the program's default config.
+  * @return the defaultConfig instance. */
+public Blob getDefaultConfig () { return defaultConfig; }
+
+/** Returns the program's factory-new genogram
+  * that was compiled into the program source.
+  * @return the factoryGenogram instance.
+  * @since 2.5.8 obsolete
+  */
+public Blob getFactoryGenogram () { return factoryGenogram; }
+
+
+/// <summary>
+/// If the clipboard does not hold a string, getClipboardText returns null. That null goes to the
+/// Blob constructor, and any failure reaches the caller.
+/// </summary>
+public void doImport () { load (getClipboardText());
+	setTitle ("Imported Genogram");
+}
+
+
+private string fixFilename (string s){
+	// A name ending in "." is kept as is, so it gets no ".ggm" extension. Any other name gets
+	// ".ggm" added.
+	if (s.EndsWith (".ggm")) return s;
+	if (s.EndsWith (".")) return s;
+	return s + ".ggm";
+}
+
+/// <summary>
+/// This keeps the directory and its trailing separator and drops the file name. doQuickSave takes a
+/// trailing separator to mean no file name is known yet.
+/// </summary>
+private void fileNameToPath () { if (filename != null)
+   filename = GStringUtil.substring (filename, 0, filename.LastIndexOf(FILE_SEPARATOR) + 1); }
+
+/** Write the contents of the blob to the desired file.
+  * @param contents the executable client code writes its saved information As a string into the String argument.
+  * @return true if the save was successful, false otherwise (perhaps the user cancelled the save dialog).
+  * @since 2.5.8
+  * @since 2.5.9 throw IOException or GenogramIOException on failure.
+  * @since 2.6.9 load and save the first file as if it ends with .
+  * @since 3.0.2 return true if the save was successful; the user may cancel the filename request.
+  */
+public bool doSave (string contents){
+   // A null result means the user cancelled the dialog. The file name and title stay unchanged.
+   string newFilename = querySaveFilename (filename); // throw IOException
+	if (newFilename == null) return false;
+   newFilename = fixFilename (newFilename);
+   try {
+      writeFile (newFilename, contents);
+   } catch (Exception){
+      throw new GenogramIOException ("Cannot save this genogram.  The destination drive is unavailable."); // 2.6.9 the user may have canceled the filename operation
+	}
+   // The file name changes only after a successful write, so a failed save keeps the old name.
+   filename = newFilename;
+   setTitle (filename);
+   return true;
+} // doSave
+
+
+
+/** This method is the same as doSave, but throw an IOException rather than asking for a filename
+  * if the filename is not known (as if a Quick Save, or "Save current document," command).
+  * @param contents the contents to be serialized.
+  * @return false if user cancelled the filename operation, true otherwise.
+  * @since 3.0.2 Return false if the user cancelled the filename operation.
+ */
+public bool doQuickSave (string contents){
+   // Here filename must not be null or empty, or the index throws. A name that ends in the
+   // separator is only a directory, so the user is asked for a name.
+   if (filename [filename.Length - 1] == FILE_SEPARATOR)	return
+     (doSave (contents)); // maybe the user can supply a filename now.
+   try {
+      writeFile (filename, contents);
+   }catch (Exception){
+      throw new GenogramIOException ("Cannot save this genogram.  The destination drive is unavailable.");
+   }
+   return true;
+} // doQuickSave
+
+
+
+/** Ask the user for a file and read its source text.
+  * @return the source string on success; null if the user cancelled the operation.
+  * @throws IOException if the filename was invalid, or if the file was corrupted, or included unavailable features.
+  * @since 3.0.4 Return the filename (usually different from the parameter.)  Return null on canceled operation.
+  * @since 3.0.6.5 Return the source string on success; otherwise return null.
+  */
+public string doOpen (){
+   string newFilename = queryLoadFilename (filename);
+	if (newFilename == null) return null;
+   newFilename = fixFilename (newFilename);
+	// loadFile also sets the file name and title, and throws before doing so if the read fails.
+	string s = loadFile (newFilename);
+	filename = newFilename; setTitle (filename);
+	return s;
+} // doOpen
+
+
+/** Provide a helper routine used by "doOpen".
+  * @param newFilename the new filename to open.  It will over-ride the instance filename variable.
+  * #return the source string.
+  * @since 2.6.9.
+  * @since 3.0.2 Return the old filename; throw IOException when filename invalid.
+  * @since gm-3r0001 Return the source string; set secondary data structures.
+  */
+private string loadFile (string newFilename)
+{ string s; try { s = readFile (newFilename); } catch (Exception){ // to close this reader
+   throw new GenogramIOException ("Cannot load this genogram.  The file may be corrupted, or it may invoke features not supported in this version of Genogram-Maker.");
+}
+   filename = newFilename; setTitle ();
+   return s;
+} // loadFile
+
+/**Open the sample file.
+* @since 3.0.2 ignore bad filename in openSample because it's self-defined. */
+public void doSample () {
+   try {
+
+	  load ("Genogram{unPVQj0NCb##_vSEpbQQg6fcAfwWkBTLH4cYifSj4XmOaIOHRh8NoCbI9M9LANQ52jhLAsbik5JxIIiMBPTPPqbbDtgLaDr_pvqxfVcPg_zvZjz3VVkzzzvvvzvzzy20W10t9jczkGfIb6fSf5j5VkOdtxrIbjGzAjFjLs7UN5tjr_OLU5JVBls3qnybADymcz9_6_89FOP3tJVS_B6WdsRlh_uPo33No7pNUjYMslirnV1llWFUPRkJ8QnJyx3#ZVylpAkedxjs5Pqhpw4BuQLR_ntzNi#dQQaIhDyrqg59lO9nkelQy9Ev47HjFCf3q#XsxTYmcuoNHsHNvUBVdsBspH6K__qZBfYBNPYt96_y3siGz6Je7SdAapDmZ#7F5RgExVo1itCEVflxI3wNLwV0Yc_Hgx#theT6Skd_T_sUAepNLNvlULNyrlAn_Iq3MhaFLXbbSDZsUmcja6iqqLUMoNVkvzlPkkoVG3tMl2QUFruyVhwOb7HMpeqXVYtlBUMyxdjWn5tnZhejln7ERodTs5iehCXS3hmcJ_FrBujtm7iT#NhZMtNzPsqCB9kgtpgRrf9UwbznE#9N#JV#c_PpjMopcOMxvrZE73kmVklMU_3N#p7yrcxStO6F#1HjcV8YQErwlXZ5Tet7TB_pSpDLERnu7cuw3z57zXbt#6vj#TEvv4aLTs_L6wJEMnHsIddDaENOb3RZNBdFMQHh8mdsMYRlbdxv3sQ#pv#6cOLcEOZ##Xqwq#pJyiAhu8xuwTwQOJqxzklwUXtRlndEx7idBkjjFJFvRwn7MdXzcKUtqs_OuJKo2dyNDQtEd96jpWo8qTSvyvcsCbhQA54i_#hwRxKOoRkrS56ybji_vDZVzC9KgFlohq#glUXHCa5EptytwSaK#t##JwsoPFRjYtG2JNvDxxAcs3phbPkWAkS0M_UNdt3Fs9V_uI_d7yIb6cA54RsgEwS5TUnt#qW6VBtGlmwN0DRwfwVKkFYgFdDFQRD#cDswYJVZltYesmwNvtamjdL6RJV3xyqnrIxD6zPSqXVikpqQwM53_5EgKcn6k#GJMEtcNzz6kTbw#3JOFFzcNg#Gc#k_cdoV6aLEFtZ#vSguh4FsTSt6RQWBBY7zmVOofdUww94tc1Em8bxOHbMQfvS#t9FK_lCEM#fbcEwx#nRucLJkA#MQih6tOby_Xf_zReZ8DuwZ#JlkK3hvz#cxRMtVqI7T#iwpVp9Ew2YxmVSs6VwtbmD7JqDeSBlgMB#H7EzTgxJZE_1D_KSwqMUrRFvwcp6tnAAfyKp_sxxW9Mp_bmeRsaVUzhondiqsx8nAdYt6#y1V#9yoRCb8FUrJFcBknRDY_vHHrfftudDRC1yJ_QyVvIMxx6y17boMd#8tLBLNvwUc59w#BchWglnPb#7h_zFVRhpHp_BzMwWwWRUdefWYlJV_lO38iLlZA_PHR_m7grfabL7tQ3jwK6tcLB#rcimt7H7F_b1SMXDDWscGwNxQj5uJl2FbFraugPU2hJsKVYqBiotlnh#ghMY21BnYXvOJD#TJRUZieBUzdUtsF5tSjz_it#cVnCpt9JSVlvS#zsI9lVErydlULjQQZh_Ej5MZ_cTbFXstMkjSpFjqwMwxwyGfSyI6gRBGg11E45_PbSEzszocJQ3Vn1GIIOtzJEuTMM8xqlNie2Dw0IpYmXfbqXIfF7FbAzfFz_UbDrfbsQ5lBb6btijxe6gum3ln6RumDaZygiF#ZkLlpofq2Iy5L6Ha79TvVzbJ8YEksrAYRwscVR98f0pogbPzaNKxSRVVVzSRVkPs_hhhNMXddb_kVU_c1TRxDRimcdIYUKMRkTno6qq9RZeXu7qHTrdCLcN5Dqy7jJi9Bok3V4dE49UAOVdnFrkQUIM7uEdxVpIOc5xxKzphZwuMbQrs3EgPbuqyOB#jrfcie1eiFWZ7R1Duc_tO19ldhKVspVtxAhmpEV1XU5EXT5Td9HVM8s3skL3Ql7jG56FFtCDT_dhoqyySJV_DioBlLCGNxCkDgcguK_fXkQkoy7OeCTOV2VPZdKyckz1cwi57qLWHAoJCtDLq_WNANHF0hKl4z09PxM7Ogci8z0_E5XUGN_GhCEq_F6Gf4vmuTW710E14e_P2MRCcFp6WCnaYJjv0AyKEdTgOkSqH4FvFnLs89R5KjD9hNdqEfYQnIROIosJN0ZSLYpmkF7tzYq77Mp9gBpH6LgbPE0#2SH0uoQGhPDeTyu0bUVvvHKrse#BuKy20W_LXiGuvfb2JXMXJ6uZ0m7fKmS60Y9ZYdi9JAcZifvywT30Tg5Y1XK7MaYPGQ7PKSfG6rckjKANgCm24CTHM5iY56VP6G6bVoY3pTN7dk7SCfn1uxBiL4S18V0wB2U3SaDUUsGzNq4eF2ZUi1jhT7qaYvIHrvcojTxI2KwhagrJvXffsVWCa9MeaYiaQHmZImN5IUXQI2DmmgRgR3eVFu4Bds9mMEOA2Z1iEXbV6pBDfjehaoJLemjIEQ2W_QWuHeDKBJcCj9_MG42W8DPp68av7YD963CK4i#mocMWWHbT5FPKZNMmIEavFoFR0Tu0PZmQ4h7QbQv6fe8SELzo8bAjEkb2wP5S74y#gfBAE9QNyAWn806hfBA6NsqOTn_3aWWP2hBQABCCPnFKl5vMgA24uzYkJ55pwUktJrZM8A3YIv8wwGf3HqtJKAlnjxtQceLdKuWtLXd2I3cgb7pGgD2cX0OcchZKvnkJlEIf2dGOCdrD6mdbC9_sk1o26hqXkfhd77bxqFd1H_AM889wdccDtDHPMCykJvjGJYANEoc5YeuEFOc8Ozd5c5eIDn4Kmc17PXHjW#ian0Z73K72hbQIgvoJcvqaQ14x0q_0O#ZmPLl6DNdeKyDTzm9OY6ZM16RcfrQ5Dqa8ch0920fMH3Xi0GH3FNX8Hm60eHcvC0PcJdPQTg1wfLKUP_cEkE8i3iNzo1JKgWDTzXJacz97EOC1skHIC8DzoPGdSY5AO32WDQwbp0dc7xoB_7Ob8OsgbNYXyoK2qpNnT7W5cZhB2hzGNzx1dOyof2oCWdEIfpW6kKVvfqpBfAYZNqpBEXY5Cl0MBfvmaAXh18HTWLq1rL0YHr3J7uta9SbNQD2JRao5AcdTzb8JT0BsBsVXan9MIXKJIPf4bQGsw5fdjIb#tdWm6EIW1h9dSN6EPFWp80Eh9dSNSPZ2n9wi1OB8O3X56RLIKSaDARwdGWB9i046NqatkBcivIpRMu_XCtma24CBQil7XrLs0nXFhmcAGk4kIUIMcEA5BPPwsdeC2pfVs0POWrsWr0IGtqAWsCT0TLmT40wVhMzyT9aj1wwPkd6aYmu1hrjNjjWfREpJs29z6JMSf9AKxdQCkc6NmYjZz8aSUgfnzcXDVMtjU7gciftuoy4ncw#Eu08OUf9i6urDCUN6M72ctW65qKEMeq5qMnP7W9vWbF2tmOpaSLzam1Hb4#2S1JYV6wDyejHSzHUOhUi1HQSTHsWYwmI__q99ayq9BCJdOEZyY8aD3AvnbHJkDREmvjKxztrF#mQfnr5nXBZPJenJN8xDLsxRVdvFH#44umNRfpk#oioVt78pyvFkOIFXhbpcFTZ7nnwAwmDU8xsbyinfI15E9aI71hIjHTtVvKkl0kqk_9_GZDQRIAX1kKyV29q8P5QWVkGRIcPltGHt4oeKUHRJ35b47CFgYWL4VLNakAuaEEP9dt6bV6YhAT1IzmBEfJrpzXuu8H6bwCJc0Z8uoYYQR4QcfhbIwV6DBIJr0fDKRoJCskxKAXr9SarljZ9OZYAOZ0in55LESz7YpE_rwFa9jD_C26#Q8I49fVi9j#kczwLL5gFLtqn#R5CkzvVP2rTToNaWMbIqVBSNmypsENDv7EarMVWHM#ynzGG_6XTYzsfKlul#pki_3ozI8bvlcPonJl_4#IWnY0CMMhDAQhLQV0HY6tlDMIZdW95oxWYAiVtQRkmz2LSZpTUzdnuw_GzL8kng#lETs8F4O7l#znzTq0kplxjyNmfPas6dMcZUQAyr31W040R5HNTxfA3ffFCPV1PyyLXJwYYg6KBLGbgqA#1HICUGZQeuv9RreQ8zD6#34il0GrGsp2ZhiXHsW4Ph3ATOY#FitwDvZrLvtNuQpD9TWuM3dAGo58eHRauvJj6Ht6n6WDnT2iSaBVMRaKkTPJjVygLUjwbsvLCy#asEbFS1fTm2R#YA#0tqmWmk0dHY4F8D9bMPM3A32618uUm7c2jFeJPmEHOc8q3jos4JZqB8f9#AxZa#Jr8zK4CdQOmDZpkPvaqouAeD#DwkKVozWnjcnut7o5X9SsaPxKlorQgaPAJUnAKjiZxOv5bWZaJ3ynPEi39EBedh1GYjBvvblY7ThBVvnTlBRiD21tz4_Z89dDesUcTRmfmZp7qlojAyOpBzoplOIt1_#IEXXaPEWcRHRt_J6bC6xtlrbVe_txMt#gcPZ1GG7WJ_GYA5wvEJV1FEh1KcZqOdH9AVuTabfPWtpdui8XetEafJWLiTJfsZcFpcxlrI5rstgYcwq5J4EF2kCGpclsHF6G1IQIOzKxteBES44o5okKxXQBr3Sgpc7pmm71YT4Yk9FLZdSvugyPgjrKdTsvOuvEailyPtsDIDNrdCTT8nUX5X0i8MRCeF_4ByKDKoQ0LbBQ0Z_cCAjKmt8u#T8PYIBbIVUHYZ3HZ0G_RrALdCFLJ4LgsN7my11RnQ1Zx_3M8OibDqdjafYsPMOyL9ai1_b5DMiM8QrunQeetJyMR8BGWIFt_QjL27egOv969yIqChk6wLJgiQ1R5#14cbokgxndj9NotMWaglCWjL9LNDmVhVIYAkXRvCbCPPBAXf5rQ7lk1o32V0S_NaA#Ijfnk6lHeo4aiN3L#kfwkfarWxEOVJui3kiSDfnQOenMXLW0i2DvdQuIrQiB#nuJWDD4iLooFTPRfTjD7kgrJ6VARvAr6ca8qFiJQ5L7vHDC2s315Bh_w5Lt#hLX0gkz1yR5Uifbx5kLMlX_5UGOtyEFVoZopCUJWB9rnEjl_Zkk_5ATXBO9ZSnlkyv47nXGQvhqC2SXkX6LrKS80nfP4u27L6XY0JM6sSHm#Qs8O0g71oeRU7bDj6qHRt8HOW736_g89M5es4GQFNYUcBIgTYYMHztFvWzSdU6Q8#T08mTmXTysu1DRanqZGb_yuiO2LcH6LKI_3lEbR3Z8TCmvPZpEuqgP5pDrwFW4Js9Ep#dIYn4LiluflqgqhtMpRBW4AcC1eWsrrFa2M3BlRNtbqKbRSL54vnnL5capPUQ3plwFCbxBY0cn6vmUgz4qaeFkSQYUMmQH0Mhcfvk0g4GdchVDm_WmGFbfE_l53gLBAbqqPVzNbqY1ZA7V08OhdD67iwz0ZcgPTx4suK5gUu5IFWS44qnzndq3YqHOEEpT98Pt0hiJeNMMs7zuYY3CI5rNlbX6Y7xCuG2ruWQsalgbC4uX7j4YXhOOdw4duMUTgXEKC7v3swfGsEp9gbNPtdxL#ZwgVd8exghZDOmOwWWbzs8hiEh#gM4yuiICgLjXNoyNo4cGKKhQFDTVgqSIVWlSSy7DIOvGFlRINR9C0gk3NAc5l0P7UfBEc81Zu3##OYOHYgeNoMYa7dhs1LRLxFnmluI3A1PJhgd#oEUHY5dlF#GEBundHFFGA89M5CdUXEtfvYs_peqqflKpfwInLMS0sMiZ2YXQBHVoHmIsyfDjeSpMSzOfGnm#cH8nPKBXyl6i23Tv6Jic9EXVa_pv39rXP_2oMRYDpSWQU49eqveuCwNbhyb5ALMfrXYzGa8fePMvof7fWJbGg80f2QryLbOcioMWtWmiv_Vix8bVc#MrtAGvX9v1a_ExCwGQQPNwZ4ov9Gw80ft3sDUQxQG_WMGOs2qRdiUr4nQOsRqWqcaV2X157k4a0PefLV5zP1vyVTVBbRj7igBCMrFeL4cjrhMzzOnEcixqyqca4XWj31djYwRqogqRImLCiT4Wjt3MTUCMTnGR8CP2zsLhC5EgcW8N6q8pqDiI1BdB6xjej3Mps7aPB0M4rm9STlxRgBhUmkwAaQAQ3sEqE2pExTxYfgOHkSGdPihLvWL8IYirok2Pix4XSG8of7ixrOixF1TYmaRlRN#gCdokzXnkMh4xS89sbMsb7ZTZ6o3X8lUmknmOt7XncPk70DQN_xQqEASnIjRNPvBVucdcb5kUUW#hlx3gGVT#V#K7qZDILN7Vtj8#4LXTiategBPIMb8gV7JwYNmIuHnwPxE_vWKn#WUSSSLJdgfu_sUNTOoO5occj1A4YCTUHX4h0MwnPjE6JuoNpe5vAkAJaSk#FmgFpJfqnszpP8cpmdDXyRrYfupmKb0x7XO_igt6r7fC59dpiqsbVRAFVfR#PcISuBoadZ8XAKJrElkIugexxGX#tgDBH1yL6iyywJG9Z1M#9iNWWTGDXDFeROMPFMJ8OqZmmCoH_OXnHP6AopyqFlnEvAs0X98YWzKV5fvA_ymLM3pA_E0MhUOGpJuqrA1NXhyIrzMgmTAIZD#ZSWgp#VlZHPw6aw2uNDIoZmAfxgBP2KIom_VxbKr#0CljoJloDVQ#v6L3rRJ3AE4Mh18qRa6EAh66RliBHZkV9idLEbgk8SzC6P3sqOqrrOasPzZB8lPariFKcvLmt9L642FuhJnWzXqPnWcpAGrQlfblgVHnY1ZlNtVqal3wnhBHb0outKpc3wzrTdj_ziEfzglDwgfILhclHPKXgcAVj2ILS3DGk0mZ6wUGrJqpfuiNVIY9NvzZ8uVFqMedlRONd3RwKfGFV3NV1PKfIvOyAYvOOq_K6qp378W7dymLITYspHT4pYhK0x6q#0hIFUbZ4#ai2xLtKFhm1oHrfbKzlGQKcXdripUNpAaYdQ4xUMVrQ#v2JfSV2KNudFWkitZ_f0rs2K4mUaUEAdZYrO1z5qRJy97Euu6ml6IaVKpob7ZJNkmRL0xbVzJWM7dNrGOoQ70q12pfxT3FIvhn#DTzyutbXZ5dzQIEZM6s063d9mo9bt36#bC6EGCC4cAqWtuGdoIV_ZTTihVHkkH8_s7MgNjNHwbprdY5ygYJejd7GwbJDUKakoBDaMkCqRNMN3qBo4xhxldpLOJdxwxob9VKsN0EidAE#lE9p771OmPnMD2Tbz2wmeGlyhPpK4fFOapuiVjrhp6BU__JiKeaTdlYR#Z3TKUvQOLC_7vgNUQFVRq5cZtS_JaQgcTjmQsr2cHWk9#Rvwm5tY25nwHQOWZwWV94#Rev2ne9eN8uF9e64YQw5DIGfnDgB1npYaQSEdE6ERBnRgb6PwipV#mjG8k5qRxlz1XY#MwB8rqV1xw8m_EBlODRjnuvDnLAoX8u5LfjTe3Va6AIUUmW781xbQV7Dm7vbCmVpCpCxJUMDPLRLQR##KCftWJZYutGu_ZUEyA1xjJgB2R8K4cJFfxmxkQ6UNG0JuL0SF4YxrpQS50b6P8iPJHOElfkxDLhMQafMW_9WxZGSVe7lhdPgu3Z8RAwsaGm#L4o_aDwjKje_U9DhZLZFjLPnKp4JU32sF8_3wPFzrmRtGNUgZKUwGk9nOGuVeMUg#CUwT0slqnZw5DYHfHQsyj6JncElH2slqzZrIZwnen60sFTrV1z#rYzQyt#bEyjOWvp6ZzqfF1KR32M2ucodLxC4mPtyfNNTckh8RuG9f4M#IvN2IkdrpE#t2lDkkSSRfSSN89672VTQwu9oCXfEz7g7Xe#UHZOKQaXS3cYSTL91xdFi1jq8JYbEk0DYGq8BLqFrtcyNbqknqtEeuZWnkNmV3zOLmyJQMDLJHsUssY96gg0NSYuP8y_3hpQbQExV1lTTESH1EeK8r#SELBExLAraM#AJYWEH2l4XubzY2neKu6rTgfPkIgjANF#UGmVbMAa9FGduXNZGyQr3UsjYLTF9jBcEuDL16xfZUJF6yvbN5E7_kgMLMAFdHYi0ikH2sRJv3Wwt245#7xXRkL3tJgCfWtvM2seMoAKJCO5hUYEDa97sjq9#xmP2OmbtbkgGot1erjnmSsJgfXRUH5EKXohjp2d8No2qJ66OhhuitfOdQ6pTmqeKN3PtU3hx_ZwN7OgIg#go19UFeilvH1byf6iklZ0pNaCOiQ5zAYSB9SwFdBwL4nS636Lwec#ANgDyyEfjS58pRSLXBo9itkGHw1cFLCqT3XH0QS4IPClXZHn#UXmu1gThtqquyeeHhuSoraKmPeN8CtIJIMw7ECNBvPBI8#WQ3cnAqevSoFaabcuHB6dK8xibh7I6Evd_mYRZ7gF3Mtl_4xLZP6eagrHf7K70H#o6_2S8KTFQsMIT#0ZECp1pe5Hh7YYHC1nDOUP9q0CHxSXvvfRkLQopI5MbvSDpRpdsUU#NBTV4GD5jnrRVz7gXag3kYx2GRdW9cL##hMkKC9DBdTfuqTaa7Oj8SqDAXPAevHSONCsKpB0kQKPBtZSa7qfauCel9C7tY6lPQ52qNR1yH0T7NOT_gJKhqhCpBIUu6KL9u2qDPp0XUnqwb6fMFvaiOUo92PU39q0ieNqtYa7kugcFkn6npTG_hYXUQ3OzNBzH_j2miYvzZG3W#zcmapOMNJsnZtuZXCN#bPUX3bAsu#AsFtEcLQ3S2V6GbmyG0fVd9Cd2pok1EBoS9AB_#iinpzedQ4fn1Cq1eA4QIGZ3ba551saFBSc9jOG07CK_Oi1mkIEGrwYKtbS#uFvE9fy0ApgwszLafWdPmXTffxtUY6CLEA2tIQc_vAC3Cm8Cq3#3Jh7UI8CFBWv2i57sqBwBC5XhFDpVR2t13B23T2ECRrIVqNa6sAOUj9q0iJR2r4ox282bVEilW0Cxr6ejV6mboSJoq0TGRctBoPmdXvdqHFLVfO##UKcgLQqE2zu4n3KVg9YBmpujDDUW1FczTvWv4qZjnN6JRyoQ_0rDTgsu3gskt05#_03w4Ay2}");
+
+		// After the sample loads, only its directory is kept, so Save asks for a new name and the
+		// sample file is not overwritten.
+		fileNameToPath (); setTitle ("Sample Genogram");
+
+   }catch (Exception e){ showException (e); }
+} // openSample method
+
+/** Implement the New menu command.
+  * Load the default genogram. 
+  * @since 3.0.5.4 Change menu to "new genogram" */
+public void doNew () {
+
+	try {
+		// If the default fails to load, load itself calls doNew again.
+		load (defaultGenogram);// 3.4.3.1
+
+	} catch (Exception e){ showException (e); }
+	// Only the directory is kept, so the next Save asks for a file name.
+	fileNameToPath (); setTitle ("New Genogram");
+}
+
+
+
+//==============================================
+//    C L I P B O A R D    methods
+//==============================================
+
+
+/** Respond to a hardware event telling the platform code that a copy,
+  * cut, or paste operation has taken place.
+  * @since 3.0.6.6
+ */
+public void onClipboardChange (){
+	enableCutAndPaste ();
+	string s = getClipboardText ();
+	bool b = false;
+	// Import is enabled only when the clipboard text contains "Genogram" and also parses as a
+	// Blob. The cheap text check runs first, so the full parse is skipped for unrelated text.
+	if (s != null && s.IndexOf ("Genogram") >= 0) try { new Blob (s); b = true;
+	} catch (Exception){}
+	setMenuEnabled (Menus.FILE_IMPORT, b); // 3.0.6.10a
+	setButtonEnabled (Buttons.BUT_IMPORT, b);
+}
+
+
+/** Read the textual contents of the desktop clipboard.
+  * @since 2.5.5
+  * @since 2.5.9 test every type that isn't null and catch IllegalArgumentException in the caller.
+  * @since 3.0.6.5 Return null for bad type.
+  * @since 3.0.6.6 Now a trivial call to the new clipboard object. */
+public string getClipboardText () {
+   // Any clipboard content that is not a string is treated as empty.
+   object ob = clipboard._get ();
+   return ob is string ? (string) ob : null;
+} // getClipboardText
+
+
+
+/** Write the specified text to the desktop clipboard.
+  * @since 2.5.9 use InmutableString.
+  * @since 3.0.6.6 Now a trivial call to the new clipboard object. */
+public void putClipboardText (string s) { clipboard.copy (s); }
+
+
+
+//+++++++++++++++++++++++++++++++++++++++++++++++++
+//    R I C H    C L I E N T    I N T E R F A C E
+//+++++++++++++++++++++++++++++++++++++++++++++++++
+
+/** Respond to the start of the program.
+  * @since 2.6.9
+  */
+public void onStart () { updateGUI (); }
+
+/** Respond to a user interface event that signals that a
+  * view has gained or lost keyboard focus.
+  * @param focusState the value true if the view gained focus,
+  * or false if it lost focus.
+  * @param viewIndex the number of the view (important because
+  * the application may have more than one view).
+  * corresponding to the indicated view in the !onFocus!
+  * event.
+  * @since 3.0.1 mark and unmark lines when the viewport has
+  * gained or lost focus.
+  */
+public void onFocusChange (int viewIndex, bool focusState) {
+   Operations.onFocus (viewIndex, focusState);
+   updateGUI ();
+} // viewportFocus
+
+//+++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++
+//     A C T I O N    L I S T E N E R     methods  3.0.0
+//+++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++
+
+
+
+/** Refresh the enabled state and the text of the menu commands and
+  * toolbar buttons.
+  * @since 2.6.6.2 Break down into two subroutines.
+  */
+private void updateGUI () {
+	// Scroll tracking and the view update run before any state is queried, so the enablement below
+	// reflects the current caret and field positions.
+	ScrollManager.track (); // in case user selects from some other menu before choosing 'parameter dialog'
+	// bug-fix 3.0.1
+	Operations.updateView(); // guarantee that caret 'runs' and field positions are consistent before menus are selected
+	Operations.mark ();
+	// New is disabled when the document already equals the default, because a new document would
+	// look the same.
+	bool isDefault = defaultGenogram.eq (getCurrentGenogram ());
+	bool isNotFactory = !factoryGenogram.eq(getCurrentGenogram()); // 2.6.4 Prevent Standardize or Revert when the genogram is factory-new
+	bool isNotEmpty = !Operations.isEmpty(); // 2.4.0 Ensure a nonempty document, at least one item selected
+	bool isSelection = getZoomedSelectedRange() != null;
+	bool hasUndo = Operations.canUndo();
+	bool hasRedo = Operations.canRedo();
+	bool canForm = Operations.canFormat();
+	bool canDelete = Operations.canDelete();
+   setMenuEnabled (Menus.FILE_NEW, !isDefault);
+   setButtonEnabled (Buttons.BUT_NEW2, !isDefault);
+   // A factory-new document can be saved only if it is also the default.
+   setMenuEnabled (Menus.FILE_SAVE, isNotFactory ? true : isDefault);
+   setButtonEnabled (Buttons.BUT_SAVE, isNotFactory ? true : isDefault);
+   setMenuEnabled (Menus.EDIT_EXPORT, isNotEmpty);
+   setButtonEnabled (Buttons.BUT_EXPORT, isNotEmpty);
+   setMenuEnabled (Menus.INSERT_SNAPSHOT, isNotEmpty);
+   setButtonEnabled (Buttons.BUT_SNAPSHOT, isNotEmpty);
+   setMenuText (Menus.FILE_PRINT, isSelection ? "&Print Selection..." : "&Print...");
+   setMenuEnabled (Menus.FILE_PRINT, isNotEmpty);
+   setButtonEnabled (Buttons.BUT_PRINT, isNotEmpty);
+   setMenuEnabled (Menus.EDIT_SELECT_ALL, isNotEmpty);
+   setMenuEnabled (Menus.EDIT_CENTER, isNotEmpty);
+   setButtonEnabled (Buttons.BUT_CENTER, isNotEmpty);
+   setMenuEnabled (Menus.EDIT_UNDO, hasUndo);
+   setButtonEnabled (Buttons.BUT_UNDO, hasUndo);
+   setMenuEnabled (Menus.EDIT_REDO, hasRedo);
+   setButtonEnabled (Buttons.BUT_REDO, hasRedo);
+   setMenuEnabled (Menus.VIEW_ZOOM_IN, zoomState < ZOOM_MAX);
+   setButtonEnabled (Buttons.BUT_ZOOMIN, zoomState < ZOOM_MAX);
+   setMenuEnabled (Menus.VIEW_ZOOM_OUT, zoomState > ZOOM_MIN);
+   setButtonEnabled (Buttons.BUT_ZOOMOUT, zoomState > ZOOM_MIN);
+   setButtonEnabled (Buttons.BUT_DELETE, canDelete);
+   setMenuEnabled (Menus.EDIT_ALIGN_X, isSelection);
+   setMenuEnabled (Menus.EDIT_ALIGN_Y, isSelection);
+	setMenuEnabled (Menus.EDIT_FORMAT, canForm); // 2.6.9
+	setButtonEnabled (Buttons.BUT_FORMAT, canForm);
+	// 3.0.5.7c calls added here
+	enableCutAndPaste (); // (3.0.6.6 in onFocus) this may have changed in response to user events.
+	enableLink ();
+	updateMargins (); // Update dashed lines on margin
+} // updateGUI
+
+
+/** Individual commands that operator on the current single data item
+  * or entire genogram need to know what data item in the text editor
+  * has the "focus."
+  * @since 3.0.5.7c*/
+public void enableCutAndPaste (){
+	// The record view counts as active only if it exists and has a focused field; a focus index
+	// below zero means no field.
+	bool recordViewIsAlive = getRecordView() != null && getRecordView().getFocusIndex() >= 0;
+	bool isTextSelected = recordViewIsAlive && getRecordView().isTextSelected ();
+	bool canPaste = recordViewIsAlive && getClipboardText () != null;
+   bool canDelete = recordViewIsAlive ? getRecordView().canDelete() : Operations.canDelete(); // 3.0.5.5c 3.0.5.9 eliminate unnecessary messages
+	// With no active text, Copy copies the selected part of the drawing as an image.
+	bool dgimage = !recordViewIsAlive && getZoomedSelectedRange() != null;
+   setMenuText (Menus.EDIT_COPY, isTextSelected ? "Cop&y Text" : dgimage ? "Cop&y Image" : "Cop&y"); // 3.1.7.16 was cupcake.
+   setMenuText (Menus.EDIT_CUT, isTextSelected ? "Cu&t Text" : "Cu&t");
+   setMenuText (Menus.EDIT_PASTE, canPaste ? "&Paste Text" : "&Paste");
+   setMenuEnabled (Menus.EDIT_CUT, isTextSelected);
+   setMenuEnabled (Menus.EDIT_COPY, isTextSelected ? true : dgimage);// 3.0.0 rich look bool menu enabled
+   setMenuEnabled (Menus.EDIT_PASTE, canPaste); // 3.0.3 rich look tool menu changes
+   setMenuEnabled (Menus.EDIT_DELETE, canDelete);
+}
+
+/** Enable the Link Fields command depending on whether the current
+  * document is appropriate for Linking.
+  * @since 3.0.5.7c */
+public void enableLink () {
+	setMenuEnabled (Menus.EDIT_LINK, Operations.canLink ());
+}
+
+/** Respond to a commandEvent from the user.
+  * @param i the index of the command-button that was pressed.
+  * @param j the index of the caller's array of command-sets.
+  * @since 3.0.0
+  * @since 3.0.5.1 except exit, add radio buttons for stock shapes
+  * @since 3.0.5.5a move radio button code to the end of this function, after isSelectableElement.
+  * @since 3.0.5.5.1 check for null result returned from onImport.
+  * @since 3.0.5.5c add EDIT cut, copy, paste, and delete.
+  * @since 3.0.5.7c call ScrollManager.markMargins in the updateGUI(..) method.
+  * @since 3.0.6.4 determine validity of the clipboard string.
+ */
+public void onMenuClick (int i, int j) {
+	// If Menus handles the click itself, this method returns before the final updateGUI.
+	if (Menus.onMenuClick (i, j)) return; // reserve panel processed the event
+   try {
+		switch (i){
+
+			case Menus.FILE_NEW:
+				// The early returns after confirmDiscard skip the updateGUI at the end of this
+				// method.
+				if (!confirmDiscard()) return;
+            // doNew may have replaced the document and its config, so the discard baseline and the
+            // expanded config are both refreshed.
+            doNew (); originalGenogram = getCurrentGenogram (); onConfigChange ();
+				break;
+
+			case Menus.FILE_SAVE:			/* Save to desktop file */
+				// A known file name, even one that is only a directory, goes through doQuickSave;
+				// a null file name asks for one.
+				if (filename != null){
+					// The baseline moves only when the save actually happened, so a cancelled save
+					// still counts as unsaved changes.
+					if (doQuickSave (getCurrentGenogram().toString())) originalGenogram = getCurrentGenogram ();
+				} else if (doSave (getCurrentGenogram().toString ())) originalGenogram = getCurrentGenogram ();
+				break;
+
+			case Menus.FILE_SAVE_AS:      /* Save to desktop file */
+				if (doSave (getCurrentGenogram().toString ())) originalGenogram = getCurrentGenogram ();
+				break;
+
+			case Menus.FILE_LOAD:
+				if (!confirmDiscard()) return;
+            string s = doOpen ();
+            // A cancelled open has changed nothing, and the current document remains valid.
+            if (s == null)  return; // the old genogram is still valid
+				load (s);
+				originalGenogram = getCurrentGenogram();
+				break;
+
+			case Menus.FILE_SAMPLE:
+				if (!confirmDiscard()) return;
+				doSample (); originalGenogram = getCurrentGenogram ();
+				break;
+
+			case Menus.FILE_IMPORT:
+				if (!confirmDiscard()) return;
+				doImport (); originalGenogram = getCurrentGenogram ();
+				break;
+
+			case Menus.EDIT_EXPORT:
+				putClipboardText (getCurrentGenogram().toString ());
+				break;
+
+			case Menus.FILE_PAGE_SETUP:
+				doPageSetup ();
+				break;
+
+			case Menus.FILE_PRINT:
+            // With no selection, the whole document is printed.
+            Rectangle r = getZoomedSelectedRange();
+            bool isSelection = true;
+            if (r == null){ r = getZoomedDocumentRange (); isSelection = false; }
+            doPrint (r, isSelection);
+				break;
+
+			case Menus.FILE_CONFIG:
+				doConfig();
+				break;
+
+			case Menus.FILE_EXIT:
+				doMenuExit ();
+				break;
+
+			case Menus.EDIT_FORMAT:
+            Operations.format();
+				break;
+
+			case Menus.EDIT_UNDO:
+            Operations.undo ();
+				break;
+
+			case Menus.EDIT_REDO:
+            Operations.redo ();
+				break;
+
+			case Menus.EDIT_ALIGN_X:
+            Operations.alignX ();
+				break;
+
+			case Menus.EDIT_ALIGN_Y:
+            Operations.alignY ();
+				break;
+
+			case Menus.INSERT_SNAPSHOT:
+				// 3.1.7.20 cupcake
+            r = getZoomedDocumentRange ();
+            if (r != null) doSnapshot (r, false);
+				break;
+
+
+			// This assumes the record view exists. The menu is enabled only when text is selected
+			// there; otherwise the exception goes to showException.
+			case Menus.EDIT_CUT: getRecordView().textCut(); break;
+
+
+
+			case Menus.EDIT_COPY:
+           if (getRecordView() != null &&
+				getRecordView().getFocusIndex() >= 0 &&
+				getRecordView().isTextSelected())
+					getRecordView () .textCopy();
+			else doSnapshot (getZoomedSelectedRange(), true); // 3.1.7.17 cupcake
+				  break;
+
+
+
+			// This assumes a live record view, as enableCutAndPaste enables Paste only when one
+			// has focus.
+			case Menus.EDIT_PASTE: getRecordView().textPaste(); break;
+
+
+
+			case Menus.EDIT_DELETE:
+				if (getRecordView() != null &&
+				    getRecordView().getFocusIndex() >= 0)
+				  getRecordView().textDelete();
+				  else Operations.deleteSelectedElements();
+				break;
+
+
+			case Menus.EDIT_CENTER: ScrollManager.center();	break;
+
+
+			case Menus.EDIT_SELECT_ALL:
+            Operations.selectAll ();
+				break;
+
+
+			case Menus.VIEW_NORMAL:
+				// Every zoom change clears marginState, so the next updateMargins sees a change
+				// and redraws the margins at the new scale.
+				zoomState = 0; marginState = null;
+				ScrollManager.onZoom(); break;
+
+
+
+			case Menus.VIEW_ZOOM_IN:
+				// No bound is checked here; the zoom-in command is disabled in updateGUI once
+				// zoomState reaches ZOOM_MAX.
+				zoomState++; marginState = null;
+				ScrollManager.onZoom (); break;
+
+
+			case Menus.EDIT_LINK:
+				Operations.startLink (); // show where we have to click
+				// If the user cancels the prompt, an Escape key press is sent so the link mode
+				// started above ends.
+				if (doPopupMessage ("Click on an existing label to link it to the orange-colored field.", STYLE_OK_CANCEL) == RESPONSE_CANCEL) // 3.1.5a
+				    Operations.onKeyPress (RecordEditor.KEY_ESCAPE);  break;
+
+
+			case Menus.VIEW_ZOOM_OUT:
+				// Likewise bounded only by updateGUI disabling zoom-out at ZOOM_MIN.
+				zoomState--;marginState = null;
+				ScrollManager.onZoom (); break;
+
+
+			case Menus.HELP_HELP:
+				doHelp (); break;
+
+
+			case Menus.HELP_TUTORIAL:
+				doTutorial (); break;
+
+			case Menus.HELP_ABOUT:
+				doAbout (); break;
+		} // switch
+   } catch (Exception e){ showException (e); }
+   updateGUI ();
+}
+
+
+/** Implement the "startLink" command. 
+  * @since 3.1.5a */
+public void startLink () { Operations.startLink (); updateGUI (); }
+
+
+
+/** Respond to a command button that was clicked.
+  * @param buttonIndex the index of the command button
+  * that was clicked.
+  * @since 3.0
+  * @since 3.0.5.4 Respond only to the 'text' part of the edit panel, other commands moved to new PropertyV0 class.
+  * @since 3.0.5.5a see mouseevent new Macintosh code.
+  */
+public void onButtonClick (int buttonIndex) {
+	// If Buttons handles the click itself, no updateGUI follows.
+	if (Buttons.onButtonClick (buttonIndex)) return;
+   try {
+		switch (buttonIndex){
+			case Buttons.BUT_NEW2: onMenuClick (Menus.FILE_NEW, 0); break;
+			case Buttons.BUT_OPEN: onMenuClick (Menus.FILE_LOAD, 0); break;
+			case Buttons.BUT_SAVE: onMenuClick (Menus.FILE_SAVE, 0); break;
+			// The toolbar Print prints the whole document directly, unlike the menu command, which
+			// prints the selection when there is one.
+			case Buttons.BUT_PRINT: doQuickPrint (getZoomedDocumentRange(), false); break;
+			case Buttons.BUT_SNAPSHOT: onMenuClick (Menus.INSERT_SNAPSHOT, 0); break;
+			case Buttons.BUT_FORMAT: Operations.format(); break; // 2.4.0 recover from Customize after all fields have been deleted
+			case Buttons.BUT_UNDO: Operations.undo (); break;
+			case Buttons.BUT_REDO: Operations.redo (); break;
+			case Buttons.BUT_CENTER: ScrollManager.center(); break;
+			case Buttons.BUT_ZOOMIN: onMenuClick (Menus.VIEW_ZOOM_IN, 0); break;
+			case Buttons.BUT_ZOOMOUT: onMenuClick (Menus.VIEW_ZOOM_OUT, 0); break;
+			case Buttons.BUT_NORMAL: onMenuClick (Menus.VIEW_NORMAL, 0);	break;
+			case Buttons.BUT_IMPORT: onMenuClick (Menus.FILE_IMPORT, 0); break;
+			case Buttons.BUT_EXPORT: onMenuClick (Menus.EDIT_EXPORT, 0); break;
+			case Buttons.BUT_DELETE: Operations.deleteSelectedElements (); break;
+
+			// The drawing tools behave as radio buttons: exactly one stays pushed, and it matches
+			// the tool given to Operations.
+			case Buttons.BUT_ARROW:
+			case Buttons.BUT_TEXT:
+			case Buttons.BUT_SHAPE:
+			case Buttons.BUT_LINE:
+			case Buttons.BUT_PILL:
+			case Buttons.BUT_EMOTION:
+
+	      setButtonPushed (Buttons.BUT_ARROW, buttonIndex == Buttons.BUT_ARROW);
+	      setButtonPushed (Buttons.BUT_TEXT, buttonIndex == Buttons.BUT_TEXT);
+	      setButtonPushed (Buttons.BUT_SHAPE, buttonIndex == Buttons.BUT_SHAPE);
+	      setButtonPushed (Buttons.BUT_LINE, buttonIndex == Buttons.BUT_LINE);
+	      setButtonPushed (Buttons.BUT_PILL, buttonIndex == Buttons.BUT_PILL);
+	      setButtonPushed (Buttons.BUT_EMOTION, buttonIndex == Buttons.BUT_EMOTION);
+			Operations.setTool (buttonIndex);
+			break;
+
+			case Buttons.BUT_ALIGNMENT:
+				showEditPanel (false); break;
+		} // switch
+   } catch (Exception e){ showException (e); }
+   updateGUI ();
+}
+
+/** Implement the "select nothing" command.
+  * Tell the software object model to deselect the design elements.
+  * @since 3.0 Modified in 3.0.5.4
+  */
+public void onDeselectAll (){
+   Operations.deselectAll ();
+   updateGUI ();
+}
+
+/** Respond to a keyboard user-interface event:
+  */
+public void onKeyPress (int keystrokeIndex){
+   Operations.onKeyPress (keystrokeIndex);
+   updateGUI ();
+}
+
+/** Respond to a hardware-interface event triggering
+  * a user interface event.
+  * 
+  * @param Point p the horizontal or vertical coordinate of the mouse event.
+  * @since 2.6.9 rewrite to conform to MSJ'95 Tech Corner article.
+  * #since 3.0.2 update label and radio menu states. 
+  * #since 3.0.4 single index mouseEventIndex.
+  */
+public void onMouseEvent (int mouseEventIndex, int x, int y)
+{
+   Rectangle r;
+   // A mouse-down uses a zero-size rectangle at the raw coordinates. Other events are turned into
+   // a document-space rectangle by ScrollManager.
+   if (mouseEventIndex == MouseListener.MOUSE_DOWN)
+      	r = new Rectangle (x, y, 0, 0);
+   else r = ScrollManager.viewportPointToDocumentRectangle (x, y);
+   Operations.onMouseEvent (mouseEventIndex, r);
+   // The GUI is refreshed only on mouse-up, not during drags.
+   if (mouseEventIndex == MouseListener.MOUSE_UP) updateGUI (); // bug fix 2.6.9e
+}
+
+
+
+/** Respond to a change in the viewport's dimensions.
+  * @param width the new viewport width.
+  * @param height the new viewport height.
+  * @since 2.6.9. */
+public void onViewportResize (int width, int height)
+{
+   // Allow the GPS to call this before width and height it were known
+   if (height <= 0) return;
+   if (width <= 0) return;
+   ScrollManager.onViewportResize(width, height);
+}
+
+
+
+/** Respond to any change in the viewport's contents' scroll position.
+  * @param hScrollPosition new horizontal scroll position.
+  * @param vScrollPosition new vertical scroll position.
+  * @since 2.6.9 */
+public void onViewportScroll (int x, int y)
+{
+   ScrollManager.onViewportScroll(x, y);
+}
+
+
+
+/** Respond to a user event that forces a major rescan of
+  * design element layout.
+  * Re-layout the genogram and reconfigure the viewport,
+  * preserving window scroll position and keeping the
+  * "root position" at the upper-left corner of the
+  * scrollable region.
+  * @param docRange the document item's (x0, y0, x1, y1)
+  * bounding box interval.
+  * @param selectedRange the selected interval.
+  * @since 2.6.9
+  */
+public void onDocumentResize (Rectangle docRange, Rectangle selectedRange)
+{
+   ScrollManager.onDocumentResize(docRange, selectedRange);
+}
+
+public Rectangle getZoomedDocumentRange () { return ScrollManager.getZoomedDocumentRange (); }
+public Rectangle getZoomedSelectedRange(){ return ScrollManager.getZoomedSelectedRange (); }
+
+/** Provide a test as to whether the document is unmodified. If the document is modified, ask the
+  * client to store the document, or to abort the loading or opening algorithm.
+  * @return false if failure.
+  * @since 3.0.2
+  * @since 3.0.4 If this method becomes complicated, move to the method library.
+  */
+public bool canDiscard () { return originalGenogram == null || originalGenogram.eq (getCurrentGenogram()); }
+
+/** Call canDiscard; if modified, ask the client to confirm or cancel the unsaved operation.
+  * @since 3.0.2
+  * @since 3.0.4 If this method becomes complicated, move to the method library.
+  */
+public bool confirmDiscard () {
+	if (canDiscard ()) return true;
+	int result = doPopupMessage ("Save changes to this genogram document?", STYLE_YES_NO_CANCEL);
+	switch (result){
+		// Any answer other than No or Cancel means save first. A failed or cancelled save counts
+		// as not confirmed, so the pending operation stops.
+		default: try { return doSave (getCurrentGenogram().toString ());
+		} catch (Exception){ return false; }
+		case RESPONSE_NO: return true;
+		case RESPONSE_CANCEL: return false;
+	} // switch
+} // confirmDiscard
+
+
+
+/** Set the environment for printing.
+ * @parm g the graphics context to install. */
+public void paint (Graphics g, bool selectionOnly){
+   Operations.onPaint (g, selectionOnly); toggleMargins (g);
+}
+
+
+/** Respond to a request to repaint an area of the viewport.
+  * @param g the drawing context necessary for paint operations.
+  * @param r boundaries of the region in document space.
+  * @since 2.6.9.
+  * @since 3.0.4 rename forceRepaint to repaint */
+public void repaint (Rectangle r){ ScrollManager.repaint (r); }
+
+
+/** Respond to a request to repaint the whole viewport.
+  * @since 3.0.4 rename forceRepaintAll to repaintAll. */
+public void repaintAll () { ScrollManager.repaintAll(); }
+
+
+
+
+/** @since 3.0.0B2 */
+public int getZoomState() { return zoomState; }
+
+
+/** Compute the actual horizontal extent of the string at some
+  * scale.  This function is called whenever the user-driven PropertyBar
+  * needs to predict whether a field insertion would overflow the
+  * text column.  JPropertyBar calls this method.
+  *
+  * @param font the font name to be measured.
+  * @param h the size of the font in device space units.
+  * @param s the string to be measured.
+  * @return the integer value of the extent in device-space
+  * units.
+  * @since 2.6.9 remove OffScreenViewport argument.
+  */
+public int getStringWidth (Properties font, int h, string s){
+   Graphics dg = getViewportGraphics ();
+   return dg.getStringWidth(font, h, s);
+}
+
+/** Call the Operations.onTextChange method.  Re-scan the
+  * genogram layout if necessary.
+  * @since 3.0.5.4 */
+public void onTextChange (int i, string s){
+	if (Operations.onTextChange (i, s)) updateGUI ();
+}
+
+
+/** Respond to user changes in preview dialog
+  * @param s the new scaling factor
+  * */
+public void setPrintPageSize (int width, int height, int scale){
+   Graphics g = getViewportGraphics ();
+   // Margin lines are drawn by toggling. This call runs before repaintAll while the new page size
+   // is in effect.
+   pageWidth = width; pageHeight = height; pageScale = scale; toggleMargins(g);
+   repaintAll();
+}
+
+
+/** Find out how many pages to print.
+  * @param r the bounding box of the region to print
+  * @return the number of pages
+  * @see #printPage
+  * @since 2.6.9 */
+public int getPageCount (Rectangle r){
+   // Pages needed per axis is a ceiling division of the scaled extent by the page size. For
+   // example, width 250 at scale 2 is 500 units on 300-unit pages: (500 + 299) / 300 = 2 pages.
+   // pageWidth and pageHeight must be nonzero here.
+   int pagesHorizontal = (r.width () * pageScale + pageWidth - 1) / pageWidth;
+   int pagesVertical = (r.height () * pageScale + pageHeight - 1) / pageHeight;
+  	return pagesHorizontal * pagesVertical;
+}
+
+
+/** Print a page centered at the given page number.
+  * @param r the bounding box of the genogram.
+  * @param selectionOnly true if this is a local (selection) print, false if the display was smoothed to integer coordinates, and the size and position was post-re-adjusted.
+  * @param dg the graphics context of the 
+  * @param pageNumber the number of the page to print (starting at 1).
+  * @parm g the destination to print to — an instance of the Graphics2D class in Java.
+  * @since 2.6.9 */
+public void printPage (Rectangle r, bool selectionOnly, DeviceGraphics dg, int pageNumber){
+   // Same ceiling count as getPageCount, so page numbers handed out there match the grid used
+   // here.
+   int pagesHorizontal = (r.width () * pageScale + pageWidth - 1) / pageWidth;
+   int pagesVertical = (r.height () * pageScale + pageHeight - 1) / pageHeight;
+   // A drawing that fits on one page across is centred on it; x0 is half the spare width. For
+   // example, pageWidth 600 with 200 units at scale 2 gives x0 = (600 - 400) / 2 = 100. When
+   // several pages are needed the drawing starts at the page edge.
+   int x0 = pagesHorizontal > 1 ? 0 : (pageWidth - r.width () * pageScale) / 2;
+   int y0 = pagesVertical > 1 ? 0 : (pageHeight - r.height () * pageScale) / 2;
+   // Pages are numbered from 1 in row-major order. For example, with 3 pages across, page 5 is
+   // column (5-1)%3 = 1 and row (5-1)/3 = 1.
+   int xpage = (pageNumber - 1) % pagesHorizontal;
+   int ypage = (pageNumber - 1) / pagesHorizontal;
+   // The origin moves by whole pages into the scaled drawing, less the centring offset, so each
+   // page shows its own tile.
+   Graphics g = new Graphics (dg, r.p1.x * pageScale + xpage * pageWidth - x0, r.p1.y * pageScale + ypage * pageHeight - y0);
+   paint(g, selectionOnly);
+}
+
+/** Report an exception to the user in a popup message.
+  * Only the message of a GenogramIOException is shown; any other
+  * exception is reported as a general failure.
+* @since 3.0.4 Do not call doAbout on unknown exception. */
+public void showException (Exception e){
+   string s;
+   // Only GenogramIOException messages are meant for the user; anything else is shown as a generic
+   // failure.
+   if (e is GenogramIOException) s = e.Message;
+   else s = "General failure";
+   doPopupMessage (s, STYLE_OK);
+}
+
+
+private void toggleMargins (Graphics g){
+   if (marginState == null) return;
+   // pageScale is zero until setPrintPageSize supplies one; dividing by it below would throw.
+   if (pageScale == 0) return; // bug-fix #17: divide by zero error from disabled printing.
+   int pagesHorizontal = (marginState.width () * pageScale + pageWidth - 1) / pageWidth;
+   int pagesVertical = (marginState.height () * pageScale + pageHeight - 1) / pageHeight;
+   // A drawing that fits on a single page gets no margin lines.
+   if (pagesHorizontal == 1 && pagesVertical == 1) return;
+   // bug fix 3.0.0B1 compare with printPage
+   int x0 = pagesHorizontal > 1 ? 0 : (pageWidth - marginState.width () * pageScale) / 2;
+   int y0 = pagesVertical > 1 ? 0 : (pageHeight - marginState.height () * pageScale) / 2;
+   // The loop uses <= so that n pages get n+1 lines, closing the last edge. Page units are turned
+   // back into document units by dividing by pageScale.
+   for (int x = 0; x <= pagesHorizontal; x++){
+      // Vertical Lines
+      g.drawMargin (new Point (marginState.p1.x + (x * pageWidth - x0)/pageScale, marginState.p1.y - y0/pageScale),
+                    new Point (marginState.p1.x + (x * pageWidth - x0)/pageScale, marginState.p1.y + (pagesVertical * pageHeight - y0)/pageScale));
+   }
+   for (int y = 0; y <= pagesVertical; y++){
+      // Horizontal Lines
+      g.drawMargin (new Point (marginState.p1.x - x0/pageScale, marginState.p1.y + (y * pageHeight - y0)/pageScale),
+                    new Point (marginState.p1.x + (pagesHorizontal * pageWidth - x0)/pageScale, marginState.p1.y + (y * pageHeight - y0)/pageScale));
+   }
+} // toggleMargins
+
+/** Update the dashed margin lines if the underlying document has changed.
+  * @since 3.0.5.7c moved from UI toolkit desktop code 3.1.0 moved from ScrollManager.
+  * If changed, toggle the current margins off; toggle the new margins on; preserve the state;
+  * call repaint explicitly. */
+private void updateMargins () {
+	// The margin lines are drawn by toggling. Drawing the same lines twice removes them, so the
+	// old set is toggled off before the new range is stored and toggled on.
+	Rectangle margin = getZoomedDocumentRange();
+	// Nothing is drawn and nothing changes, so there is nothing to toggle.
+	if (margin == null && marginState == null) return;
+	// If the range has not moved, toggling again would only erase the lines that are already
+	// shown.
+	if (margin != null && marginState != null &&
+		margin.p1.x == marginState.p1.x &&
+		margin.p1.y == marginState.p1.y &&
+		margin.p2.x == marginState.p2.x && 
+		margin.p2.y == marginState.p2.y) return;
+	Graphics g = getViewportGraphics ();
+	// This must run while marginState still holds the old range, so that the old lines are
+	// removed.
+	toggleMargins (g);
+	marginState = margin;
+	toggleMargins (g);
+} // mark margins
+
+} // class App
+
+} // package com.zallatix.client

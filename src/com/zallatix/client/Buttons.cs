@@ -1,0 +1,66 @@
+using Framework;
+namespace com.zallatix.client {
+
+	public abstract class Buttons {
+		const int MAX = 92;
+		const int BUTTON_GROUP = 20;
+		const int NIL_CODE = 0;
+
+		static int[] key = new int[MAX + 1];
+		static int[] value = new int[MAX + 1];
+		static bool[] toggle = new bool[MAX + 1];
+		static bool[] isPreset = new bool[MAX + 1];
+
+		Buttons() {
+		}
+
+		/// <summary>
+		/// Only records of BUTTON_GROUP are used; r.index must lie in 1..MAX.
+		/// </summary>
+		public static void init(Record[] a) {
+			for (int j = 0; j < a.Length; j++) {
+				Record r = a[j];
+				if (r.group == BUTTON_GROUP) {
+					key[r.index] = r.key;
+					value[r.index] = r.value;
+					toggle[r.index] = r.toggle != 0;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Calls setButtonPushed only when the pushed state changes for a button with a positive
+		/// key.
+		/// </summary>
+		public static void preset(Properties p) {
+			for (int j = 1; j <= MAX; j++) {
+				int key = Buttons.key[j];
+				if (key > 0) {
+					bool b = p.getValue(key) == value[j];
+					if (b != isPreset[j]) {
+						App.app.setButtonPushed(j, isPreset[j] = b);
+					}
+				}
+			}
+		}
+
+		public static bool onButtonClick(int i) {
+			int key = Buttons.key[i];
+			if (key <= 0) {
+				return false;
+			}
+			int value;
+			// A toggle button that is already preset clears the property to NIL_CODE instead of
+			// setting its value again.
+			if (toggle[i] && isPreset[i]) {
+				value = NIL_CODE;
+			} else {
+				value = Buttons.value[i];
+			}
+			com.zallatix.doc.Operations.setProperty(key, value);
+			return true;
+		}
+
+	}
+
+}

@@ -1,0 +1,16 @@
+using System;
+
+using Framework;
+using com.zallatix.doc;
+using com.zallatix.util;
+
+namespace com.zallatix.client
+{
+  /// <summary>
+  /// Thrown with a message describing why a genogram could not be read or written.
+  /// </summary>
+  public class GenogramIOException : Exception
+  {
+    public GenogramIOException(String s) : base(s) {}
+  } // GenogramIOException
+}

@@ -1,0 +1,95 @@
+using System;
+
+using Framework;
+using com.zallatix.doc;
+
+namespace com.zallatix.client
+{
+  public abstract class Menus
+  {
+    private Menus()
+    {
+    } // Menus
+
+    /// <summary>
+    /// Menu tables are indexed 1 to 46; index 0 is the root and ends parent walks.
+    /// </summary>
+    private static int[] parent = new int[46 + 1];
+    private static int[] key = new int[46 + 1];
+    private static bool[] isPropertyMenu = new bool[46 + 1];
+    private static bool[] toggle = new bool[46 + 1];
+    private static bool[] isPreset = new bool[46 + 1];
+
+    public static void init(Framework.Record[] data)
+    {
+      for (int i = 0; i < data.Length; i++) {
+        Framework.Record r = data[i];
+        if (r.group == 18) {
+          parent[r.index] = r.parent;
+          key[r.index] = r.key;
+          toggle[r.index] = r.toggle != 0;
+          // A menu with a property key marks itself and all ancestors as property menus; the walk
+          // stops at an already marked ancestor.
+          if (r.key > 0) {
+            int index = r.index;
+            while (index != 0 && !isPropertyMenu[index]) {
+              isPropertyMenu[index] = true;
+              index = parent[index];
+            }
+          }
+        } // if
+      }
+    } // init
+
+    public static void preset(Properties p)
+    {
+      // A menu is enabled when any descendant's property has a value other than -1.
+      bool[] isEnabled = new bool[46 + 1];
+      for (int i = 1; i <= 46; i++) {
+        int k = key[i];
+        if (k > 0 && p.getValue(k) != -1) {
+          int index = i;
+          while (index != 0 && !isEnabled[index]) {
+            isEnabled[index] = true;
+            index = parent[index];
+          }
+        }
+      } // for
+      for (int i = 1; i <= 46; i++)
+        if (isPropertyMenu[i]) {
+          int ii = parent[i];
+          // Only menus whose parent is enabled or top level are updated, so children of a disabled
+          // menu keep their previous state.
+          if (ii == 0 || isEnabled[ii]) {
+            App.app.setMenuEnabled(i, isEnabled[i]);
+          }
+          int k = key[i];
+          if (k > 0) {
+            int c = p.getValue(k);
+            if (c >= 0) {
+              App.app.setMenuChecked(i, c);
+            }
+            else {
+              App.app.setMenuChecked(i, -1);
+            }
+            // Remembers whether the value was positive so a toggle click can flip it.
+            isPreset[i] = c > 0;
+          }
+        }
+    } // preset
+
+    public static Boolean onMenuClick(int i, int j)
+    {
+      int k = key[i];
+      if (k <= 0) return false;
+      int value;
+      // Toggles set the opposite of the current state; other items set the chosen value j.
+      if (toggle[i])
+        value = isPreset[i] ? 0 : 1;
+      else
+        value = j;
+      Operations.setProperty(k, value);
+      return true;
+    } // onMenuClick
+  } // Menus
+}

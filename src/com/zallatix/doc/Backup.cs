@@ -1,0 +1,346 @@
+using System;
+
+using com.zallatix.blob;
+using GenogramMaker;
+using com.zallatix.client;
+using com.zallatix.util;
+
+namespace com.zallatix.doc
+{
+    /// <summary>
+    /// Snapshot of one element: its handle, its serialised body, its element kind and its selection
+    /// state.
+    /// </summary>
+    class Record
+    {
+        public int handle;
+        public Blob details;
+        public int elementIndex;
+        public bool isSelected;
+
+        public Record(Element e)
+        {
+            handle = e.getHandle();
+            Blob b = new Blob();
+            e.write(b.getOutputStream());
+            details = b;
+            elementIndex = e.getElementIndex();
+            isSelected = e.isSelected();
+        }
+
+        public Record(BlobInputStream z)
+        {
+            this.handle = z.readInt();
+            this.details = new Blob(z);
+            this.elementIndex = z.readInt();
+            this.isSelected = z.readBoolean();
+        }
+
+        public void write(BlobOutputStream z)
+        {
+            z.writeInt(handle);
+            // Field order here must match the reading constructor above.
+            details.write(z);
+            z.writeInt(elementIndex);
+            z.writeBoolean(isSelected);
+        }
+    };
+
+    /// <summary>
+    /// A whole diagram state, the options and every element, plus where the user was editing; one
+    /// undo step.
+    /// </summary>
+    public class Backup : Blobable
+    {
+
+        private const int CONFIG_ID = 1;
+        private const int BACKUP_ID = 2;
+
+        private Blob config;
+        private Record[] a = new Record[0];
+        private int focusIndex = -1;
+        private int editPos;
+
+        public Backup()
+        {
+            config = ChangeManager.getCurrentConfig();
+            // Records are placed by handle and then packed, so array a is always in ascending
+            // handle order; eq and restore rely on that order.
+            Record[] v = new Record[Element.getMaxHandle() + 1];
+            GEnumeration g = Element.elements();
+            while (g.hasMoreElements())
+            {
+                Record rec = new Record((Element) g.nextElement());
+                v[rec.handle] = rec;
+            }
+            a = new Record[Element.elementCount()];
+            int k = 0;
+            for (int i = 0; i < v.Length; i++)
+            {
+                if (v[i] != null)
+                {
+                    a[k++] = v[i];
+                }
+            }
+            // Without an open record view there is no edit position to restore.
+            RecordView rv = App.app.getRecordView();
+            if (rv == null)
+            {
+                focusIndex = -1;
+                return;
+            }
+            focusIndex = rv.getFocusIndex();
+            editPos = rv.getEditPos();
+        }
+
+        public Backup(Blob b)
+        {
+            read(b.getInputStream());
+            // A stream without a config section still yields a non-null config for eq and restore.
+            if (config == null)
+            {
+                config = new Blob();
+            }
+        }
+
+        /// <summary>
+        /// Compares only the config and the records' handles, selection and bodies; element kind
+        /// and edit position are ignored.
+        /// </summary>
+        public bool eq(Object obj)
+        {
+            if (!(obj is Backup)) return false;
+            if (!config.eq(((Backup) obj).config)) return false;
+            Record[] a2 = ((Backup) obj).a;
+            if (a.Length != a2.Length) return false;
+            for (int i = 0; i < a.Length; i++)
+            {
+                Record backup1 = a[i];
+                Record backup2 = a2[i];
+                if (backup1.handle != backup2.handle) return false;
+                if (backup1.isSelected != backup2.isSelected) return false;
+                if (!backup1.details.eq(backup2.details)) return false;
+            }
+            return true;
+        }
+
+        public Blob getConfig()
+        {
+            return config;
+        }
+
+        public void read(BlobInputStream z)
+        {
+            while (true)
+            {
+                // Sections are tagged by id and may come in any order until the stop marker; an
+                // unknown id aborts the stream.
+                switch (z.readInt())
+                {
+                    case CONFIG_ID:
+                        {
+                            config = new Blob(z);
+                            break;
+                        }
+                    case BACKUP_ID:
+                        {
+                            // First, read the data into my array.
+                            int l = z.readInt();
+                            a = new Record[l];
+                            for (int i = 0; i < l; i++)
+                            {
+                                a[i] = new Record(z);
+                            }
+                            // Next, transfer the data into a handle-indexed array.
+                            int maxHandle = 0;
+                            for (int i = 0; i < l; i++)
+                            {
+                                maxHandle = GMath.max(maxHandle, a[i].handle);
+                            }
+                            Record[] v = new Record[maxHandle + 1];
+                            for (int i = 0; i < l; i++)
+                            {
+                                Record br = a[i];
+                                v[br.handle] = br;
+                            }
+                            // At this point, I have two arrays for indexing the Records.
+                            // First I stored the records as I received them in array a.
+                            // Then I stored the records by their handle in array v.
+                            // So what I need to just get the originals back in array a,
+                            // skipping the nulls which may have occurred in array v.
+                            int j = 0;
+                            for (int i = 0; i < v.Length; i++)
+                            {
+                                if (v[i] != null)
+                                {
+                                    a[j++] = v[i];
+                                }
+                            }
+                            break;
+                        }
+                    case (int) Blobable.BlobMarkers.STOP_MARKER:
+                        {
+                            return;
+                        }
+                    default:
+                        {
+                            z.abort();
+                            break;
+                        }
+                }
+            }
+        }
+
+        public void write(BlobOutputStream z)
+        {
+            z.writeInt(CONFIG_ID);
+            config.write(z);
+            z.writeInt(BACKUP_ID);
+            z.writeInt(a.Length);
+            for (int i = 0; i < a.Length; i++)
+            {
+                a[i].write(z);
+            }
+            z.writeStop();
+        }
+
+        public void restore()
+        {
+            ChangeManager.restoreConfig(config);
+
+            // Create an array, v3, to index the elements by their handles.
+            // Preload it with the current elements. Then I'll be able to use it
+            // at the end, to see which objects need to be replaced by the restored
+            // versions, and which don't.
+            int size = Element.getMaxHandle();
+            // The last record has the largest handle because a is sorted.
+            if (a.Length > 0)
+            {
+                size = GMath.max(size, a[a.Length - 1].handle);
+            }
+            size = size + 1;
+            Record[] v1 = new Record[size];
+            int k;
+            for (k = 0; k < a.Length; k++)
+            {
+                v1[a[k].handle] = a[k];
+            }
+            Element[] v3 = new Element[size];
+            GEnumeration g = Element.elements();
+            while (g.hasMoreElements())
+            {
+                Element el = (Element) g.nextElement();
+                v3[el.getHandle()] = el;
+            }
+            // Now, I go over all the handles and create all the missing elements,
+            // or delete redundant elements.
+            for (int i = 1; i < size; i++)
+            {
+                Record br = v1[i];
+                Element el = v3[i];
+                if (br == null)
+                {
+                    // All extra handles should be deleted.
+                    if (el != null)
+                    {
+                        el.simpleDispose();
+                    }
+                } 
+                else
+                {
+                    // Make sure we have an element with the given handle.
+                    if (el == null)
+                    {
+                        switch (br.elementIndex)
+                        {
+                            case (int) Element.ElementIndex.FIGURE:
+                                {
+                                    el = new Figure(br.handle);
+                                    break;
+                                }
+                            case (int) Element.ElementIndex.LABEL:
+                                {
+                                    el = new Label(br.handle);
+                                    break;
+                                }
+                            case (int) Element.ElementIndex.RELATIONSHIP:
+                                {
+                                    el = new Relationship(br.handle);
+                                    break;
+                                }
+                            case (int) Element.ElementIndex.FIGURE_TAG:
+                                {
+                                    el = new FigureTag(br.handle);
+                                    break;
+                                }
+                            case (int) Element.ElementIndex.PARENT_BAR:
+                                {
+                                    el = new ParentBar(br.handle);
+                                    break;
+                                }
+                            case (int) Element.ElementIndex.FAMILY_BAR:
+                                {
+                                    el = new FamilyBar(br.handle);
+                                    break;
+                                }
+                            case (int) Element.ElementIndex.CHILD_BAR:
+                                {
+                                    el = new ChildBar(br.handle);
+                                    break;
+                                }
+                            case (int) Element.ElementIndex.FAMILY_TAG:
+                                {
+                                    el = new FamilyTag(br.handle);
+                                    break;
+                                }
+                            case (int) Element.ElementIndex.HOUSEHOLD:
+                                {
+                                    el = new Household(br.handle);
+                                    break;
+                                }
+                        }
+                        v3[i] = el;
+                    }
+                    // Make sure its state matches.
+                    if (br.isSelected != el.isSelected())
+                    {
+                        el.modifySelection();
+                        el.setSelected(br.isSelected);
+                    }
+                }
+            }
+
+            for (int i = 1; i < size; i++)
+            {
+                Record br = v1[i];
+                Element el = v3[i];
+                if (br == null)
+                {
+                    continue;
+                }
+                Blob b = null;
+                // A household is always compared against a null blob, so its body is always
+                // restored.
+                if (!(el is Household))
+                {
+                    b = new Blob(el);
+                }
+                // Only elements whose stored body differs from their current body are rewritten.
+                if (!br.details.eq(b))
+                {
+                    el.modifyBody();
+                    el.restore(br.details, v3);
+                }
+            }
+        }
+
+        public void restoreEditState()
+        {
+            if (focusIndex < 0) return;
+            RecordView rv = App.app.getRecordView();
+            if (rv == null) return;
+            rv.focus(focusIndex);
+            rv.setEditPos(editPos);
+        }
+    }
+}

@@ -1,0 +1,260 @@
+using com.zallatix.blob;
+using com.zallatix.client;
+using com.zallatix.util;
+
+namespace com.zallatix.doc {
+
+/// <summary>
+/// Horizontal bar joining two partners' parent bars at height y; line style comes from property 4.
+/// </summary>
+public class FamilyBar : Element {
+  //==================================================================
+
+  private class ElementXSorter : Sorter {
+    /// <summary>
+    /// Orders elements by horizontal centre (doubled to avoid division), then by handle so equal
+    /// centres still sort in a fixed order.
+    /// </summary>
+    public ElementXSorter (Element [] a) : base (a) {}
+    public override int compare (object x, object y) {
+      Element fx = (Element) x;
+      Element fy = (Element) y;
+      int rx = fx.getInnerRange ().p1.x + fx.getInnerRange ().p2.x;
+      int ry = fy.getInnerRange ().p1.x + fy.getInnerRange ().p2.x;
+       int c = rx - ry;
+      if (c != 0) {
+        return c;
+      }
+      return fx.getHandle () - fy.getHandle ();
+    }
+  }
+
+  private const int AFFAIR_WIDTH = 10;
+  private const int AFFAIR_GAP = 3;
+  private const int AFFAIR_HEIGHT = 7;
+
+  private static int [] DEFAULT_PROPERTIES = {
+    1, 1,
+    2, 0,
+    6, 1,
+    4, 0
+  };
+
+  //------------------------------------------------------------------
+
+  private static GVector modified = new GVector ();
+
+  //------------------------------------------------------------------
+
+  private int y;
+  private ParentBar pb1;
+  private ParentBar pb2;
+
+  //------------------------------------------------------------------
+
+  public FamilyBar (ParentBar pb1, ParentBar pb2, int y) {
+    properties.init (DEFAULT_PROPERTIES);
+    link (pb1);
+    pb1.link (this);
+    link (pb2);
+    pb2.link (this);
+    this.y = y;
+  }
+  public FamilyBar (int handle) : base (handle) {
+    properties.init (DEFAULT_PROPERTIES);
+  }
+
+  //------------------------------------------------------------------
+
+  private int getHeight () {
+    // Logical property 2 doubles the stroke thickness.
+    int h = properties.getLogicalValue (2)? 2: 1;
+    switch (properties.getValue (4)) {
+      case 2 :
+        return 3 * h;
+    }
+    return h;
+  }
+
+  public int getTopY () {
+    return y;
+  }
+  public int getBottomY () {
+    // Bottom edge uses only the stroke thickness, not the extra height of style 2.
+    return y + (properties.getLogicalValue (2)? 2: 1);
+  }
+
+  //------------------------------------------------------------------
+
+  public override int getElementIndex () {
+    return 6;
+  }
+  public override int getPaintIndex () {
+    return 4;
+  }
+  public override int getBarIndex () {
+    return 5;
+  }
+  public override int getTableIndex () {
+    return 3;
+  }
+
+  //------------------------------------------------------------------
+
+  public Figure getLeftParent () {
+    return pb1.getParent ();
+  }
+  public Figure getRightParent () {
+    return pb2.getParent ();
+  }
+
+  //------------------------------------------------------------------
+
+  public override void paint (Graphics g) {
+    int h = properties.getLogicalValue (2)? 2: 1;
+    Point p1 = new Point (pb1.getRightX (), y);
+    // Right end is pulled left by the stroke width so the line stops before the right parent bar.
+    Point p2 = new Point (pb2.getLeftX () - h, y);
+    switch (properties.getValue (4)) {
+      case 0 :
+        g.drawLine (properties, p1, p2);
+        break;
+      case 1 :
+        g.drawDottedLine (properties, p1, p2);
+        break;
+      case 2 :
+        g.drawLine (properties, p1, p2);
+        // Style 2 adds a dotted line 2h above, inset 2h at both ends; e.g. h=2 gives a 4 pixel
+        // offset and inset.
+        int dh = h + h;
+        p1.y -= dh;
+        p2.y -= dh;
+        p1.x += dh;
+        p2.x -= dh;
+        g.drawDottedLine (properties, p1, p2);
+        break;
+      case 3 :
+        g.drawDottedLine (properties, p1, p2);
+        // Style 3 draws a filled triangle centred on the dotted bar, AFFAIR_GAP above it.
+        int xc = (p1.x + p2.x) / 2;
+        Point [] ps = { new Point (xc - AFFAIR_WIDTH / 2, y - AFFAIR_GAP), new Point (xc, y - AFFAIR_GAP - AFFAIR_HEIGHT),
+            new Point (xc + AFFAIR_WIDTH / 2, y - AFFAIR_GAP)};
+        g.fillPolygon (properties, ps);
+        break;
+    }
+  }
+  /// <summary>
+  /// Only the vertical offset applies; horizontal extent follows the parent bars.
+  /// </summary>
+  public override void shift (int dx, int dy) {
+    // Moves this bar together with all same-height bars reachable through shared parent bars, so
+    // joined partnerships stay level.
+    GVector partners = getExtensions (this, true);
+    GEnumeration e = partners.elements ();
+    while (e.hasMoreElements ()) {
+      FamilyBar fb = (FamilyBar) e.nextElement ();
+      fb.modifyBody ();
+      fb.y += dy;
+    }
+  }
+  public override bool modifyBody () {
+    bool xFlag = base.modifyBody ();
+    if (xFlag) {
+      // Collected in a static list of changed bars shared by all instances.
+      modified.addElement (this);
+    }
+    return xFlag;
+  }
+  /// <summary>
+  /// Breadth-first walk from root over parent bars whose property 3 is 0, collecting family bars at
+  /// root's y. With selectedOnly, selected bars are skipped since they already shift themselves.
+  /// </summary>
+  private static GVector getExtensions (FamilyBar root, bool selectedOnly) {
+    GVector stack = new GVector ();
+    GVector list = new GVector ();
+    stack.addElement (root);
+    while (!stack.isEmpty ()) {
+      FamilyBar current = (FamilyBar) stack.firstElement ();
+      GEnumeration e = current.leaders.elements ();
+      while (e.hasMoreElements ()) {
+        ParentBar leader = (ParentBar) e.nextElement ();
+        if (leader.properties.getValue (3) == 0) {
+          GEnumeration f = leader.leaders.elements ();
+          while (f.hasMoreElements ()) {
+            object o = f.nextElement ();
+            if (o is FamilyBar) {
+              FamilyBar fb = (FamilyBar) o;
+              if (selectedOnly && fb.isSelected ()) {
+                continue;
+              }
+              // The contains checks stop cycles through shared parents from looping.
+              if (fb.y == root.y && !stack.contains (fb) && !list.contains (fb)) {
+                stack.addElement (fb);
+              }
+            }
+          }
+        }
+      }
+      stack.removeElement (current);
+      list.addElement (current);
+    }
+    return list;
+  }
+  public override void unlink (Element leader) {
+    base.unlink (leader);
+    // A family bar cannot outlive either parent bar, so losing one disposes it.
+    if (leader is ParentBar) {
+      dispose ();
+    }
+  }
+
+  //------------------------------------------------------------------
+
+  public Rectangle getRange () {
+    // An unlinked bar has no range; otherwise exactly two parent-bar leaders are assumed.
+    if (leaders.size () == 0) {
+      return null;
+    }
+    pb1 = (ParentBar) leaders.elementAt (0);
+    pb2 = (ParentBar) leaders.elementAt (1);
+    // Orders pb1 left of pb2, which paint and the child-bar placement rely on.
+    if (pb1.getLeftX () > pb2.getLeftX ()) {
+      ParentBar pbz = pb1;
+      pb1 = pb2;
+      pb2 = pbz;
+    }
+    int h = properties.getLogicalValue (2)? 2: 1;
+    int hy = 0;
+    switch (properties.getValue (4)) {
+      case 2 :
+        hy = 2 * h;
+        break;
+      case 3 :
+        // Style 3 reserves AFFAIR_WIDTH above the line for the triangle.
+        hy = AFFAIR_WIDTH;
+        break;
+    }
+    return new Rectangle (new Point (pb1.getRightX (), y - hy), new Point (pb2.getLeftX (), y + h));
+  }
+  public override void update () {
+    setRange (getRange ());
+  }
+
+  //------------------------------------------------------------------
+
+  public override void write (BlobOutputStream z) {
+    base.write (z);
+    // y is written after the base data and must be read back in the same order.
+    z.writeInt (y);
+    z.writeStop ();
+  }
+  public override void read (BlobInputStream z) {
+    base.read (z);
+    y = z.readInt ();
+    z.readStop ();
+  }
+  public override GInteger getY () {
+    return new GInteger (y);
+  }
+}
+}

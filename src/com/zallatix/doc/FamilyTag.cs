@@ -1,0 +1,163 @@
+using com.zallatix.blob;
+using com.zallatix.client;
+using com.zallatix.util;
+
+namespace com.zallatix.doc {
+
+/// <summary>
+/// Mark placed on a family bar; its position is stored as ratio r along the bar so it follows when
+/// the bar stretches.
+/// </summary>
+public class FamilyTag : Element {
+  //==================================================================
+
+  private static int [] DEFAULT_PROPERTIES = {
+    31, 1
+  };
+
+  //------------------------------------------------------------------
+
+  private float r;
+  private int x;
+  private int y;
+  private bool dragMode;
+
+  public void setDragMode (bool b) {
+    dragMode = b;
+  }
+
+  private void rToX () {
+    Rectangle r = ((FamilyBar) getAnchor ()).getRange ();
+    // Interpolates along the bar and keeps 8 pixels from each end; e.g. bar 100 to 200 with r 0.5
+    // gives 150.
+    x = GMath.round (this.r * r.p2.x + (1.0f - this.r) * r.p1.x);
+    x = GMath.max (x, r.p1.x + 8);
+    x = GMath.min (x, r.p2.x - 8);
+  }
+  private void xToR () {
+    Rectangle r = ((FamilyBar) getAnchor ()).getRange ();
+    // Range is clamped to 0..1; a zero-length bar would divide by zero.
+    this.r = 1.0f * (x - r.p1.x) / (r.p2.x - r.p1.x);
+    if (this.r < 0.0f) {
+      this.r = 0.0f;
+    }
+    if (this.r > 1.0f) {
+      this.r = 1.0f;
+    }
+  }
+
+  //------------------------------------------------------------------
+
+  public FamilyTag (Point p, FamilyBar anchor) {
+    properties.init (DEFAULT_PROPERTIES);
+    link (anchor);
+    x = p.x;
+    // The round trip converts the click point to a ratio, then back to a clamped x.
+    xToR ();
+    rToX ();
+  }
+  public FamilyTag (int handle) : base (handle) {
+    properties.init (DEFAULT_PROPERTIES);
+  }
+  public override int getElementIndex () {
+    return 8;
+  }
+  public override int getBarIndex () {
+    return 6;
+  }
+  public override void unlink (Element leader) {
+    base.unlink (leader);
+    // A tag has one anchor, so losing it removes the tag.
+    dispose ();
+  }
+  public void relink (Element leader) {
+    // Drops the old anchor without the overriding unlink, which would dispose the tag.
+    base.unlink (getAnchor ());
+    link (leader);
+    xToR ();
+  }
+  public override int getPaintIndex () {
+    return 4;
+  }
+  public override bool setProperty (int key, int value) {
+    // Property values below 1 are raised to 1, so a tag always shows a mark.
+    if (value < 1) {
+      value = 1;
+    }
+    return base.setProperty (key, value);
+  }
+  public override void shift (int dx, int dy) {
+    // While dragged, the tag moves freely and r follows the pointer.
+    if (dragMode) {
+      x += dx;
+      y += dy;
+      xToR ();
+      modifyBody ();
+      return;
+    }
+    // Skipped when the anchor is selected too, since the tag follows the bar through r.
+    if (getAnchor ().isSelected ()) {
+      return;
+    }
+    rToX ();
+    x += dx;
+    xToR ();
+    modifyBody ();
+  }
+  public override void update () {
+    if (!dragMode) {
+      FamilyBar anchor = (FamilyBar) getAnchor ();
+      if (anchor == null) {
+        return;
+      }
+      rToX ();
+      // Centres the tag vertically on the bar's stroke.
+      y = (anchor.getTopY () + anchor.getBottomY ()) / 2;
+    }
+    setRange (new Rectangle (new Point (x, y), 16, 16));
+  }
+
+  public override void paint (Graphics g) {
+    Properties p = g.getPen (1);
+    int pointer = properties.getValue (31);
+    switch (pointer) {
+      case 1 :
+      case 3 :
+        g.drawLine (p, new Point (getInnerRange ().p1.x + 2,
+            getInnerRange ().p2.y - 3), new Point (getInnerRange ().p2.x - 3,
+            getInnerRange ().p1.y + 2));
+        break;
+      case 2 :
+      case 4 :
+        g.drawLine (p, new Point (getInnerRange ().p1.x, getInnerRange ().p2.y - 3),
+            new Point (getInnerRange ().p2.x - 5, getInnerRange ().p1.y + 2));
+        g.drawLine (p, new Point (getInnerRange ().p1.x + 4, getInnerRange ().p2.y - 3),
+            new Point (getInnerRange ().p2.x - 1, getInnerRange ().p1.y + 2));
+        break;
+    }
+    switch (properties.getValue (31)) {
+      case 3 :
+      case 4 :
+        g.drawLine (p, new Point (getInnerRange ().p1.x + 2,
+            getInnerRange ().p1.y + 2), new Point (getInnerRange ().p2.x - 3,
+            getInnerRange ().p2.y - 3));
+        break;
+    }
+  }
+
+  public override void write (BlobOutputStream z) {
+    base.write (z);
+    // Only r is saved; x and y are rebuilt from the anchor in update.
+    z.writeFloat (r);
+    z.writeStop ();
+  }
+  public override void read (BlobInputStream z) {
+    base.read (z);
+    r = z.readFloat ();
+    z.readStop ();
+  }
+  public override GInteger getX () {
+    return new GInteger (x);
+  }
+}
+}

@@ -1,0 +1,142 @@
+using com.zallatix.client;
+using com.zallatix.util;
+
+namespace com.zallatix.doc
+{
+	/// <summary>
+	/// The class Household represents a polygonal closed curve that encloses a bunch of figures in that environment.
+	/// </summary>
+	public class Household : Element
+	{
+		public Household ()
+		{
+			properties.init (DEFAULT_PROPERTIES);
+		}
+
+		public Household (int handle) : base (handle)
+		{
+			properties.init (DEFAULT_PROPERTIES);
+		}
+
+		private HouseholdShape h;
+
+		/// <summary>Gets the shape of this object currently.</summary>
+		public HouseholdShape getShape ()
+		{
+			return h;
+		}
+
+		/// <summary>Gets this element index.</summary>
+		public override int getElementIndex ()
+		{
+			return 9;
+		}
+
+		/// <summary>Gets the table index.</summary>
+		public override int getTableIndex ()
+		{
+			return 4;
+		}
+
+		/// <summary>Gets the paint index: household lines should be painted as surface.</summary>
+		public override int getPaintIndex ()
+		{
+			return 4;
+		}
+
+		/// <summary>Gets the bar index.</summary>
+		public override int getBarIndex ()
+		{
+			return 8;
+		}
+		
+		/// <summary>It is not dragable because it moves with its members.</summary>
+		public override bool isDragable ()
+		{
+			return false;
+		}
+		
+		/// <summary>Removes this object's leader; to unlink everybody, use dispose() instead.</summary>
+		public override void unlink (Element leader)
+		{
+			base.unlink (leader);
+			
+			// A household with no members left is removed rather than kept as an empty outline.
+			if (leaders.isEmpty ()) dispose ();	
+		}
+
+		/// <summary>Updates the shape and range.</summary>
+		public override void update ()
+		{
+			// Checked before building the shape because HouseholdShape needs at least one member
+			// to compute a range.
+			if (leaders.isEmpty ())
+			{
+				dispose ();
+				return;
+			}
+
+			// recompute the shape
+			h = new HouseholdShape (leaders);
+			setRange (h.getRange ());
+
+			// When property 2 is set the range grows by one pixel right and down, so the last row
+			// and column of the outline stay inside the repaint area.
+			if (properties.getLogicalValue (2))
+			{
+				getInnerRange().p2.x ++;
+				getInnerRange().p2.y ++;
+			}
+		}
+
+		private static int[] DEFAULT_PROPERTIES = {1, 1, 2, 0, 6, 1, 51, 0};
+
+		/// <summary>Paints the household shape.</summary>
+		public override void paint (Graphics g)
+		{
+			GEnumeration e = h.getSegments ();
+			while (e.hasMoreElements ())
+			{
+				Diagonal d = (Diagonal) e.nextElement ();
+				// Property 51 chooses a solid outline; otherwise the outline is dotted.
+				if (properties.getLogicalValue (51))
+					g.drawLine (properties, d.p1, d.p2);
+				else
+					g.drawDottedLine (properties, d.p1, d.p2);
+			}
+		}
+
+		/// <summary>Paints the household shape's spots on corners.</summary>
+		public override void paintHighlight (Graphics g)
+		{
+			GEnumeration e = h.getSegments ();
+			while (e.hasMoreElements ())
+			{
+				Diagonal d = (Diagonal) e.nextElement ();
+				d.paintHighlight (g);
+			}
+			Properties p = g.getPen (6);
+			GEnumeration f = h.getVertices ();
+			while (f.hasMoreElements ())
+			{
+				Point k = (Point) f.nextElement ();
+				g.fillCircle (p, new Rectangle (k.x - 4, k.y - 4, 8, 8));
+			}
+		}
+
+		/// <summary>A household is hit when the rectangle overlaps any segment of its shape.</summary>
+		public override bool overlaps (Rectangle r)
+		{
+			GEnumeration e = h.getSegments ();
+			while (e.hasMoreElements ())
+			{
+				Diagonal d = (Diagonal) e.nextElement ();
+				if (d.overlaps (r)) return true;
+			}
+			return false;
+		}
+
+		/// <summary>Does not shift.</summary>
+		public override void shift (int dx, int dy) {}
+	}
+}
