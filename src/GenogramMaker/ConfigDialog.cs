@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using com.zallatix.blob;
 using com.zallatix.util;
 using com.zallatix.client;
-using com.zallatix.client.Framework;
+using static com.zallatix.client.Framework;
     
 namespace GenogramMaker {
     public class ConfigDialog : Form, ClipboardListener {

@@ -3,7 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using com.zallatix.blob;
 using com.zallatix.client;
-using com.zallatix.client.Framework;
+using static com.zallatix.client.Framework;
+using Point = System.Drawing.Point;
 
 namespace GenogramMaker {
 

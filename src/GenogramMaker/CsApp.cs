@@ -191,6 +191,7 @@ public class CsApp : App, ClipboardListener {
 		default : buttons = MessageBoxButtons.OK; break;
 		case 1: buttons = MessageBoxButtons.OKCancel; break;
 		case 2: buttons = MessageBoxButtons.YesNoCancel; break;
+		case 3: buttons = MessageBoxButtons.YesNo; break;
 		}
 		switch ( MessageBox.Show( message, "Genogram-Maker", buttons ) ) {
 		case System.Windows.Forms.DialogResult.Cancel: return 2;

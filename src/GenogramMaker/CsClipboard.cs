@@ -8,6 +8,8 @@ public class CsClipboard : SystemClipboard {
 
 	public override object _get () {
 		IDataObject ido = Clipboard.GetDataObject();
+		// Mono gives no data object while the clipboard is empty.
+		if ( ido == null ) return null;
 		// Text wins over a bitmap when both are present; null if neither.
 		if ( ido.GetDataPresent( DataFormats.Text ) ) {
 			return ido.GetData( DataFormats.Text );
@@ -20,6 +22,7 @@ public class CsClipboard : SystemClipboard {
 
 	public override object _getString () {
 		IDataObject ido = Clipboard.GetDataObject();
+		if ( ido == null ) return null;
 		if ( ido.GetDataPresent( DataFormats.Text ) ) {
 			return ido.GetData( DataFormats.Text );
 		}

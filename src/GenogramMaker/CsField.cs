@@ -55,10 +55,9 @@ public class CsField {
 
 	public void reposition ( int x, int y, int w ) {
 		label.Location = new System.Drawing.Point( x, y );
-		label.Size = new System.Drawing.Size( w, 13 );
-		// Edit sits under the 13-pixel label with a 2-pixel gap, so each field takes 33 pixels of
-		// height.
-		edit.Location = new System.Drawing.Point( x, y + 13 + 2 );
+		label.Size = new System.Drawing.Size( w, label.Font.Height );
+		// Edit sits under the label, as high as its font, with a 2-pixel gap.
+		edit.Location = new System.Drawing.Point( x, y + label.Font.Height + 2 );
 		edit.Size = new System.Drawing.Size( w, 18 );
 	}
 

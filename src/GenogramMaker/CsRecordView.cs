@@ -45,6 +45,7 @@ namespace GenogramMaker
                      t.TextChanged += new EventHandler(onTextChange);
                      t.GotFocus += new EventHandler(onGotFocus);
                      t.LostFocus += new EventHandler(onLostFocus);
+                     t.MouseDoubleClick += new MouseEventHandler(onDoubleClick);
                     // Only table views turn Enter into a marker character; the label view gets no
                     // KeyPress handler.
                     if (tableIndex > 0)

@@ -22,6 +22,7 @@ namespace GenogramMaker
         /// panel, which outlives this view.
         /// </summary>
         private MouseEventHandler m1, m2, m3;
+        private bool dragged;
 
         public CsSchemaView(ConfigDialog c, Table t, Panel p)
         {
@@ -130,17 +131,21 @@ namespace GenogramMaker
 
         private void panel_MouseDown(Object source, MouseEventArgs e)
         {
+            dragged = false;
             onMouseEvent(PTC_EVENT_DOWN, e.X, e.Y);
         }
         private void panel_MouseMove(Object source, MouseEventArgs e)
         {
             // Moving with the left button held counts as a drag; any other motion is only a hover.
             int i = (e.Button == MouseButtons.Left) ? PTC_EVENT_DRAG : PTC_EVENT_OVER;
+            dragged |= i == PTC_EVENT_DRAG;
             onMouseEvent(i, e.X, e.Y);
         }
         private void panel_MouseUp(Object source, MouseEventArgs e)
         {
-            onMouseEvent(PTC_EVENT_UP, e.X, e.Y);
+            // The mouse-up is a click when no drag came after the press, and a drag release when
+            // one did.
+            onMouseEvent(dragged ? InputProcessor.MOUSE_DRAG_RELEASE : InputProcessor.MOUSE_CLICK, e.X, e.Y);
         }
     }
 }

@@ -5,7 +5,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using com.zallatix.client;
-using com.zallatix.client.Framework;
+using static com.zallatix.client.Framework;
+using Point = System.Drawing.Point;
 
 namespace GenogramMaker
 {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using com.zallatix.client;
+using Point = System.Drawing.Point;
 
 namespace GenogramMaker
 {

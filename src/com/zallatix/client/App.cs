@@ -42,6 +42,10 @@ public abstract class App : ClipboardListener {
     * buttons having the words "Yes", "No" or "Cancel". */
 	public const int STYLE_YES_NO_CANCEL = 2;
 
+   /** When showing a response-dialog, select from two
+    * buttons having the words "Yes" or "No". */
+	public const int STYLE_YES_NO = 3;
+
    /** A response-dialog was dismissed by a default response. */
    public const int RESPONSE_OK = 0;
 
@@ -807,8 +811,9 @@ public void enableLink () {
   * @since 3.0.6.4 determine validity of the clipboard string.
  */
 public void onMenuClick (int i, int j) {
-	// If Menus handles the click itself, this method returns before the final updateGUI.
-	if (Menus.onMenuClick (i, j)) return; // reserve panel processed the event
+	// If Menus handles the click itself, only the final updateGUI follows, which draws the change
+	// and marks it for undo.
+	if (Menus.onMenuClick (i, j)) { updateGUI (); return; } // reserve panel processed the event
    try {
 		switch (i){
 
@@ -1001,8 +1006,8 @@ public void startLink () { Operations.startLink (); updateGUI (); }
   * @since 3.0.5.5a see mouseevent new Macintosh code.
   */
 public void onButtonClick (int buttonIndex) {
-	// If Buttons handles the click itself, no updateGUI follows.
-	if (Buttons.onButtonClick (buttonIndex)) return;
+	// If Buttons handles the click itself, only the final updateGUI follows.
+	if (Buttons.onButtonClick (buttonIndex)) { updateGUI (); return; }
    try {
 		switch (buttonIndex){
 			case Buttons.BUT_NEW2: onMenuClick (Menus.FILE_NEW, 0); break;
@@ -1074,12 +1079,8 @@ public void onKeyPress (int keystrokeIndex){
   */
 public void onMouseEvent (int mouseEventIndex, int x, int y)
 {
-   Rectangle r;
-   // A mouse-down uses a zero-size rectangle at the raw coordinates. Other events are turned into
-   // a document-space rectangle by ScrollManager.
-   if (mouseEventIndex == MouseListener.MOUSE_DOWN)
-      	r = new Rectangle (x, y, 0, 0);
-   else r = ScrollManager.viewportPointToDocumentRectangle (x, y);
+   // Every event is turned into a document-space rectangle by ScrollManager.
+   Rectangle r = ScrollManager.viewportPointToDocumentRectangle (x, y);
    Operations.onMouseEvent (mouseEventIndex, r);
    // The GUI is refreshed only on mouse-up, not during drags.
    if (mouseEventIndex == MouseListener.MOUSE_UP) updateGUI (); // bug fix 2.6.9e

@@ -1,5 +1,5 @@
 using com.zallatix.blob;
-using Framework;
+using static com.zallatix.client.Framework;
 namespace com.zallatix.client {
 	public class Config: Blobable {
 		public const int TABLE_DEFAULT = 2;

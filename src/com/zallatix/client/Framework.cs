@@ -342,6 +342,10 @@ public abstract class Framework {
 	public const int GROUP_TRANSGENDER = 32;
 	public const int GROUP_TWIN = 35;
 	public const int GROUP_VALUE = 3;
+	/// <summary>
+	/// The group of the records that give the label font sizes.
+	/// </summary>
+	public const int DEFAULT_LABEL_SIZE = GROUP_FONTSIZE;
 
 	/// <summary>
 	/// INIT_MAX equals INIT_BUTTON_SEPARATOR.
@@ -731,6 +735,9 @@ public abstract class Framework {
   /// for text and image.
   /// </summary>
   public class Record {
+	public const int INIT_SEPARATOR = INIT_MENU_SEPARATOR, INIT_SPACER = INIT_BUTTON_SEPARATOR;
+	public const int GROUP_MENU_ITEM = GROUP_MENU, GROUP_BUTTON_ITEM = GROUP_BUTTON;
+	public const int ACTION_PARENT = BAR_TASKS, TOOL_PARENT = BAR_TOOLS, EDIT_PARENT = BAR_EDIT;
 
 	public int winkey;
 	public Blob image;

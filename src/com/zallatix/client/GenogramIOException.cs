@@ -1,6 +1,6 @@
 using System;
 
-using Framework;
+using static com.zallatix.client.Framework;
 using com.zallatix.doc;
 using com.zallatix.util;
 

@@ -1,5 +1,5 @@
 using com.zallatix.util;
-using Framework;
+using static com.zallatix.client.Framework;
 
 namespace com.zallatix.client
 {
@@ -10,6 +10,7 @@ namespace com.zallatix.client
   public class Graphics
   {
     public const int HIGHLIGHT_GAP = 3;
+    public const int YELLOW = PEN_SELECTION, WHITE = PEN_CLEAR;
 
     private DeviceGraphics dg;
 

@@ -1,12 +1,24 @@
 using System;
 
-using Framework;
+using static com.zallatix.client.Framework;
 using com.zallatix.doc;
 
 namespace com.zallatix.client
 {
   public abstract class Menus
   {
+    public const int FILE_NEW = MENU_FILE_NEW, FILE_LOAD = MENU_FILE_OPEN, FILE_SAVE = MENU_FILE_SAVE;
+    public const int FILE_SAVE_AS = MENU_FILE_SAVE_AS, FILE_IMPORT = MENU_FILE_IMPORT, EDIT_EXPORT = MENU_FILE_EXPORT;
+    public const int FILE_SAMPLE = MENU_FILE_SAMPLE, FILE_CONFIG = MENU_FILE_CONFIGURE;
+    public const int FILE_PAGE_SETUP = MENU_FILE_PAGE_SETUP, FILE_PRINT = MENU_FILE_PRINT, FILE_EXIT = MENU_FILE_EXIT;
+    public const int EDIT_UNDO = MENU_EDIT_UNDO, EDIT_REDO = MENU_EDIT_REDO, EDIT_CUT = MENU_EDIT_CUT;
+    public const int EDIT_COPY = MENU_EDIT_COPY, EDIT_PASTE = MENU_EDIT_PASTE, EDIT_DELETE = MENU_EDIT_DELETE;
+    public const int EDIT_SELECT_ALL = MENU_EDIT_SELECT_ALL, EDIT_FORMAT = MENU_EDIT_FORMAT;
+    public const int EDIT_ALIGN_X = MENU_EDIT_ALIGN_COLUMN, EDIT_ALIGN_Y = MENU_EDIT_ALIGN_ROW;
+    public const int INSERT_SNAPSHOT = MENU_EDIT_SNAPSHOT, EDIT_CENTER = MENU_VIEW_CENTER, EDIT_LINK = MENU_TEXT_LINK;
+    public const int VIEW_ZOOM_IN = MENU_VIEW_ZOOM_IN, VIEW_NORMAL = MENU_VIEW_NO_ZOOM, VIEW_ZOOM_OUT = MENU_VIEW_ZOOM_OUT;
+    public const int HELP_HELP = MENU_HELP_TOPICS, HELP_TUTORIAL = MENU_HELP_TUTORIAL, HELP_ABOUT = MENU_HELP_ABOUT;
+
     private Menus()
     {
     } // Menus

@@ -1,5 +1,5 @@
 using GenogramMaker;
-using Framework;
+using static com.zallatix.client.Framework;
 using com.zallatix.blob;
 using com.zallatix.util;
 
@@ -21,6 +21,20 @@ namespace com.zallatix.client
     /// cannot be set.
     /// </summary>
     public const int NO_VALUE = (- 1);
+
+    public const int SIZE = KEY_FONTSIZE, CLEAR = KEY_BLEND, HIDE = KEY_HIDE, JUSTIFY = KEY_ALIGNMENT;
+    public const int ORIENTATION = KEY_ORIENTATION, ENABLED = KEY_LOCKED;
+    public const int TopLeft = ORIENTATION_NW, TopCenter = ORIENTATION_N, TopRight = ORIENTATION_NE;
+    public const int CenterLeft = ORIENTATION_W, CenterCenter = ORIENTATION_CENTER, CenterRight = ORIENTATION_E;
+    public const int BottomLeft = ORIENTATION_SW, BottomCenter = ORIENTATION_S, BottomRight = ORIENTATION_SE;
+    /// <summary>
+    /// Centred text has no alignment value set.
+    /// </summary>
+    public const int LEFT = ALIGNMENT_LEFT, RIGHT = ALIGNMENT_RIGHT, CENTER = 0;
+    public const int RELATIONSHIP_NONE = 0, RELATIONSHIP_MARRIAGE = RELATIONSHIP_SINGLE;
+    public const int RELATIONSHIP_DIVORCE = RELATIONSHIP_DOUBLE, RELATIONSHIP_SEPARATION = RELATIONSHIP_TRIPLE;
+    public const int RELATIONSHIP_CONFLICTED = RELATIONSHIP_ROUGH, RELATIONSHIP_ENGAGEMENT = RELATIONSHIP_DOTTED;
+    public const int RELATIONSHIP_ADOPTION = RELATIONSHIP_ADOPTED, RELATIONSHIP_SPIRITUAL = Framework.RELATIONSHIP_SPIRITUAL;
 
     /// <summary>Tool state is never preserved. </summary>
     public System.Object tool = null;

@@ -9,6 +9,7 @@ namespace com.zallatix.client
   /// </summary>
   public abstract class RecordView
   {
+    public const int FIGURE = Framework.TABLE_FIGURE;
 
     /// <summary> Return the table identifier of this RecordView.
     /// 

@@ -1,4 +1,4 @@
-using Framework;
+using static com.zallatix.client.Framework;
 using com.zallatix.util;
 
 namespace com.zallatix.client
@@ -18,6 +18,11 @@ namespace com.zallatix.client
     public const int POINT_LEFT = 2;
     public const int POINT_RIGHT = 3;
     public const int POINT_AVAILABLE = 4;
+    public const int PTC_MODE_MOVE = POINT_INTERIOR, PTC_MODE_WEST = POINT_LEFT, PTC_MODE_EAST = POINT_RIGHT, PTC_MODE_DRAW = POINT_AVAILABLE;
+    /// <summary>
+    /// A press, a drag, and a hover, which onMouseEvent does not handle.
+    /// </summary>
+    public const int PTC_EVENT_DOWN = InputProcessor.MOUSE_PRESS, PTC_EVENT_DRAG = InputProcessor.MOUSE_DRAG, PTC_EVENT_OVER = MOUSE_MOVE;
     /// <summary>
     /// Width in character cells of a newly inserted field.
     /// </summary>

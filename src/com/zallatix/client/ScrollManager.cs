@@ -351,9 +351,9 @@ namespace com.zallatix.client
         zoomIn = 1;
         zoomOut = 1 << - zoomState;
       }
-      // Unlike onDocumentResize, MARGIN is not added here.
-      zoomedDocRange = scaleForZoom(docRange);
-      zoomedSelectedRange = scaleForZoom(selectedRange);
+      // MARGIN is added as in onDocumentResize.
+      zoomedDocRange = Rectangle.margin(scaleForZoom(docRange), MARGIN);
+      zoomedSelectedRange = Rectangle.margin(scaleForZoom(selectedRange), MARGIN);
       shiftX = ucx / zoomOut * zoomIn - viewportWidth / 2;
       shiftY = ucy / zoomOut * zoomIn - viewportHeight / 2;
       updateScrollbars();

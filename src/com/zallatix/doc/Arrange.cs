@@ -1,3 +1,4 @@
+using System;
 using GenogramMaker;
 using com.zallatix.util;
 

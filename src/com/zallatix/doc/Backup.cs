@@ -8,45 +8,6 @@ using com.zallatix.util;
 namespace com.zallatix.doc
 {
     /// <summary>
-    /// Snapshot of one element: its handle, its serialised body, its element kind and its selection
-    /// state.
-    /// </summary>
-    class Record
-    {
-        public int handle;
-        public Blob details;
-        public int elementIndex;
-        public bool isSelected;
-
-        public Record(Element e)
-        {
-            handle = e.getHandle();
-            Blob b = new Blob();
-            e.write(b.getOutputStream());
-            details = b;
-            elementIndex = e.getElementIndex();
-            isSelected = e.isSelected();
-        }
-
-        public Record(BlobInputStream z)
-        {
-            this.handle = z.readInt();
-            this.details = new Blob(z);
-            this.elementIndex = z.readInt();
-            this.isSelected = z.readBoolean();
-        }
-
-        public void write(BlobOutputStream z)
-        {
-            z.writeInt(handle);
-            // Field order here must match the reading constructor above.
-            details.write(z);
-            z.writeInt(elementIndex);
-            z.writeBoolean(isSelected);
-        }
-    };
-
-    /// <summary>
     /// A whole diagram state, the options and every element, plus where the user was editing; one
     /// undo step.
     /// </summary>

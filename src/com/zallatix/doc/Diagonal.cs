@@ -42,6 +42,13 @@ namespace com.zallatix.doc
       // translate(5,0) gives (3,4).
       return new Point(p1.x + GMath.round(u * dx - v * dy), p1.y + GMath.round(u * dy + v * dx));
     }
+    /// <summary>
+    /// The point u along the line.
+    /// </summary>
+    public Point translate(float u)
+    {
+      return translate(u, 0);
+    }
     public Rectangle getRange()
     {
       Point[] p = new Point[4];

@@ -1,6 +1,7 @@
 using System;
 using com.zallatix.util;
 using com.zallatix.blob;
+using com.zallatix.client;
 
 namespace com.zallatix.doc
 {
@@ -36,6 +37,18 @@ namespace com.zallatix.doc
     public com.zallatix.client.Properties properties = new com.zallatix.client.Properties();
 
     public const int NEAR_MARGIN = 10;
+    /// <summary>
+    /// The margin for a hit under the pointer.
+    /// </summary>
+    public const int PART = NEAR_MARGIN, Ptr_FIGURE = NEAR_MARGIN;
+    public const int Ptr_RELATIONSHIP = Framework.ELEMENT_RELATIONSHIP, Ptr_FAMILY1 = Framework.ELEMENT_PARENTBAR;
+    public const int BAR_MID = Framework.BAR_RELATIONSHIP, BAR_FULL = Framework.BAR_PARENT, BAR_FORK = Framework.BAR_PARENT;
+    public const int PAINT_RELATIONSHIP = Framework.PAINT_RELATIONSHIPS, PAINT_BACKGROUND = Framework.PAINT_FAMILIES;
+    public enum ElementIndex {
+      FIGURE = Framework.ELEMENT_FIGURE, LABEL = Framework.ELEMENT_LABEL, RELATIONSHIP = Framework.ELEMENT_RELATIONSHIP,
+      FIGURE_TAG = Framework.ELEMENT_FIGURETAG, PARENT_BAR = Framework.ELEMENT_PARENTBAR, FAMILY_BAR = Framework.ELEMENT_FAMILYBAR,
+      CHILD_BAR = Framework.ELEMENT_CHILDBAR, FAMILY_TAG = Framework.ELEMENT_FAMILYTAG, HOUSEHOLD = Framework.ELEMENT_HOUSEHOLD
+    }
     public const int REMOTE_MARGIN = 30;     
 
   //constants

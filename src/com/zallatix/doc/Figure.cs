@@ -2,11 +2,10 @@ using System;
 using com.zallatix.client;
 using com.zallatix.blob;
 using com.zallatix.util;
-using com.zallatix.client.Framework;
+using static com.zallatix.client.Framework;
 
 namespace com.zallatix.doc {
 
-using Record = com.zallatix.client.Framework.Record;
 
 public class Figure: Element {
 
@@ -19,9 +18,9 @@ public class Figure: Element {
 	/// Only records in group 15 fill the size table, indexed by the record index; an index of 5 or
 	/// more throws.
 	/// </summary>
-	public static void init(Record[] records) {
+	public static void init(Framework.Record[] records) {
         for (int i = 0; i < records.Length; i++) {
-            Record r = records[i];
+            Framework.Record r = records[i];
             if (r.group == 15) {
                 size[r.index] = r.value;
             }

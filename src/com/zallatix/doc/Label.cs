@@ -429,7 +429,7 @@ public class Label : Element {
     public override void unlink(Element leader) {
 	this.clearFieldIndex();
 	base.unlink(leader);
-	if (leader.isDisposed()) {
+	if (leader != null && leader.isDisposed()) {
 	    this.dispose();
 	}
     }

@@ -3,7 +3,6 @@ using System;
 using Point=com.zallatix.client.Point;
 using Rectangle=com.zallatix.client.Rectangle;
 using Graphics=com.zallatix.client.Graphics;
-using Record=com.zallatix.client.Framework.Record;
 using Properties=com.zallatix.client.Properties;
 using App=com.zallatix.client.App;
 using RecordView=com.zallatix.client.RecordView;
@@ -13,12 +12,33 @@ using Buttons=com.zallatix.client.Buttons;
 using Blob=com.zallatix.blob.Blob;
 using GInteger=com.zallatix.util.GInteger;
 using GEnumeration=com.zallatix.util.GEnumeration;
+using Framework=com.zallatix.client.Framework;
 
 /// <summary>
 /// Static controller that turns UI events into element edits and keeps the selection, property bar
 /// and record view in step.
 /// </summary>
 public abstract class Operations {
+    /// <summary>
+    /// The tools are App's tool button codes, which setTool receives.
+    /// </summary>
+    class Tool {
+	public const int SELECTION = Framework.BUTTON_TOOL_SELECTION, FIGURE = Framework.BUTTON_TOOL_FIGURE;
+	public const int RELATIONSHIP = Framework.BUTTON_TOOL_RELATIONSHIP, HOUSEHOLD = Framework.BUTTON_TOOL_HOUSEHOLD;
+	public const int FAMILY_TAG = Framework.BUTTON_TOOL_FAMILYTAG, LABEL = Framework.BUTTON_TOOL_LABEL;
+    }
+    class Cursor {
+	public const int HAND = Framework.CURSOR_SELECT, DEFAULT = Framework.CURSOR_INSERT;
+    }
+    class Keystroke {
+	public const int LEFT = Framework.KEYBOARD_LEFT, RIGHT = Framework.KEYBOARD_RIGHT, UP = Framework.KEYBOARD_UP, DOWN = Framework.KEYBOARD_DOWN;
+    }
+    class Event {
+	public const int MOUSE_MOVE = Framework.MOUSE_MOVE, MOUSE_DOWN = Framework.MOUSE_DOWN, MOUSE_DRAG = Framework.MOUSE_DRAG;
+	public const int MOUSE_UP = Framework.MOUSE_UP, MOUSE_DCLICK = Framework.MOUSE_DOWN_EXTEND;
+	public const int MOUSE_RDOWN = Framework.MOUSE_DOWN_TOGGLE, MOUSE_RDCLICK = Framework.MOUSE_DOWN_RIGHT;
+    }
+
 
     private static int tool = Tool.FIGURE;
 
@@ -45,7 +65,7 @@ public abstract class Operations {
     private Operations() {
     }
 
-    public static void init(Record[] a) {
+    public static void init(com.zallatix.client.Framework.Record[] a) {
 	Figure.init(a);
 	Label.init(a);
 	FigureTag.init(a);
@@ -235,7 +255,7 @@ public abstract class Operations {
 			if (barIndex == 0)
 			    barIndex = e.getBarIndex();
 			else
-			if (barIndex > 0)
+			if (barIndex != e.getBarIndex())
 			    barIndex = (-1);
 		    }
 		    // rootElement is only reassigned when exactly one element is selected.
@@ -560,8 +580,9 @@ public abstract class Operations {
 	    {
 		if (Operations.mouseDownType != Event.MOUSE_DOWN) break;
 		// A drag event with no movement is ignored. Once moved, mouseDownPoint becomes null so
-		// later events count as movement.
+		// later events count as movement; a preview started here starts at the press.
 		if (Operations.mouseDownPoint != null && r.p1.x == Operations.mouseDownPoint.x && r.p1.y == Operations.mouseDownPoint.y) break;
+		Point p = Operations.mouseDownPoint;
 		Operations.mouseDownPoint = null;
 		if (Operations.preview != null) {
 		    Operations.preview.setPos(r.p1);
@@ -571,7 +592,8 @@ public abstract class Operations {
 		    // Dragging a household uses HouseholdPreview and dragging anything else uses
 		    // DragPreview.
 		    Operations.preview = (Operations.mouseDownElement is Household) ? (Preview)new HouseholdPreview() : (Preview)new DragPreview();
-		    Operations.preview.init(r.p1);
+		    Operations.preview.init(p);
+		    Operations.preview.setPos(r.p1);
 		}
 	    }
 	    break;
