@@ -102,6 +102,7 @@ namespace GenogramMaker {
             
             tabControl1.Controls.Add(tagsPage);
             tabControl1.Controls.Add(fieldsPage);
+            tabControl1.Controls.Add(defaultPage);
             tabControl1.Location = new System.Drawing.Point(6, 8);
             tabControl1.Size = new System.Drawing.Size(534, 248);
             tabControl1.TabIndex = 0;
@@ -261,6 +262,42 @@ namespace GenogramMaker {
 		    styleButton.Text = "Style...";
             styleButton.Click += new System.EventHandler(this.styleButton_Click);
 		    
+            defaultPage.TabIndex = 2;
+            defaultPage.Text = "Default";
+			defaultPage.Controls.Add(defaultExplainLabel_A);
+			defaultPage.Controls.Add(defaultExplainLabel_B);
+			defaultPage.Controls.Add(revertButton);
+			defaultPage.Controls.Add(updateButton);
+			defaultPage.Controls.Add(standardizeButton);
+
+			defaultExplainLabel_A.Font = DEFAULT_FONT;
+			defaultExplainLabel_A.Location = new System.Drawing.Point(43, 20);
+			defaultExplainLabel_A.Text = "The default genogram opens with File New and at start-up.";
+			defaultExplainLabel_A.AutoSize = true;
+
+			defaultExplainLabel_B.Font = DEFAULT_FONT;
+			defaultExplainLabel_B.Location = new System.Drawing.Point(43, 40);
+			defaultExplainLabel_B.Text = "Its options can be applied to the current genogram.";
+			defaultExplainLabel_B.AutoSize = true;
+
+            revertButton.Location = new System.Drawing.Point(43, 90);
+            revertButton.Size = new System.Drawing.Size(440, 24);
+            revertButton.TabIndex = 1;
+            revertButton.Text = "Revert to the factory genogram";
+            revertButton.Click += new System.EventHandler(this.revertButton_Click);
+
+            updateButton.Location = new System.Drawing.Point(43, 125);
+            updateButton.Size = new System.Drawing.Size(440, 24);
+            updateButton.TabIndex = 2;
+            updateButton.Text = "Save this genogram as the default";
+            updateButton.Click += new System.EventHandler(this.updateButton_Click);
+
+            standardizeButton.Location = new System.Drawing.Point(43, 160);
+            standardizeButton.Size = new System.Drawing.Size(440, 24);
+            standardizeButton.TabIndex = 3;
+            standardizeButton.Text = "Apply the default options to this genogram";
+            standardizeButton.Click += new System.EventHandler(this.standardizeButton_Click);
+
 		    editPanel.Location = new System.Drawing.Point(5, 5);
 		    editPanel.Size = new System.Drawing.Size(455, 105);
 		    editPanel.BackColor = Color.White;
@@ -484,8 +521,7 @@ namespace GenogramMaker {
 			deleteButton.Enabled = tagSelected;
 			tagNameEdit.Enabled = tagSelected;
 			
-			// Update and standardize are allowed only when there are no unapplied edits. Neither
-			// button is placed on a page here.
+			// Update and standardize are allowed only when there are no unapplied edits.
 			updateButton.Enabled = (!configModified && !App.app.getDefaultGenogram().eq(App.app.getCurrentGenogram()));
 		    standardizeButton.Enabled = (!configModified && !App.app.getDefaultConfig().eq(App.app.getCurrentConfig()));
         }

@@ -70,7 +70,7 @@ public class CsApp : App, ClipboardListener {
 		switch ( args.Length ) {
 		case 1:
 			try {
-				filename = args[0];
+				filename = args[0].Replace( '/', '\\' );
 				csApp.load( CsFileSys.load( filename ) );
 				csApp.setTitle();
 			} catch ( Exception ) {
@@ -82,7 +82,7 @@ public class CsApp : App, ClipboardListener {
 			break;
 		case 2:
 			if ( args[0].ToLower().Equals( "/p" ) ) {
-				filename = args[1];
+				filename = args[1].Replace( '/', '\\' );
 				csApp.load( CsFileSys.load( filename ) );
 				csApp.doQuickPrint( csApp.getZoomedDocumentRange(), false );
 			}

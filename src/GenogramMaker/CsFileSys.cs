@@ -55,7 +55,8 @@ public class CsFileSys {
 		}
 		DialogResult dr = d.ShowDialog();
 		if ( dr == DialogResult.OK ) {
-			return d.FileName;
+			// App works with backslash paths; MONO_IOMAP lets them reach the files.
+			return d.FileName.Replace( '/', '\\' );
 		} else {
 			// Cancel or closing the dialog gives null.
 			return null;

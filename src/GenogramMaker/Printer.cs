@@ -61,6 +61,9 @@ public class Printer
 	private void createPrintDoc()
 	{
 		printDoc = new PrintDocument();
+		// Every job prints with the page settings that the layout uses.
+		printDoc.PrinterSettings = printerSettings;
+		printDoc.DefaultPageSettings = pageSettings;
 		printDoc.PrintPage += new PrintPageEventHandler(printDoc_PrintPage);
 	}
 
