@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using com.zallatix.blob;
+using com.zallatix.client;
+using com.zallatix.doc;
+using Xunit;
+
+namespace GenogramMaker.Tests
+{
+    public class FileTests
+    {
+        [Fact]
+        public void SaveAsThenNewThenSaveAsksForANameInTheSameFolder()
+        {
+            TestApp app = TestApp.Start();
+            string first = Path.Combine(TestApp.Folder, "first.ggm"), second = Path.Combine(TestApp.Folder, "second.ggm");
+            File.Delete(first); File.Delete(second);
+            app.onMenuClick(Menus.FILE_SAMPLE, 0);
+            app.fileToChoose = first;
+            app.onMenuClick(Menus.FILE_SAVE_AS, 0);
+            Assert.True(new Blob(File.ReadAllText(first)).eq(app.getCurrentGenogram()));
+            app.onMenuClick(Menus.FILE_NEW, 0);
+            app.onMenuClick(Menus.FILE_SAMPLE, 0);
+            app.fileToChoose = second;
+            app.onMenuClick(Menus.FILE_SAVE, 0);
+            Assert.True(File.Exists(second));
+            app.onMenuClick(Menus.FILE_NEW, 0);
+            app.fileToChoose = first;
+            app.onMenuClick(Menus.FILE_LOAD, 0);
+            Assert.True(new Blob(File.ReadAllText(first)).eq(app.getCurrentGenogram()));
+            Assert.Empty(app.messages);
+        }
+    }
+}
