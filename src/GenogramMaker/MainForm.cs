@@ -579,8 +579,10 @@ public class MainForm : Form
 
 	private void viewport_Scroll(object sender, ScrollEventArgs e)
 	{
-		// Either bar sends both current values.
-		App.app.onViewportScroll(hScrollBar.Value, vScrollBar.Value);
+		// Either bar sends both values; a disabled bar holds a stale one, so the view's own
+		// position stands for it.
+		App.app.onViewportScroll(hScrollBar.Enabled ? hScrollBar.Value : ScrollManager.getX(),
+			vScrollBar.Enabled ? vScrollBar.Value : ScrollManager.getY());
 	}
 
 	private void centerEditPanel()
