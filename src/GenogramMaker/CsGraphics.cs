@@ -50,11 +50,11 @@ public class CsGraphics : DeviceGraphics {
 	}
 
 	public override int getScale () {
-		if ( g.PageUnit == System.Drawing.GraphicsUnit.Document ) {
+		if ( g.PageUnit == System.Drawing.GraphicsUnit.Point ) {
 			return 3;
 		} else {
-			// Document units give 3; otherwise the average DPI divided by 100, at least 1, so 96
-			// DPI gives 1 and 600 gives 6.
+			// The printer's points (scaled to 1/300 inch) give 3; otherwise the average DPI divided
+			// by 100, at least 1, so 96 DPI gives 1 and 600 gives 6.
 			return GMath.max( 1, (int) ( g.DpiX + g.DpiY ) / 200 );
 		}
 	}

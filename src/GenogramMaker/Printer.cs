@@ -115,7 +115,12 @@ public class Printer
 	private void printDoc_PrintPage(object sender, PrintPageEventArgs e)
 	{
 		System.Drawing.Graphics g = e.Graphics;
-		g.PageUnit = GraphicsUnit.Document;
+		// Units of 1/300 inch as points scaled by 72/300: under GraphicsUnit.Document, Mono's
+		// printer graphics drew text about 4 times too large and at the wrong place. Mono hands
+		// every page the same graphics, with the last page's transform, so it is reset first.
+		g.ResetTransform();
+		g.PageUnit = GraphicsUnit.Point;
+		g.ScaleTransform(72f / 300, 72f / 300);
 
 		int x = SCALE*pageSettings.Margins.Left;
 		int y = SCALE*pageSettings.Margins.Top;
