@@ -55,8 +55,10 @@ public class CsField {
 
 	public void reposition ( int x, int y, int w ) {
 		label.Location = new System.Drawing.Point( x, y );
-		label.Size = new System.Drawing.Size( w, label.Font.Height );
-		// Edit sits under the label, as high as its font, with a 2-pixel gap.
+		// The label is as high as a line of its text as drawn: Mono draws no line that does not
+		// fit whole.
+		label.Size = new System.Drawing.Size( w, TextRenderer.MeasureText( "X", label.Font ).Height );
+		// Edit sits 2 pixels under a line of the label's font.
 		edit.Location = new System.Drawing.Point( x, y + label.Font.Height + 2 );
 		edit.Size = new System.Drawing.Size( w, 18 );
 	}
