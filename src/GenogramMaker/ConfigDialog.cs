@@ -308,7 +308,8 @@ namespace GenogramMaker {
 		    outerEditPanel.BackColor = Color.White;
 		    outerEditPanel.Controls.Add(editPanel);
 			
-			AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			// No AutoScaleBaseSize: scaling to the font would move the fields on editPanel off the
+			// 9 by 35 pixel cells in which the schema view finds them.
             ClientSize = new System.Drawing.Size(546, 301);
             Text = "Genogram Options";
             ControlBox = false;
