@@ -132,7 +132,10 @@ namespace GenogramMaker
         private void panel_MouseDown(Object source, MouseEventArgs e)
         {
             dragged = false;
-            onMouseEvent(PTC_EVENT_DOWN, e.X, e.Y);
+            // Mono passes a press on a field's disabled box to the panel in the box's own
+            // coordinates, so the press is taken where the pointer is on the panel.
+            System.Drawing.Point p = panel.PointToClient(Control.MousePosition);
+            onMouseEvent(PTC_EVENT_DOWN, p.X, p.Y);
         }
         private void panel_MouseMove(Object source, MouseEventArgs e)
         {
