@@ -215,6 +215,12 @@ namespace com.zallatix.client
         case InputProcessor.MOUSE_DRAG: 
           if (flybyMode != 0)
           {
+            // A drag from a field that is not selected, or from a free spot, first selects or
+            // inserts it as a click would, so the drag moves what was pressed.
+            if (flybyField == null || flybyField != selectedField)
+            {
+              onMouseEvent(InputProcessor.MOUSE_CLICK, x, y);
+            }
             drag(x, y);
           }
           break;
