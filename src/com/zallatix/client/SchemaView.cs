@@ -420,7 +420,9 @@ namespace com.zallatix.client
               else
               {
                 removeField(f);
-                // Skips the reposition call, since the field is no longer in the view.
+                // Skips the reposition call, since the field is no longer in the view, and starts
+                // the changed list over; the fields already cut no longer overlap.
+                ee = b.fields.elements();
                 continue;
               }
             }
