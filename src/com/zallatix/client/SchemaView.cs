@@ -215,6 +215,12 @@ namespace com.zallatix.client
         case InputProcessor.MOUSE_DRAG: 
           if (flybyMode != 0)
           {
+            // A drag from a field that is not selected, or from a free spot, first selects or
+            // inserts it as a click would, so the drag moves what was pressed.
+            if (flybyField == null || flybyField != selectedField)
+            {
+              onMouseEvent(InputProcessor.MOUSE_CLICK, x, y);
+            }
             drag(x, y);
           }
           break;
@@ -414,7 +420,9 @@ namespace com.zallatix.client
               else
               {
                 removeField(f);
-                // Skips the reposition call, since the field is no longer in the view.
+                // Skips the reposition call, since the field is no longer in the view, and starts
+                // the changed list over; the fields already cut no longer overlap.
+                ee = b.fields.elements();
                 continue;
               }
             }
