@@ -22,21 +22,9 @@ namespace GenogramMaker.Tests
     {
         readonly TestApp app = TestApp.Start();
 
-        public CanvasTests() { SampleAtNormalZoom(); }
+        public CanvasTests() { app.SampleAtNormalSize(); }
 
-        public void Dispose() { SampleAtNormalZoom(); }
-
-        /// <summary>
-        /// Discards the changes, answering No when asked to save them, and loads the sample.
-        /// </summary>
-        void SampleAtNormalZoom()
-        {
-            app.onMenuClick(Menus.VIEW_NORMAL, 0);
-            if (!app.canDiscard()) app.answers.Enqueue(App.RESPONSE_NO);
-            app.onMenuClick(Menus.FILE_SAMPLE, 0);
-            app.messages.Clear();
-            Application.DoEvents();
-        }
+        public void Dispose() { app.SampleAtNormalSize(); }
 
         static Label LabelOf(string text)
         {

@@ -29,11 +29,7 @@ namespace GenogramMaker.Tests
         /// </summary>
         public void Dispose()
         {
-            app.onMenuClick(MENU_VIEW_NO_ZOOM, 0);
-            if (app.canDiscard()) return;
-            app.answers.Enqueue(App.RESPONSE_NO);
-            app.onMenuClick(MENU_FILE_SAMPLE, 0);
-            app.messages.Remove("Save changes to this genogram document?");
+            app.SampleAtNormalSize();
         }
 
         static List<T> All<T>() where T : Element
@@ -92,12 +88,6 @@ namespace GenogramMaker.Tests
             Mouse(CanvasPane.MOUSE_UP, p);
         }
 
-        void Sample()
-        {
-            app.onMenuClick(MENU_FILE_SAMPLE, 0);
-            app.onMenuClick(MENU_VIEW_NO_ZOOM, 0);
-        }
-
         /// <summary>
         /// The sample's figures that a click on their centre hits, not a label or line near them.
         /// </summary>
@@ -109,7 +99,7 @@ namespace GenogramMaker.Tests
         [Fact]
         public void ExportThenImportGivesBackTheDocumentAndImportTakesOnlyAGenogram()
         {
-            Sample();
+            app.SampleAtNormalSize();
             Blob sample = app.getCurrentGenogram();
             app.onMenuClick(MENU_FILE_EXPORT, 0);
             Assert.Equal(sample.toString(), App.clipboard.paste());
@@ -127,7 +117,7 @@ namespace GenogramMaker.Tests
         [Fact]
         public void SelectAllThenDeleteEmptiesTheDocumentAndUndoRedoStepThroughIt()
         {
-            Sample();
+            app.SampleAtNormalSize();
             Blob sample = app.getCurrentGenogram();
             int n = Element.elementCount(), selectable = All<Element>().Count(e => !(e is FigureTag));
             Assert.False(Enabled(MENU_EDIT_UNDO));
@@ -151,7 +141,7 @@ namespace GenogramMaker.Tests
         [Fact]
         public void DeleteRemovesTheClickedFigureOnly()
         {
-            Sample();
+            app.SampleAtNormalSize();
             app.onButtonClick(BUTTON_TOOL_SELECTION);
             Figure f = Figures()[0];
             int n = All<Figure>().Count;
@@ -166,7 +156,7 @@ namespace GenogramMaker.Tests
         [Fact]
         public void CtrlClickTogglesShiftClickExtendsAndAlignPutsTheSelectionInAColumnAndARow()
         {
-            Sample();
+            app.SampleAtNormalSize();
             app.onButtonClick(BUTTON_TOOL_SELECTION);
             List<Figure> figures = Figures();
             Figure a = figures.First(), b = figures.First(f => f.position.x != a.position.x && f.position.y != a.position.y);
@@ -195,7 +185,7 @@ namespace GenogramMaker.Tests
         [Fact]
         public void CtrlArrowsMoveTheSelectionOneStep()
         {
-            Sample();
+            app.SampleAtNormalSize();
             app.onButtonClick(BUTTON_TOOL_SELECTION);
             Figure f = Figures()[0];
             Click(CanvasPane.MOUSE_DOWN, f.position);
@@ -213,7 +203,7 @@ namespace GenogramMaker.Tests
         [Fact]
         public void FormatPutsAMovedFieldBackInItsPlace()
         {
-            Sample();
+            app.SampleAtNormalSize();
             app.onButtonClick(BUTTON_TOOL_SELECTION);
             Label l = All<Label>().First(a => a.getFieldIndex() > 0 && a.getAnchor() is Figure);
             Assert.False(Enabled(MENU_EDIT_FORMAT));
@@ -231,7 +221,7 @@ namespace GenogramMaker.Tests
         [Fact]
         public void SnapshotPutsAnImageOfTheDocumentOnTheClipboard()
         {
-            Sample();
+            app.SampleAtNormalSize();
             com.zallatix.client.Rectangle r = app.getZoomedDocumentRange();
             foreach (Action snapshot in new Action[] { () => app.onMenuClick(MENU_EDIT_SNAPSHOT, 0), () => app.onButtonClick(BUTTON_TASK_SNAPSHOT) }) {
                 App.clipboard.copy("text");
@@ -245,7 +235,7 @@ namespace GenogramMaker.Tests
         [Fact]
         public void ZoomStepsWithinItsBoundsAndNormalSizeReturns()
         {
-            Sample();
+            app.SampleAtNormalSize();
             for (int i = 1; i <= 3; i++) {
                 Assert.True(Enabled(MENU_VIEW_ZOOM_IN));
                 app.onMenuClick(MENU_VIEW_ZOOM_IN, 0);
@@ -268,7 +258,7 @@ namespace GenogramMaker.Tests
         [Fact]
         public void CenterPutsTheDocumentInTheMiddleOfTheView()
         {
-            Sample();
+            app.SampleAtNormalSize();
             Control v = CsApp.mainForm.viewport;
             foreach (Action center in new Action[] { () => app.onMenuClick(MENU_VIEW_CENTER, 0), () => app.onButtonClick(BUTTON_TASK_CENTER) }) {
                 app.onViewportScroll(-500, -400);
@@ -316,7 +306,7 @@ namespace GenogramMaker.Tests
         [Fact]
         public void TheTaskButtonControlClicksOnlyWhenEnabledAndLooksDisabled()
         {
-            Sample();
+            app.SampleAtNormalSize();
             ActionButton zoomIn = Button<ActionButton>(BUTTON_TASK_ZOOM_IN);
             for (int i = 1; i <= 4; i++) Press(zoomIn);
             Assert.Equal(3, app.getZoomState());

@@ -31,17 +31,7 @@ namespace GenogramMaker.Tests
         /// </summary>
         public void Dispose()
         {
-            LoadSample(TestApp.Start());
-        }
-
-        /// <summary>
-        /// File > Sample Genogram, answering No to saving what an earlier test left.
-        /// </summary>
-        static void LoadSample(TestApp app)
-        {
-            if (!app.canDiscard()) app.answers.Enqueue(App.RESPONSE_NO);
-            app.onMenuClick(Menus.FILE_SAMPLE, 0);
-            app.messages.Clear();
+            TestApp.Start().SampleAtNormalSize();
         }
 
         /// <summary>
@@ -91,7 +81,7 @@ namespace GenogramMaker.Tests
         static Figure SelectUnnamedFigure(TestApp app)
         {
             Clipboard.Clear();
-            LoadSample(app);
+            app.SampleAtNormalSize();
             app.onMenuClick(Menus.VIEW_NORMAL, 0);
             GEnumeration e = Element.elements();
             while (e.hasMoreElements()) {
@@ -282,7 +272,7 @@ namespace GenogramMaker.Tests
         public void OnTheFieldsPageAClickOnAFieldSelectsItAndOnAFreeSpotInsertsOne()
         {
             TestApp app = TestApp.Start();
-            LoadSample(app);
+            app.SampleAtNormalSize();
             Options(app, d => {
                 Panel p = LayoutPanel(d);
                 foreach (FormsLabel label in p.Controls.OfType<FormsLabel>().ToArray()) {
@@ -300,7 +290,7 @@ namespace GenogramMaker.Tests
         public void OnTheFieldsPageADragResizesOrMovesAFieldAndOkKeepsIt()
         {
             TestApp app = TestApp.Start();
-            LoadSample(app);
+            app.SampleAtNormalSize();
             Field name = FigureField("Name");
             int x = name.x, w = name.w;
             Options(app, d => {
@@ -319,7 +309,7 @@ namespace GenogramMaker.Tests
         public void ADroppedFieldRemovesTheFieldsItCoversAndCutsTheOnesItOverlapsAndOneDroppedOffTheRowsGoes()
         {
             TestApp app = TestApp.Start();
-            LoadSample(app);
+            app.SampleAtNormalSize();
             Field dob = FigureField("DOB-DOD"), age = FigureField("Age"), location = FigureField("Location");
             Assert.True(dob.y == age.y && age.y == location.y && dob.x + dob.w <= age.x && age.x + age.w < location.x);
             int end = location.x + 2;
@@ -342,7 +332,7 @@ namespace GenogramMaker.Tests
         public void OkWithAChangedTagAsksAndYesRemovesTagsAndFieldsAsOneUndoStep()
         {
             TestApp app = TestApp.Start();
-            LoadSample(app);
+            app.SampleAtNormalSize();
             Blob sample = app.getCurrentGenogram(), config = app.getCurrentConfig();
             Action<ConfigDialog> renameTagAndOk = d => {
                 TestApp.Find<TextBox>(d, t => t.Parent is GroupBox && !t.ReadOnly).Text += "X";
@@ -369,7 +359,7 @@ namespace GenogramMaker.Tests
             string file = Path.Combine(TestApp.Folder, "default.ggm");
             Blob factory = new Blob(TestApp.Texts()[0]);
             try {
-                LoadSample(app);
+                app.SampleAtNormalSize();
                 Blob sample = app.getCurrentGenogram();
                 Options(app, d => Click(d, "Save this genogram as the default"));
                 Assert.True(new Blob(File.ReadAllText(file)).eq(sample));
@@ -387,7 +377,7 @@ namespace GenogramMaker.Tests
                 Options(app, d => Click(d, "Revert to the factory genogram"));
                 Assert.True(app.getCurrentGenogram().eq(factory));
                 Assert.True(new Blob(File.ReadAllText(file)).eq(factory));
-                LoadSample(app);
+                app.SampleAtNormalSize();
                 app.onMenuClick(Menus.FILE_NEW, 0);
                 Assert.True(app.getCurrentGenogram().eq(factory));
             } finally {

@@ -42,6 +42,19 @@ namespace GenogramMaker.Tests
             return started;
         }
 
+        /// <summary>
+        /// File > Sample Genogram at normal size, answering No to saving what an earlier test
+        /// left, with no popups recorded.
+        /// </summary>
+        public void SampleAtNormalSize()
+        {
+            onMenuClick(Menus.VIEW_NORMAL, 0);
+            if (!canDiscard()) answers.Enqueue(RESPONSE_NO);
+            onMenuClick(Menus.FILE_SAMPLE, 0);
+            messages.Clear();
+            Application.DoEvents();
+        }
+
         public override int doPopupMessage(string message, int style)
         {
             messages.Add(message);
