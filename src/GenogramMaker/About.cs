@@ -21,7 +21,7 @@ public class About : Form
 		ClientSize = new Size(280, 110);
 
 		Label title = new Label();
-		title.Text = "Genogram-Maker Millennium";
+		title.Text = com.zallatix.client.Preload.TITLE;
 		title.TextAlign = ContentAlignment.MiddleCenter;
 		title.Location = new Point(10, 20);
 		title.Size = new Size(260, 30);
