@@ -30,5 +30,23 @@ namespace GenogramMaker.Tests
             Assert.True(new Blob(File.ReadAllText(first)).eq(app.getCurrentGenogram()));
             Assert.Empty(app.messages);
         }
+
+        [Fact]
+        public void OpeningAFileThatIsNoGenogramStartsANewDocumentAndASaveLeavesTheFile()
+        {
+            TestApp app = TestApp.Start();
+            app.SampleAtNormalSize();
+            string bad = Path.Combine(TestApp.Folder, "bad.ggm");
+            File.WriteAllText(bad, "a shopping list\nmilk\n");
+            app.fileToChoose = bad;
+            app.onMenuClick(Menus.FILE_LOAD, 0);
+            Assert.StartsWith("Cannot load this genogram.", Assert.Single(app.messages));
+            Assert.True(app.getCurrentGenogram().eq(app.getDefaultGenogram()));
+            Assert.EndsWith("New Genogram", CsApp.mainForm.Text);
+            // The Save dialog that a Save asks for is cancelled.
+            app.onMenuClick(Menus.FILE_SAVE, 0);
+            Assert.Equal("a shopping list\nmilk\n", File.ReadAllText(bad));
+            app.messages.Clear();
+        }
     }
 }

@@ -394,9 +394,14 @@ private void loadAsDefault (string s){
    defaultConfig = getCurrentConfig();
 }
 
-/** Load a genogram from its source text.
+/** Load a genogram from its source text.  Text that does not parse fails in load below as a
+  * damaged genogram does: with a new document and the load message.
   * @param s the genogram source text. */
-public void load (string s){ load (new Blob (s)); }
+public void load (string s){
+   Blob b = null;
+   try { b = new Blob (s); } catch (Exception){}
+   load (b);
+}
 
 /** Load the given genogram into the document.
   * @param genogram the genogram to load. */
