@@ -97,6 +97,8 @@ public class CsApp : App, ClipboardListener {
 		// app.
 		SystemClipboard.setClipboardListener( csApp );
 
+		// The loads above centred the view on a canvas that had no size yet; it has one once shown.
+		mainForm.Shown += ( sender, e ) => ScrollManager.center();
 		System.Windows.Forms.Application.Run( mainForm );
 	}
 

@@ -24,28 +24,72 @@ namespace GenogramMaker.Tests
             return done();
         }
 
-        [Fact]
-        public void SlashPPrintsTheFileToAPdfAndReturns()
+        /// <summary>
+        /// Runs CsApp.Main with the command line, checks the program it made once Main has
+        /// returned, then gives the tests their own program back. Main loads the file into the
+        /// document that the test program shows: the same one.
+        /// </summary>
+        static void RunMain(TestApp app, Action check, params string[] args)
         {
-            TestApp app = TestApp.Start();
-            // Main loads the file into the document that the test program shows: the same one.
-            app.onMenuClick(Menus.FILE_SAMPLE, 0);
-            string file = Path.Combine(TestApp.Folder, "print.ggm");
-            File.WriteAllText(file, TestApp.SampleText());
-            Directory.CreateDirectory(pdfFolder);
-            string[] before = Directory.GetFiles(pdfFolder);
             FieldInfo appFolder = typeof(CsApp).GetField("appFolder", Private);
             object folder = appFolder.GetValue(null);
             MainForm form = CsApp.mainForm;
             string filename = App.filename;
             try {
-                typeof(CsApp).GetMethod("Main", Private).Invoke(null, new object[] { new[] { "/p", file } });
-                Assert.False(CsApp.mainForm.Visible);
+                typeof(CsApp).GetMethod("Main", Private).Invoke(null, new object[] { args });
+                check();
             } finally {
                 CsApp.mainForm.Dispose();
                 App.app = CsApp.csApp = app; CsApp.mainForm = form; App.filename = filename; appFolder.SetValue(null, folder);
+                SystemClipboard.setClipboardListener(app);
+                ScrollManager.onViewportResize(form.viewport.Width, form.viewport.Height);
             }
+        }
+
+        [Fact]
+        public void SlashPPrintsTheFileToAPdfAndReturns()
+        {
+            TestApp app = TestApp.Start();
+            app.onMenuClick(Menus.FILE_SAMPLE, 0);
+            string file = Path.Combine(TestApp.Folder, "print.ggm");
+            File.WriteAllText(file, TestApp.SampleText());
+            Directory.CreateDirectory(pdfFolder);
+            string[] before = Directory.GetFiles(pdfFolder);
+            RunMain(app, () => Assert.False(CsApp.mainForm.Visible), "/p", file);
             Assert.True(WaitFor(() => Directory.GetFiles(pdfFolder).Except(before).Any()));
+        }
+
+        [Fact]
+        public void StartWithAFileShowsItCentredAndUnchanged()
+        {
+            TestApp app = TestApp.Start();
+            string file = Path.Combine(TestApp.Folder, "start.ggm");
+            File.WriteAllText(file, TestApp.SampleText());
+            MainForm form = CsApp.mainForm;
+            int[] shown = null, centred = null;
+            bool unchanged = false;
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 300;
+            t.Tick += (s, e) => {
+                if (CsApp.mainForm == form || !CsApp.mainForm.Visible) return;
+                t.Stop();
+                shown = new[] { ScrollManager.getX(), ScrollManager.getY() };
+                unchanged = CsApp.csApp.canDiscard();
+                ScrollManager.center();
+                centred = new[] { ScrollManager.getX(), ScrollManager.getY() };
+                // Ends Application.Run without the Closing event's question.
+                CsApp.mainForm.Dispose();
+            };
+            t.Start();
+            // As in a new process, the canvas has no size until Main shows the window.
+            ScrollManager.onViewportResize(0, 0);
+            try {
+                RunMain(app, () => { }, file);
+            } finally {
+                t.Dispose();
+            }
+            Assert.Equal(centred, shown);
+            Assert.True(unchanged, "the opened file counts as changed");
         }
 
         [Fact]

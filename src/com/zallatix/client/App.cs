@@ -424,9 +424,9 @@ private void load (Blob genogram, string errormsg){
       doNew ();
       throw new GenogramIOException (errormsg);
    }
-   // The freshly loaded state becomes the baseline for canDiscard.
-   originalGenogram = getCurrentGenogram ();
+   // The freshly loaded state, as updateGUI marks it, becomes the baseline for canDiscard.
    updateGUI ();
+   originalGenogram = getCurrentGenogram ();
    ScrollManager.repaintAll ();
    ScrollManager.center ();
 } // load
