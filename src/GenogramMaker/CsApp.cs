@@ -250,7 +250,11 @@ public class CsApp : App, ClipboardListener {
 		mainForm.viewport.Invalidate( clientToCs( r ) );
 	}
 
+	/// <summary>
+	/// The part still visible is drawn again where the scroll moved it.
+	/// </summary>
 	public override void doViewportScroll ( int x, int y, int width, int height, int dx, int dy ) {
+		mainForm.viewport.Invalidate( new System.Drawing.Rectangle( x + dx, y + dy, width, height ) );
 	}
 
 	public override void showRecordView ( int tableIndex ) {

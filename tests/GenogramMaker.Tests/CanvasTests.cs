@@ -215,6 +215,20 @@ namespace GenogramMaker.Tests
         }
 
         [Fact]
+        public void AScrollAfterTheViewWasIdleDrawsTheScrolledPicture()
+        {
+            app.onMenuClick(Menus.VIEW_ZOOM_IN, 0);
+            Application.DoEvents();
+            // The scroll and paint history as it stands after a little over 500 s of idling.
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Static;
+            long idle = (long) typeof(ScrollManager).GetMethod("now", Private).Invoke(null, null) - 5001;
+            foreach (string name in new[] { "lastScrollT", "lastInvalidateT" })
+                typeof(ScrollManager).GetField(name, Private).SetValue(null, idle);
+            app.onViewportScroll(ScrollManager.getX() + 20, ScrollManager.getY());
+            AssertDrawn();
+        }
+
+        [Fact]
         public void ZoomingBackToNormalKeepsTheMarginOfTheLoadedDocument()
         {
             Func<Rectangle, int[]> corners = r => new[] { r.p1.x, r.p1.y, r.p2.x, r.p2.y };
