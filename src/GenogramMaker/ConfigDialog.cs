@@ -553,7 +553,7 @@ namespace GenogramMaker {
         
         private void revertButton_Click(object sender, System.EventArgs e) {
 			App.app.defaultRevert();
-            updateState();
+			reloadConfigFromDoc();
         }
 
 		private void updateButton_Click(object sender, System.EventArgs e) {
@@ -563,10 +563,22 @@ namespace GenogramMaker {
 		
 		private void standardizeButton_Click(object sender, System.EventArgs e) {
 			App.app.defaultStandardize();
+			reloadConfigFromDoc();
+		}
+
+		/// <summary>
+		/// Shows the document's options again on the Tags and the Fields page, after a button of
+		/// the Default page replaced them. The indexes are reset so that neither setButtonIndex nor
+		/// tableComboBox_SelectedIndexChanged keeps what it showed of the old config.
+		/// </summary>
+		private void reloadConfigFromDoc() {
 			loadConfigFromDoc();
-			loadTagsButtonBar();			
+			loadTagsButtonBar();
+			currentButtonIndex = 0;
 			setButtonIndex(1);
-			updateState();						
+			currentTableIndex = 0;
+			tableComboBox_SelectedIndexChanged(null, null);
+			updateState();
 		}
         
         private void pasteButton_Click(object sender, System.EventArgs e) {

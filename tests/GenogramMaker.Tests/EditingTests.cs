@@ -353,6 +353,33 @@ namespace GenogramMaker.Tests
         }
 
         [Fact]
+        public void AfterRevertTheDialogEditsTheFactoryOptionsAndOkKeepsTheEdits()
+        {
+            TestApp app = TestApp.Start();
+            app.SampleAtNormalSize();
+            // Options of the document's own: tag 1 renamed.
+            Config own = new Config(app.getCurrentConfig());
+            own.tags[1].name = "Heart disease";
+            app.setConfig(new Blob(own));
+            Blob reverted = null;
+            Options(app, d => {
+                Click(d, "Revert to the factory genogram");
+                reverted = app.getCurrentConfig();
+                TestApp.Find<TextBox>(d, t => t.Parent is GroupBox && !t.ReadOnly).Text += "X";
+                Panel p = LayoutPanel(d);
+                TextBox box = Field(p, "Name");
+                Drag(p, box.Left + 13, box.Top + 5, 9);
+                Click(d, "OK");
+            });
+            Config expected = new Config(reverted);
+            expected.tags[1].name += "X";
+            Table figures = expected.tables[RecordView.FIGURE];
+            for (int i = 1; i < figures.size(); i++)
+                if (((Field) figures.elementAt(i)).name == "Name") ((Field) figures.elementAt(i)).x++;
+            Assert.True(new Blob(expected).eq(app.getCurrentConfig()));
+        }
+
+        [Fact]
         public void TheDefaultPageSavesRevertsAndAppliesTheDefault()
         {
             TestApp app = TestApp.Start();
