@@ -262,7 +262,12 @@ namespace GenogramMaker.Tests
 
         static Field FigureField(string name)
         {
-            Table t = App.app.getExpandedCurrentConfig().tables[RecordView.FIGURE];
+            return FigureField(App.app.getExpandedCurrentConfig(), name);
+        }
+
+        static Field FigureField(Config config, string name)
+        {
+            Table t = config.tables[RecordView.FIGURE];
             for (int i = 1; i < t.size(); i++)
                 if (((Field) t.elementAt(i)).name == name) return (Field) t.elementAt(i);
             return null;
@@ -373,9 +378,7 @@ namespace GenogramMaker.Tests
             });
             Config expected = new Config(reverted);
             expected.tags[1].name += "X";
-            Table figures = expected.tables[RecordView.FIGURE];
-            for (int i = 1; i < figures.size(); i++)
-                if (((Field) figures.elementAt(i)).name == "Name") ((Field) figures.elementAt(i)).x++;
+            FigureField(expected, "Name").x++;
             Assert.True(new Blob(expected).eq(app.getCurrentConfig()));
         }
 
