@@ -26,7 +26,7 @@ namespace GenogramMaker.Tests
 
         public void Dispose() { app.SampleAtNormalSize(); }
 
-        static Label LabelOf(string text)
+        internal static Label LabelOf(string text)
         {
             GEnumeration e = Element.elements();
             while (e.hasMoreElements()) {

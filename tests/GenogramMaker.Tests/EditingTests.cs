@@ -155,18 +155,33 @@ namespace GenogramMaker.Tests
             TextBox name = Field("Name");
             User(At(name, 5, 5) + " click --repeat 2 --delay 80 1");
             Assert.Equal(Color.Orange, name.BackColor);
-            DocLabel playwright = null;
-            GEnumeration e = Element.elements();
-            while (e.hasMoreElements()) {
-                DocLabel l = e.nextElement() as DocLabel;
-                if (l != null && l.getText() == "Playwright") playwright = l;
-            }
+            DocLabel playwright = CanvasTests.LabelOf("Playwright");
             Rectangle r = playwright.getInnerRange();
             int x = (r.p1.x + r.p2.x) / 2 - ScrollManager.getX(), y = (r.p1.y + r.p2.y) / 2 - ScrollManager.getY();
             app.onMouseEvent(CanvasPane.MOUSE_DOWN, x, y);
             app.onMouseEvent(CanvasPane.MOUSE_UP, x, y);
             Assert.Same(figure, playwright.getAnchor());
             Assert.Equal("Playwright", Field("Name").Text);
+        }
+
+        [Fact]
+        public void ALinkFromAFreeFieldEndsWhenItsOwnLabelIsClicked()
+        {
+            TestApp app = TestApp.Start();
+            app.SampleAtNormalSize();
+            app.onDeselectAll();
+            if (!CsApp.mainForm.getEditPanelVisible()) app.onButtonClick(Buttons.BUT_ALIGNMENT);
+            // With nothing selected, the fields are those of the labels of no record.
+            TextBox field = Field(((Field) app.getExpandedCurrentConfig().tables[1].elementAt(1)).name);
+            Type(field, "Note");
+            DocLabel note = CanvasTests.LabelOf("Note");
+            User(At(field, 5, 5) + " click --repeat 2 --delay 80 1");
+            Assert.Equal(Color.Orange, field.BackColor);
+            com.zallatix.client.Point p = note.getInnerRange().center();
+            app.onMouseEvent(CanvasPane.MOUSE_DOWN, p.x - ScrollManager.getX(), p.y - ScrollManager.getY());
+            app.onMouseEvent(CanvasPane.MOUSE_UP, p.x - ScrollManager.getX(), p.y - ScrollManager.getY());
+            Assert.True(note.isSelected());
+            Assert.Equal(Color.White, field.BackColor);
         }
 
         [Fact]

@@ -73,7 +73,7 @@ namespace com.zallatix.doc
     public void paintHighlight(Graphics g)
     {
       Properties properties = g.getPen(6);
-      float m = HIGHLIGHT_GAP + w / 2;
+      float m = HIGHLIGHT_GAP + w;
       Point[] p = new Point[4];
       p[0] = translate(0, m);
       p[1] = translate(len, m);

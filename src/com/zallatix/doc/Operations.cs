@@ -385,7 +385,7 @@ public abstract class Operations {
 	if (Operations.linkElement == f) {
 	    Operations.rootElement = Operations.linkElement;
 	    Operations.rootElement.setSelected(true);
-	    Operations.recordElement.setSelected(false);
+	    if (Operations.recordElement != null) Operations.recordElement.setSelected(false);
 	    return;
 	}
 	Label oldLabel = (Label)Operations.linkElement;
