@@ -108,6 +108,20 @@ namespace GenogramMaker.Tests
         }
 
         [Fact]
+        public void AClickInAZoomedOutViewReachesEveryDocumentPointUnderThePixel()
+        {
+            app.onMenuClick(Menus.VIEW_ZOOM_OUT, 0);
+            Figure thomas = FigureOf("Thomas" + Platform.MARKER + "Quinlan");
+            Rectangle r = thomas.getInnerRange();
+            // At half size this pixel covers the two document rows Element.PART + 1 and Element.PART
+            // above Thomas's top edge, which is odd: only the lower row is within reach.
+            int x = r.center().x / 2 - ScrollManager.getX(), y = (r.p1.y - Element.PART - 1) / 2 - ScrollManager.getY();
+            app.onMouseEvent(CanvasPane.MOUSE_DOWN, x, y);
+            app.onMouseEvent(CanvasPane.MOUSE_UP, x, y);
+            Assert.True(thomas.isSelected());
+        }
+
+        [Fact]
         public void AFigureToolClickInAScrolledZoomedViewCreatesTheFigureUnderThePointer()
         {
             app.onButtonClick(Buttons.BUT_SHAPE);

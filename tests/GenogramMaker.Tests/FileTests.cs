@@ -32,6 +32,23 @@ namespace GenogramMaker.Tests
         }
 
         [Fact]
+        public void AfterStartingWithANameWithNoFolderNewThenSaveAsksForAName()
+        {
+            TestApp app = TestApp.Start();
+            app.SampleAtNormalSize();
+            string file = Path.Combine(TestApp.Folder, "named.ggm");
+            File.Delete(file);
+            // The name as CsApp.Main keeps it from the command line "start sample.ggm".
+            App.filename = "sample.ggm";
+            app.onMenuClick(Menus.FILE_NEW, 0);
+            app.onMenuClick(Menus.FILE_SAMPLE, 0);
+            app.fileToChoose = file;
+            app.onMenuClick(Menus.FILE_SAVE, 0);
+            Assert.True(new Blob(File.ReadAllText(file)).eq(app.getCurrentGenogram()));
+            Assert.Empty(app.messages);
+        }
+
+        [Fact]
         public void OpeningAFileThatIsNoGenogramStartsANewDocumentAndASaveLeavesTheFile()
         {
             TestApp app = TestApp.Start();

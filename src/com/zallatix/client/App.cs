@@ -463,13 +463,12 @@ public void defaultRevert () {
 	try {
       string s =  "Genogram{unP0XLWdw30004000KGJunvOW16Oa18ObgOE_#_rl3cOZjGiHaliuNVmMRVrrLJQJaBsYw_NW16MLfriE648WCgiuCJEnSK8pSo9lKBkO6W00fVc0YD4iPCZ6vhD#cJDbOPIdP1Jhka#wZkapTMNGV98djt7#vPoCVYhQU4VXV1PWXDMuP_63Y6GnLcS6vdJ#f3sSBeeyJAdKp59pbPWKUMnScxadOnCxe47zxzh1BSn#HTQ15407om2_CreJ68W5W4gL7U0GnYG3M4dBsRir3y87JiG51nNdIUsNNwaBPPlr7zcU#lxadxxrzxxkxttGijU0rVmTyQoIyuIOecvTS1Sw2oxyw5zGkNkRRkqBufyRwCBeBEhvobaM5BEmU_b6inqww9HpvwSb#uVSh58ZhRObDSIMMLeodesBiqZcZV9Vbi_stPvGo#LlE7pRUdzgmqjifl_swYsvuuw7Q_hZpaaR#kFLwWlQtvytpjRflIoTrrVBwzscXNhSvCjyrSAbIwzdD_wTPfX4e85Sx7VJfEgSdB__P0VJwqMAvn_S0tKWpQgaD__wAr_ZLyD_bSbw7RflXKuvxtZpd#CRpOcRbz3#fy5h8ngjOVKQ3xu57yfHky_lK5JsmPdahkDFUUuQjzc_suZNDp1NuwD_N5y5MVKW#p13ywOE9dFmmR5ICfIBELa2dP18U5WY_adB9aGY_v_CCuXsR93B9S7SWfL7ZRUncZxrWeSqD6NjCsLmZE2dM8zJOR2phhkORHVvH5nFFnRHnDcpVLO1BSHVS_BUnDhpUFH9kxAh1MLY7u07wX___s__6VuAPqyDlGLQKayNGB7c5ZECpB9Ttuvm_dzebuVtlXPzn7SEcdqPjOZDym_tEtyyV#Puc2ArIEksde7fTmOzKeLzjCD32O1oVtruOIinmTUR6#p0NkKKffZXVWLWKiNnSMw44iSMCKaMVExYm6NTpThEbOY9k032GY8YG6WfKQin6RbzMFWJ9am24Gc8Y82D4Zhc_CpWKt1TGnBKSUn7qALhsd_avmo#q_xn#WptpZbmlNrpx__ZNUc7wdFUEdfwh55tMVUF_pPcJiYkZz6rYojKJU_#av8VLeAts1oIx4vRzNalzQk6cfqTEgVElVU#8V5xoNTf0#QyxlV5_aDFa#AzcKxD_4PkoCLfzxVGhpwTRs_NqykOyJHsUiTjfcUrloezGizKjpbppSnxD#6#5ZwTf0pDhBOLptzftuUfantBis8#N0cmokIszFFx7NHLTNa5lB4FQAfs_aaUuw7Fu1jKal7ezU5ZTFN#dUx5fB3i7I#9bOo9dFIXFi147U5pviNCGkOG1EO#2tz_Xix8_QWAes6ta2xdhQKUjJf_kSuMpFj5OP9xVo9oh#LPgI5nmPbzovylU_MEhzxrP_5dp7rvNrvHRIk9nVZME_pzl6vhL__aMehlI3CX1c38rIWQNC1t#ODaCB97OHHW0o0cazWBDfiIDPGgNMeI8AOIE0AH98f56Xh5MSEHmnro2LK8gd5NIi4Ogb9e#GWcYpvdRkfcN9WAVYTeoeDIg2YAPnl4p5Pdc8Wq9SUSvVo9NQ19MIcvd7GUYXapd5ugZTNyt9TTnVNGono9KZ72WP7J7aDmFYqdWnG0SuJ#9Ziv3ploE2LWa_0cRt8e#IEGICc1RkywRY5LKc9cUgAa2Y056WgK4k9E3kaYIDlqB93GcAFG5KDec2ZWvnZBPMM#5bCA64ZGD84XGS40a2hXPEC2rSO3kvmbJvNQUfaOHPcACrm4Krm9Sr0HCM0R_e7Zm9gX685U1p59AKN4ZuCyI5ec3dmC6009O25v3000800000000000y#n0Z9}";
 		// The default is written to disk before it is loaded. If the write throws, the load is
-		// skipped, but the default fields below are still reset from the current document.
+		// skipped, and so is the reset of the default fields from the loaded document.
 		writeDefault (s);
 		load(s);
+		defaultGenogram = getCurrentGenogram();
+		defaultConfig = getCurrentConfig();
    }catch (Exception e){ showException (e); }
-
-   defaultGenogram = getCurrentGenogram();
-   defaultConfig = getCurrentConfig();
 }
 
 /** Implement the Save as default menu command.
@@ -531,11 +530,13 @@ private string fixFilename (string s){
 }
 
 /// <summary>
-/// This keeps the directory and its trailing separator and drops the file name. doQuickSave takes a
-/// trailing separator to mean no file name is known yet.
+/// This keeps the directory and its trailing separator and drops the file name; a name with no
+/// directory, as given on the command line, is in the current one. doQuickSave takes a trailing
+/// separator to mean no file name is known yet.
 /// </summary>
 private void fileNameToPath () { if (filename != null)
-   filename = GStringUtil.substring (filename, 0, filename.LastIndexOf(FILE_SEPARATOR) + 1); }
+   filename = filename.IndexOf(FILE_SEPARATOR) < 0 ? "." + FILE_SEPARATOR
+      : GStringUtil.substring (filename, 0, filename.LastIndexOf(FILE_SEPARATOR) + 1); }
 
 /** Write the contents of the blob to the desired file.
   * @param contents the executable client code writes its saved information As a string into the String argument.
@@ -1153,10 +1154,10 @@ public bool confirmDiscard () {
 	if (canDiscard ()) return true;
 	int result = doPopupMessage ("Save changes to this genogram document?", STYLE_YES_NO_CANCEL);
 	switch (result){
-		// Any answer other than No or Cancel means save first. A failed or cancelled save counts
-		// as not confirmed, so the pending operation stops.
+		// Any answer other than No or Cancel means save first. A failed save shows its error; a
+		// failed or cancelled save counts as not confirmed, so the pending operation stops.
 		default: try { return doSave (getCurrentGenogram().toString ());
-		} catch (Exception){ return false; }
+		} catch (Exception e){ showException (e); return false; }
 		case RESPONSE_NO: return true;
 		case RESPONSE_CANCEL: return false;
 	} // switch

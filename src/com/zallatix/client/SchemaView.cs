@@ -382,11 +382,12 @@ namespace com.zallatix.client
       drag(x, y);
       BaseView b = getBaseView();
       // A field dropped with zero width or more than half a row outside the three rows is deleted.
-      bool v = dragLeftX < dragRightX && dragY >= - 17 && dragY <= 35 * 2 + 18;
+      bool v = dragLeftX < dragRightX && dragY >= - 17 && dragY < 35 * 2 + 18;
       if (!v)
       {
         setFieldSelected(selectedField, false);
         removeField(selectedField);
+        selectedField = null;
         return ;
       }
       // Rounds pixels to the nearest cell; for example, dragLeftX 50 gives (50+4)/9 = 6.

@@ -371,9 +371,9 @@ namespace com.zallatix.client
     /// </returns>
     public static Rectangle viewportPointToDocumentRectangle(int x, int y)
     {
-      // Rounds down for p1 and up for p2, so when zoomed out one pixel covers several document
-      // units.
-      return new Rectangle(new Point((x + shiftX) * zoomOut / zoomIn, (y + shiftY) * zoomOut / zoomIn), new Point(((x + shiftX) * zoomOut + zoomIn - 1) / zoomIn, ((y + shiftY) * zoomOut + zoomIn - 1) / zoomIn));
+      // Rounds down for p1 and up for p2; when zoomed out, p2 is the last of the several document
+      // units that one pixel covers.
+      return new Rectangle(new Point((x + shiftX) * zoomOut / zoomIn, (y + shiftY) * zoomOut / zoomIn), new Point(((x + shiftX) * zoomOut + zoomOut + zoomIn - 2) / zoomIn, ((y + shiftY) * zoomOut + zoomOut + zoomIn - 2) / zoomIn));
     }
 
     public static int getX()
