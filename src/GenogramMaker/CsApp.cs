@@ -168,6 +168,7 @@ public class CsApp : App, ClipboardListener {
 		Graphics graphics = new Graphics( new CsGraphics( g, false ), r.p1.x, r.p1.y );
 
 		paint( graphics, isSelection );
+		g.Dispose();
 
 		clipboard.copy( bitmap );
 	}

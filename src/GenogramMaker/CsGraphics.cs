@@ -88,7 +88,7 @@ public class CsGraphics : DeviceGraphics {
 		int y2 = p2.y;
 		// draw pixel at same points, else it is missing
 		if ( x1 == x2 && y1 == y2 ) {
-			g.FillRectangle( System.Drawing.Brushes.Black,  x1, y1, 1, 1 );
+			g.FillRectangle( csPen.fbrush,  x1, y1, 1, 1 );
 			return;
 		}
 		g.DrawLine( csPen.pen, new System.Drawing.Point( x1, y1 ), new System.Drawing.Point( x2, y2 ) );
@@ -110,6 +110,9 @@ public class CsGraphics : DeviceGraphics {
 		// sometimes, can be exception "Out of memory"
 		try {
 			CsPen csPen = (CsPen) pen;
+			if ( skipVideoOnly( csPen ) ) {
+				return;
+			}
 			// Width and height lose one pixel so the arc fits inside the same right and bottom
 			// edges as a filled rectangle.
 			g.DrawArc( csPen.pen, r.p1.x, r.p1.y, r.p2.x - r.p1.x - 1, r.p2.y - r.p1.y - 1, startAngle, sweepAngle );
@@ -166,7 +169,9 @@ public class CsGraphics : DeviceGraphics {
 		s = fixAmpersand( s );
 		CsFont f1 = (CsFont) font;
 		System.Drawing.Font f2 = f1.getFont( h );
-		g.DrawString( s, f2, new System.Drawing.SolidBrush( f1.getColor() ), p.x, p.y );
+		using ( System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush( f1.getColor() ) ) {
+			g.DrawString( s, f2, brush, p.x, p.y );
+		}
 	}
 
 	public override int getStringWidth ( object font, int h, string s ) {

@@ -27,6 +27,7 @@ public class Hint : UserControl {
 		Graphics g = CreateGraphics();
 		// Width is the measured text plus padding on both sides.
 		width = (int)g.MeasureString(s, Font).Width + 2*PADDING;
+		g.Dispose();
 		height = Font.Height + 2*PADDING;
 		// Placed OFFSET pixels below the point so it does not cover the pointer.
 		SetBounds(p.X, p.Y + OFFSET, this.width, this.height);

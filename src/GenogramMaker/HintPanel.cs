@@ -70,7 +70,10 @@ public class HintPanel : MarginPanel {
 			// Invoke.
 			hintPanel.Invoke(my_SafeShow);
 		} catch (ThreadInterruptedException) {}
-		thread = null;
+		// The window may have closed during the wait, and the panel with it.
+		catch (InvalidOperationException) {}
+		// A worker that disarm has already let go leaves the field to the one armed after it.
+		if (thread == Thread.CurrentThread) thread = null;
 	}
 }
 }

@@ -400,12 +400,12 @@ public class MainForm : Form
 			return;
 		bottomPanel.Visible = b;
 		if (b) centerEditPanel();
-		((ToggleButton) button[BUTTON_SIZE]).setPressed(b);
+		((ToggleButton) button[BUTTON_EDIT]).setPressed(b);
 	}
 
 	public com.zallatix.client.Graphics getViewportGraphics()
 	{
-		System.Drawing.Graphics g = CreateGraphics();
+		System.Drawing.Graphics g = viewport.CreateGraphics();
 		CsGraphics cg = new CsGraphics(g, true);
 		// Drawing is offset by the current scroll position, as in viewport_Paint.
 		com.zallatix.client.Graphics gg = new com.zallatix.client.Graphics(cg, ScrollManager.getX(), ScrollManager.getY());

@@ -78,12 +78,9 @@ public class Printer
 		pd.AllowPrintToFile = false;
 		pd.AllowSomePages = false;
 		pd.AllowSelection = isSelection;
-		if (isSelection)
-		{
-			// Only preselects Selection; the range finally chosen in the dialog decides what is
-			// printed.
-			pd.PrinterSettings.PrintRange = PrintRange.Selection;
-		}
+		// Only preselects the range, Selection or all pages, as the settings keep the last job's;
+		// the range finally chosen in the dialog decides what is printed.
+		pd.PrinterSettings.PrintRange = isSelection ? PrintRange.Selection : PrintRange.AllPages;
 		bool ok = pd.ShowDialog() == DialogResult.OK;
 		if (!ok)
 		{
@@ -137,7 +134,7 @@ public class Printer
 			t = w; w = h; h = t;
 		}
 		// Clips to the printable area and moves the origin to its top-left corner.
-		g.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(x, y, w, h));
+		using (System.Drawing.Region clip = new System.Drawing.Region(new System.Drawing.Rectangle(x, y, w, h))) g.Clip = clip;
 		g.TranslateTransform(x, y);
 		CsGraphics cs = new CsGraphics(g, false);
 		com.zallatix.client.App.app.printPage(r,

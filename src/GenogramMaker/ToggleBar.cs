@@ -89,6 +89,7 @@ public class ToggleBar : MarginPanel
 			else
 				Controls.Remove(upDown);
 		n = baseN;
+		setSize();
 	}
 
 	private void setSize()

@@ -199,6 +199,18 @@ namespace GenogramMaker.Tests
         }
 
         [Fact]
+        public void AMarginDrawnThroughTheViewportGraphicsIsOnTheCanvas()
+        {
+            // As App.toggleMargins draws, across the blank view left of the sample's page.
+            Graphics g = app.getViewportGraphics();
+            int x = ScrollManager.getX(), y = ScrollManager.getY();
+            g.drawMargin(new Point(x + 10, y + 20), new Point(x + 60, y + 20));
+            // Taking the next one releases g, which puts its drawing on the screen.
+            app.getViewportGraphics();
+            Assert.NotEqual(SD.SystemColors.Window.ToArgb(), OnScreen()[20 * CsApp.mainForm.viewport.Width + 30]);
+        }
+
+        [Fact]
         public void ScrollingTheVerticalBarMovesTheViewAlongThatAxisOnly()
         {
             Form form = CsApp.mainForm;

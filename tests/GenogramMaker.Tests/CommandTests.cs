@@ -319,6 +319,27 @@ namespace GenogramMaker.Tests
         }
 
         [Fact]
+        public void AHintStillWaitingWhenItsWindowClosesIsDropped()
+        {
+            // A window of its own holds the panel, which is then the one that shows hints.
+            FieldInfo shown = typeof(HintPanel).GetField("hintPanel", BindingFlags.NonPublic | BindingFlags.Static);
+            object main = shown.GetValue(null);
+            Form window = new Form();
+            HintPanel panel = new HintPanel();
+            window.Controls.Add(panel);
+            window.Show();
+            try {
+                panel.arm(panel.PointToScreen(System.Drawing.Point.Empty), "Zoom in");
+                // The wait runs here, in place of the worker that disarm lets go.
+                HintPanel.disarm();
+                window.Dispose();
+                HintPanel.ThreadProc();
+            } finally {
+                shown.SetValue(null, main);
+            }
+        }
+
+        [Fact]
         public void AboutOpensAndCloses()
         {
             string seen = null;

@@ -166,6 +166,40 @@ namespace GenogramMaker.Tests
         }
 
         [Fact]
+        public void PrintAfterPrintingTheSelectionPrintsTheWholeDocument()
+        {
+            TestApp app = TestApp.Start();
+            app.SampleAtNormalSize();
+            object printer = typeof(CsApp).GetField("printer", Private).GetValue(app);
+            FieldInfo selectionOnly = printer.GetType().GetField("selectionOnly", Private);
+            app.onMenuClick(Menus.EDIT_SELECT_ALL, 0);
+            Print(app);
+            Assert.True((bool) selectionOnly.GetValue(printer));
+            app.onDeselectAll();
+            Print(app);
+            Assert.False((bool) selectionOnly.GetValue(printer));
+        }
+
+        /// <summary>
+        /// File > Print, with the print dialog accepted as it comes.
+        /// </summary>
+        static void Print(TestApp app)
+        {
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 300;
+            t.Tick += (s, e) => {
+                foreach (Form f in Application.OpenForms)
+                    if (f.Modal && f.AcceptButton != null) {
+                        t.Stop();
+                        f.AcceptButton.PerformClick();
+                        return;
+                    }
+            };
+            t.Start();
+            try { app.onMenuClick(Menus.FILE_PRINT, 0); } finally { t.Dispose(); }
+        }
+
+        [Fact]
         public void QuickPrintUsesTheLandscapePageOfTheLayout()
         {
             TestApp app = TestApp.Start();
