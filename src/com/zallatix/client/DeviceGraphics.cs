@@ -1,3 +1,5 @@
+using com.zallatix.util;
+
 namespace com.zallatix.client {
 
 	public abstract class DeviceGraphics {
@@ -7,9 +9,9 @@ namespace com.zallatix.client {
 		public abstract void drawLine(object pen, Point p1, Point p2);
 
 		public void drawRectangle(object pen, Rectangle r) {
-			// With width or height under 2, a single line from p1 to p2 - 1 is drawn.
+			// With width or height under 2, a single line from p1 to the last pixel before p2 is drawn.
 			if (r.width() < 2 || r.height() < 2) {
-				drawLine(pen, r.p1, new Point(r.p2.x - 1, r.p2.y - 1));
+				drawLine(pen, r.p1, new Point(GMath.max(r.p1.x, r.p2.x - 1), GMath.max(r.p1.y, r.p2.y - 1)));
 				return;
 			}
 			// Edges stop at p2 - 1, so p2 is exclusive; side lines run from p1.y + 1 to p2.y - 2
