@@ -161,7 +161,7 @@ public class CsApp : App, ClipboardListener {
 		// coordinates so r's corner lands at pixel 0,0.
 		System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap( r.width(), r.height() );
 		System.Drawing.Graphics g = System.Drawing.Graphics.FromImage( bitmap );
-		g.Clip = new System.Drawing.Region( new System.Drawing.Rectangle( 0, 0, r.width(), r.height() ) );
+		using ( System.Drawing.Region clip = new System.Drawing.Region( new System.Drawing.Rectangle( 0, 0, r.width(), r.height() ) ) ) g.Clip = clip;
 
 		// Passing false marks this as non-video, so CsGraphics fills the clip white first and
 		// skips video-only pens.

@@ -26,7 +26,7 @@ public class CsGraphics : DeviceGraphics {
 		this._isVideo = isVideo;
 
 		if ( !isVideo ) {
-			g.FillRectangle( new System.Drawing.SolidBrush( System.Drawing.Color.White ), g.ClipBounds );
+			g.FillRectangle( System.Drawing.Brushes.White, g.ClipBounds );
 		}
 	}
 
@@ -201,7 +201,9 @@ public class CsGraphics : DeviceGraphics {
 					for ( int x2 = 0; x2 < 16; x2++ ) {
 						for ( int y2 = 0; y2 < 16; y2++ ) {
 							System.Drawing.Color c = image.toBitmap().GetPixel( x2, y2 );
-							g.FillRectangle( new System.Drawing.SolidBrush( c ), x + x2 * size / 16, y + y2 * size / 16, m, m );
+							using ( System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush( c ) ) {
+								g.FillRectangle( brush, x + x2 * size / 16, y + y2 * size / 16, m, m );
+							}
 						}
 					}
 				}
