@@ -659,13 +659,13 @@ public void doNew () {
 public void onClipboardChange (){
 	enableCutAndPaste ();
 	string s = getClipboardText ();
-	bool b = false;
+	bool canImport = false;
 	// Import is enabled only when the clipboard text contains "Genogram" and also parses as a
 	// Blob. The cheap text check runs first, so the full parse is skipped for unrelated text.
-	if (s != null && s.IndexOf ("Genogram") >= 0) try { new Blob (s); b = true;
+	if (s != null && s.IndexOf ("Genogram") >= 0) try { new Blob (s); canImport = true;
 	} catch (Exception){}
-	setMenuEnabled (Menus.FILE_IMPORT, b); // 3.0.6.10a
-	setButtonEnabled (Buttons.BUT_IMPORT, b);
+	setMenuEnabled (Menus.FILE_IMPORT, canImport); // 3.0.6.10a
+	setButtonEnabled (Buttons.BUT_IMPORT, canImport);
 }
 
 
@@ -742,7 +742,7 @@ private void updateGUI () {
 	bool canForm = Operations.canFormat();
 	bool canDelete = Operations.canDelete();
    setMenuEnabled (Menus.FILE_NEW, !isDefault);
-   setButtonEnabled (Buttons.BUT_NEW2, !isDefault);
+   setButtonEnabled (Buttons.BUT_NEW, !isDefault);
    // A factory-new document can be saved only if it is also the default.
    setMenuEnabled (Menus.FILE_SAVE, isNotFactory ? true : isDefault);
    setButtonEnabled (Buttons.BUT_SAVE, isNotFactory ? true : isDefault);
@@ -788,12 +788,12 @@ public void enableCutAndPaste (){
 	bool canPaste = recordViewIsAlive && getClipboardText () != null;
    bool canDelete = recordViewIsAlive ? getRecordView().canDelete() : Operations.canDelete(); // 3.0.5.5c 3.0.5.9 eliminate unnecessary messages
 	// With no active text, Copy copies the selected part of the drawing as an image.
-	bool dgimage = !recordViewIsAlive && getZoomedSelectedRange() != null;
-   setMenuText (Menus.EDIT_COPY, isTextSelected ? "Cop&y Text" : dgimage ? "Cop&y Image" : "Cop&y"); // 3.1.7.16 was cupcake.
+	bool copiesImage = !recordViewIsAlive && getZoomedSelectedRange() != null;
+   setMenuText (Menus.EDIT_COPY, isTextSelected ? "Cop&y Text" : copiesImage ? "Cop&y Image" : "Cop&y"); // 3.1.7.16 was cupcake.
    setMenuText (Menus.EDIT_CUT, isTextSelected ? "Cu&t Text" : "Cu&t");
    setMenuText (Menus.EDIT_PASTE, canPaste ? "&Paste Text" : "&Paste");
    setMenuEnabled (Menus.EDIT_CUT, isTextSelected);
-   setMenuEnabled (Menus.EDIT_COPY, isTextSelected ? true : dgimage);// 3.0.0 rich look bool menu enabled
+   setMenuEnabled (Menus.EDIT_COPY, isTextSelected ? true : copiesImage);// 3.0.0 rich look bool menu enabled
    setMenuEnabled (Menus.EDIT_PASTE, canPaste); // 3.0.3 rich look tool menu changes
    setMenuEnabled (Menus.EDIT_DELETE, canDelete);
 }
@@ -1016,7 +1016,7 @@ public void onButtonClick (int buttonIndex) {
 	if (Buttons.onButtonClick (buttonIndex)) { updateGUI (); return; }
    try {
 		switch (buttonIndex){
-			case Buttons.BUT_NEW2: onMenuClick (Menus.FILE_NEW, 0); break;
+			case Buttons.BUT_NEW: onMenuClick (Menus.FILE_NEW, 0); break;
 			case Buttons.BUT_OPEN: onMenuClick (Menus.FILE_LOAD, 0); break;
 			case Buttons.BUT_SAVE: onMenuClick (Menus.FILE_SAVE, 0); break;
 			// The toolbar Print prints the whole document directly, unlike the menu command, which

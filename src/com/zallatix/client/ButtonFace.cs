@@ -35,8 +35,8 @@ namespace com.zallatix.client {
 		private const int BLACK_PIXEL = unchecked((int)0xff000000);
 
 		private int maskRGB;
-		private int[] a;  // tag color (TAG_SIZE * TAG_SIZE)
-		private int[] b;  // button face (BUTTON_SIZE * BUTTON_SIZE)
+		private int[] tagPixels;  // tag color (TAG_SIZE * TAG_SIZE)
+		private int[] buttonPixels;  // button face (BUTTON_SIZE * BUTTON_SIZE)
 
 		/// <summary>
 		/// Pure white tag pixels become maskRGB so draw treats them as transparent; a null blob
@@ -44,7 +44,7 @@ namespace com.zallatix.client {
 		/// </summary>
 		public ButtonFace(Blob blob, int maskRGB) {
 			this.maskRGB = maskRGB;
-			a = new int[TAG_LENGTH];
+			tagPixels = new int[TAG_LENGTH];
 			if (blob != null) {
 				try {
 					BlobInputStream s = blob.getInputStream();
@@ -53,32 +53,32 @@ namespace com.zallatix.client {
 						if (pixel == WHITE_PIXEL) {
 							pixel = maskRGB;
 						}
-						a[j] = pixel;
+						tagPixels[j] = pixel;
 					}
 				} catch (System.Exception) {
 				}
 			} else {
 				for (int j = 0; j < TAG_LENGTH; j++) {
-					a[j] = maskRGB;
+					tagPixels[j] = maskRGB;
 				}
 			}
 		}
 
 		private void fill(int pixel) {
 			for (int j = 0; j < BUTTON_LENGTH; j++) {
-				b[j] = pixel;
+				buttonPixels[j] = pixel;
 			}
 		}
 
 		private void horizontalLine(int pixel, int y, int x1, int x2) {
 			for (int j = x1 + y * BUTTON_SIZE; j <= x2 + y * BUTTON_SIZE; j++) {
-				b[j] = pixel;
+				buttonPixels[j] = pixel;
 			}
 		}
 
 		private void verticalLine(int pixel, int x, int y1, int y2) {
 			for (int j = x + y1 * BUTTON_SIZE; j <= x + y2 * BUTTON_SIZE; j += BUTTON_SIZE) {
-				b[j] = pixel;
+				buttonPixels[j] = pixel;
 			}
 		}
 
@@ -86,9 +86,9 @@ namespace com.zallatix.client {
 			// Start at (indent, indent): on a 22 pixel row, indent 3 gives offset 69.
 			int j = indent * (BUTTON_SIZE + 1);
 			for (int k = 0; k < TAG_LENGTH; k++) {
-				int pixel = a[k];
+				int pixel = tagPixels[k];
 				if (pixel != maskRGB) {
-					b[j] = pixel;
+					buttonPixels[j] = pixel;
 				}
 				// After the last pixel of a tag row, skip the BUTTON_SIZE - TAG_SIZE pixels left
 				// on the button row to reach the next row's start.
@@ -102,7 +102,7 @@ namespace com.zallatix.client {
 
 		public int[] getPixels(int state) {
 			// A new array per call, so earlier results are never overwritten by a later state.
-			b = new int[BUTTON_LENGTH];
+			buttonPixels = new int[BUTTON_LENGTH];
 			switch (state) {
 				case SELECTED_STATE:
 					fill(WHITE_PIXEL);
@@ -145,18 +145,18 @@ namespace com.zallatix.client {
 					// pixel whose upper-left neighbour is gray becomes white, giving an embossed
 					// shadow.
 					for (int j = 0; j < BUTTON_LENGTH; j++) {
-						if (b[j] == WHITE_PIXEL) {
-							b[j] = PANEL_PIXEL;
+						if (buttonPixels[j] == WHITE_PIXEL) {
+							buttonPixels[j] = PANEL_PIXEL;
 						}
-						if (b[j] != PANEL_PIXEL) {
-							b[j] = GRAY_PIXEL;
-						} else if (j >= BUTTON_SIZE + 1 && b[j - BUTTON_SIZE - 1] == GRAY_PIXEL) {
-							b[j] = WHITE_PIXEL;
+						if (buttonPixels[j] != PANEL_PIXEL) {
+							buttonPixels[j] = GRAY_PIXEL;
+						} else if (j >= BUTTON_SIZE + 1 && buttonPixels[j - BUTTON_SIZE - 1] == GRAY_PIXEL) {
+							buttonPixels[j] = WHITE_PIXEL;
 						}
 					}
 					break;
 			}
-			return b;
+			return buttonPixels;
 		}
 	}
 

@@ -2,7 +2,7 @@ using static com.zallatix.client.Framework;
 namespace com.zallatix.client {
 
 	public abstract class Buttons {
-		public const int BUT_NEW2 = BUTTON_TASK_NEW, BUT_OPEN = BUTTON_TASK_OPEN, BUT_SAVE = BUTTON_TASK_SAVE;
+		public const int BUT_NEW = BUTTON_TASK_NEW, BUT_OPEN = BUTTON_TASK_OPEN, BUT_SAVE = BUTTON_TASK_SAVE;
 		public const int BUT_IMPORT = BUTTON_TASK_IMPORT, BUT_EXPORT = BUTTON_TASK_EXPORT, BUT_SNAPSHOT = BUTTON_TASK_SNAPSHOT;
 		public const int BUT_PRINT = BUTTON_TASK_PRINT, BUT_UNDO = BUTTON_TASK_UNDO, BUT_REDO = BUTTON_TASK_REDO;
 		public const int BUT_CENTER = BUTTON_TASK_CENTER, BUT_FORMAT = BUTTON_TASK_FORMAT, BUT_DELETE = BUTTON_TASK_ERASE;
@@ -26,9 +26,9 @@ namespace com.zallatix.client {
 		/// <summary>
 		/// Only records of BUTTON_GROUP are used; r.index must lie in 1..MAX.
 		/// </summary>
-		public static void init(Record[] a) {
-			for (int j = 0; j < a.Length; j++) {
-				Record r = a[j];
+		public static void init(Record[] records) {
+			for (int j = 0; j < records.Length; j++) {
+				Record r = records[j];
 				if (r.group == BUTTON_GROUP) {
 					key[r.index] = r.key;
 					value[r.index] = r.value;

@@ -17,9 +17,9 @@ namespace com.zallatix.client {
 		/// Only TABLE_GROUP records with text fill TABLE_NAMES; r.index must lie in
 		/// 0..LAST_TABLE_CODE.
 		/// </summary>
-		public static void init(Record[] a) {
-			for (int j = 0; j < a.Length; j++) {
-				Record r = a[j];
+		public static void init(Record[] records) {
+			for (int j = 0; j < records.Length; j++) {
+				Record r = records[j];
 				if (r.group == TABLE_GROUP && r.text != null) {
 					TABLE_NAMES[r.index] = r.text;
 				}

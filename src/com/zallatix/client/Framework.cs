@@ -647,11 +647,11 @@ public abstract class Framework {
 			BlobInputStream input= resources.getInputStream();
 			Framework.Record record= null;
 
-			int index;
+			int tag;
 			// A negative tag ends the table. If the first tag is already negative, the result is
 			// an empty array, not null.
-			while ((index= input.readInt()) >= 0) {
-				switch (index) {
+			while ((tag= input.readInt()) >= 0) {
+				switch (tag) {
 				case 0:
 					// Every later field tag fills this record until the next tag 0.
 					records.addElement(record= new Framework.Record());
@@ -726,7 +726,7 @@ public abstract class Framework {
 			records.copyInto(recordList);
 			return recordList;
 		}
-		catch (Exception exception) {
+		catch (Exception) {
 			return null;
 		}
 	}

@@ -223,10 +223,10 @@ namespace com.zallatix.client
       // Dots are pw squares spaced about three pen widths apart along the longer axis; a segment
       // shorter than that draws nothing, which also avoids dividing by zero.
       int length = GMath.max(GMath.abs(p2.x - p1.x), GMath.abs(p2.y - p1.y));
-      int num = length / (pw * 3);
-      if (num == 0) return;
-      for (int i = 0; i <= num; i++) {
-        Point p = new Point(((num - i) * p1.x + i * p2.x) / num, ((num - i) * p1.y + i * p2.y) / num);
+      int steps = length / (pw * 3);
+      if (steps == 0) return;
+      for (int i = 0; i <= steps; i++) {
+        Point p = new Point(((steps - i) * p1.x + i * p2.x) / steps, ((steps - i) * p1.y + i * p2.y) / steps);
         dg.fillPolygonForeground(pen.tool, new Point[] {
           p,
             new Point(p.x, p.y + pw),
@@ -416,11 +416,11 @@ namespace com.zallatix.client
     private void ensureFontTool(Properties p)
     {
       if (p.tool != null) return;
-      // Keys 8, 10 and 11 hold height, font and style; the tool is built once and cached.
-      int height = p.getValue(8);
-      int font = p.getValue(10);
-      int style = p.getValue(11);
-      p.tool = dg.getFont(height, font, style);
+      // Keys 8, 10 and 11 hold face, style and colour; the tool is built once and cached.
+      int face = p.getValue(8);
+      int style = p.getValue(10);
+      int color = p.getValue(11);
+      p.tool = dg.getFont(face, style, color);
     } // ensureFontTool
 
     /// <summary>

@@ -69,10 +69,10 @@ namespace com.zallatix.client
       } // for
       for (int i = 1; i <= 46; i++)
         if (isPropertyMenu[i]) {
-          int ii = parent[i];
+          int parentIndex = parent[i];
           // Only menus whose parent is enabled or top level are updated, so children of a disabled
           // menu keep their previous state.
-          if (ii == 0 || isEnabled[ii]) {
+          if (parentIndex == 0 || isEnabled[parentIndex]) {
             App.app.setMenuEnabled(i, isEnabled[i]);
           }
           int k = key[i];

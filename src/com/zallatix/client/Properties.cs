@@ -23,7 +23,7 @@ namespace com.zallatix.client
     public const int NO_VALUE = (- 1);
 
     public const int SIZE = KEY_FONTSIZE, CLEAR = KEY_BLEND, HIDE = KEY_HIDE, JUSTIFY = KEY_ALIGNMENT;
-    public const int ORIENTATION = KEY_ORIENTATION, ENABLED = KEY_LOCKED;
+    public const int ORIENTATION = KEY_ORIENTATION, LOCKED = KEY_LOCKED;
     public const int TopLeft = ORIENTATION_NW, TopCenter = ORIENTATION_N, TopRight = ORIENTATION_NE;
     public const int CenterLeft = ORIENTATION_W, CenterCenter = ORIENTATION_CENTER, CenterRight = ORIENTATION_E;
     public const int BottomLeft = ORIENTATION_SW, BottomCenter = ORIENTATION_S, BottomRight = ORIENTATION_SE;

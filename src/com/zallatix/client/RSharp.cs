@@ -21,26 +21,26 @@ namespace com.zallatix.util
 public class GEnumeration
 {
 	private System.Collections.IEnumerator e;
-	private bool b;
+	private bool hasNext;
 
-	public GEnumeration(System.Collections.IEnumerator ee)
+	public GEnumeration(System.Collections.IEnumerator enumerator)
 	{
-		e = ee;
-		b = e.MoveNext();
+		e = enumerator;
+		hasNext = e.MoveNext();
 	}
 
 	public bool hasMoreElements()
 	{
-		return b;
+		return hasNext;
 	}
 
 	public object nextElement()
 	{
 		// Past the end, Current throws InvalidOperationException; changing the collection
 		// meanwhile makes MoveNext throw.
-		object a = e.Current;
-		b = e.MoveNext();
-		return a;
+		object current = e.Current;
+		hasNext = e.MoveNext();
+		return current;
 	}
 }
 
@@ -77,9 +77,9 @@ public class GInteger
 {
 	private int i;
 
-	public GInteger(int ii)
+	public GInteger(int value)
 	{
-		i = ii;
+		i = value;
 	}
 
 	public int intValue()

@@ -382,8 +382,8 @@ namespace com.zallatix.client
       drag(x, y);
       BaseView b = getBaseView();
       // A field dropped with zero width or more than half a row outside the three rows is deleted.
-      bool v = dragLeftX < dragRightX && dragY >= - 17 && dragY < 35 * 2 + 18;
-      if (!v)
+      bool keep = dragLeftX < dragRightX && dragY >= - 17 && dragY < 35 * 2 + 18;
+      if (!keep)
       {
         setFieldSelected(selectedField, false);
         removeField(selectedField);

@@ -47,7 +47,7 @@ namespace com.zallatix.client
     /// Union of recent invalidated areas in viewport coordinates; it is moved along with later
     /// scrolls so pending repaints land in the right place.
     /// </summary>
-    private static Rectangle dr;
+    private static Rectangle pendingArea;
 
     private static long now()
     {
@@ -129,7 +129,7 @@ namespace com.zallatix.client
       }
       if (t - lastInvalidateT > MAX_DELAY)
       {
-        dr = null;
+        pendingArea = null;
       }
       shiftX = x;
       shiftY = y;
@@ -151,8 +151,8 @@ namespace com.zallatix.client
       {
         ndy += sy;
       }
-      int w = dr == null?0:dr.width();
-      int h = dr == null?0:dr.height();
+      int w = pendingArea == null?0:pendingArea.width();
+      int h = pendingArea == null?0:pendingArea.height();
       // Once the exposed strips plus the pending area could span the viewport, a full repaint is
       // cheaper and still correct.
       if (pdx + w >= viewportWidth || ndx - w <= - viewportWidth || pdy + h >= viewportHeight || ndy - h <= - viewportHeight)
@@ -178,11 +178,11 @@ namespace com.zallatix.client
       {
         App.app.viewportInvalidate(new Rectangle(0, viewportHeight + ndy, viewportWidth, - ndy));
       }
-      if (dr != null)
+      if (pendingArea != null)
       {
         // Grows the pending area by the accumulated scroll in every direction so it still covers
         // what needed painting.
-        App.app.viewportInvalidate(new Rectangle(new Point(dr.p1.x + ndx, dr.p1.y + ndy), new Point(dr.p2.x + pdx, dr.p2.y + pdy)));
+        App.app.viewportInvalidate(new Rectangle(new Point(pendingArea.p1.x + ndx, pendingArea.p1.y + ndy), new Point(pendingArea.p2.x + pdx, pendingArea.p2.y + pdy)));
       }
     }
 
@@ -204,11 +204,11 @@ namespace com.zallatix.client
       long t = now();
       if (t - lastInvalidateT < MAX_DELAY)
       {
-        dr = Rectangle.span(dr, u);
+        pendingArea = Rectangle.span(pendingArea, u);
       }
       else
       {
-        dr = u;
+        pendingArea = u;
       }
       lastInvalidateT = t;
     }
@@ -220,8 +220,8 @@ namespace com.zallatix.client
     {
       lastInvalidateT = now();
       ndy = pdy = ndx = pdx = 0;
-      dr = new Rectangle(0, 0, viewportWidth, viewportHeight);
-      App.app.viewportInvalidate(dr);
+      pendingArea = new Rectangle(0, 0, viewportWidth, viewportHeight);
+      App.app.viewportInvalidate(pendingArea);
     }
 
     /// <summary> Center the document in its viewport. If there is a selection,
@@ -257,10 +257,10 @@ namespace com.zallatix.client
       }
       // When the margined selection is wider than the viewport, the range is flipped by min and
       // max, so the current position is kept if it lies in between.
-      int d = r.p1.x;
-      int f = r.p2.x - viewportWidth;
-      int left = GMath.min(d, f);
-      int right = GMath.max(d, f);
+      int leftAligned = r.p1.x;
+      int rightAligned = r.p2.x - viewportWidth;
+      int left = GMath.min(leftAligned, rightAligned);
+      int right = GMath.max(leftAligned, rightAligned);
       int x = shiftX;
       if (x < left)
       {
@@ -270,10 +270,10 @@ namespace com.zallatix.client
       {
         x = right;
       }
-      int d1 = r.p1.y;
-      int f1 = r.p2.y - viewportHeight;
-      int top = GMath.min(d1, f1);
-      int bottom = GMath.max(d1, f1);
+      int topAligned = r.p1.y;
+      int bottomAligned = r.p2.y - viewportHeight;
+      int top = GMath.min(topAligned, bottomAligned);
+      int bottom = GMath.max(topAligned, bottomAligned);
       int y = shiftY;
       if (y < top)
       {
@@ -291,7 +291,7 @@ namespace com.zallatix.client
 
     private static void updateScrollbars()
     {
-      bool v, h;
+      bool hEnabled, vEnabled;
       int left, right, x, w;
       int top, bottom, y, height;
       if (docRange == null)
@@ -312,11 +312,11 @@ namespace com.zallatix.client
       }
       x = shiftX;
       w = viewportWidth;
-      v = right - left > w;
+      hEnabled = right - left > w;
       y = shiftY;
       height = viewportHeight;
-      h = bottom - top > height;
-      App.app.setScrollbarState(v, left, right, x, w, h, top, bottom, y, height);
+      vEnabled = bottom - top > height;
+      App.app.setScrollbarState(hEnabled, left, right, x, w, vEnabled, top, bottom, y, height);
     }
 
     public static Rectangle getZoomedDocumentRange()

@@ -35,23 +35,23 @@ namespace com.zallatix.client
     {
       // Element 0 is a placeholder that is never written, so the stored count excludes it.
       z.writeInt(size() - 1);
-      Field[] a = new Field[size()];
-      copyInto(a);
+      Field[] fields = new Field[size()];
+      copyInto(fields);
       while (true)
       {
-        int b = 10000;
+        int smallestKey = 10000;
         int i = - 1;
         // Selection sort starting at index 1, ordered by row then column; the key assumes x < 100
         // and y < 100, and fields keyed at 10000 or more are never written.
-        for (int j = 1; j < a.Length; j++)
+        for (int j = 1; j < fields.Length; j++)
         {
-          if (a[j] != null)
+          if (fields[j] != null)
           {
-            int c = a[j].x + a[j].y * 100;
-            if (c < b)
+            int key = fields[j].x + fields[j].y * 100;
+            if (key < smallestKey)
             {
               i = j;
-              b = c;
+              smallestKey = key;
             }
           }
         }
@@ -59,9 +59,9 @@ namespace com.zallatix.client
         {
           break;
         }
-        a[i].write(z);
+        fields[i].write(z);
         // Nulling marks the field as written so the next pass picks the next smallest.
-        a[i] = null;
+        fields[i] = null;
       }
     }
 

@@ -31,7 +31,7 @@ public class Label : Element {
 	Properties.JUSTIFY,           0,
 	Properties.HIDE,              0,
 	Properties.ORIENTATION,       Properties.CenterCenter,
-	Properties.ENABLED,           0
+	Properties.LOCKED,            0
     };
 
     /// <summary>

@@ -355,7 +355,7 @@ public abstract class Operations {
 		    if (o is Label) {
 			Label label = (Label)o;
 			v.setText(label.getFieldIndex(), label.getText());
-			if (label.properties.getLogicalValue(Properties.ENABLED)) v.disable(label.getFieldIndex());
+			if (label.properties.getLogicalValue(Properties.LOCKED)) v.disable(label.getFieldIndex());
 		    }
 		}
 	    }
@@ -525,7 +525,7 @@ public abstract class Operations {
 		// space unlinks linkElement and ends linking. Any other click ends linking and is handled
 		// as normal.
 		if (linking) {
-		    if (mouseDownElement is Label && !mouseDownElement.properties.getLogicalValue(Properties.ENABLED))
+		    if (mouseDownElement is Label && !mouseDownElement.properties.getLogicalValue(Properties.LOCKED))
 			substitute(mouseDownElement);
 		    else
 		    if (mouseDownElement == null) {
@@ -668,9 +668,9 @@ public abstract class Operations {
 	GEnumeration e = Element.elements();
 	while (e.hasMoreElements()) {
 	    Element o = (Element)e.nextElement();
-	    // Elements with ENABLED set can be neither deleted nor linked. canDelete applies the same
+	    // Elements with LOCKED set can be neither deleted nor linked. canDelete applies the same
 	    // test.
-	    if (o.isSelected() && !o.properties.getLogicalValue(Properties.ENABLED))
+	    if (o.isSelected() && !o.properties.getLogicalValue(Properties.LOCKED))
 		o.dispose();
 	}
 	Operations.updateDoc();
@@ -684,7 +684,7 @@ public abstract class Operations {
 	GEnumeration e = Element.elements();
 	while (e.hasMoreElements()) {
 	    Element o = (Element)e.nextElement();
-	    if (o.isSelected() && !o.properties.getLogicalValue(Properties.ENABLED))
+	    if (o.isSelected() && !o.properties.getLogicalValue(Properties.LOCKED))
 		return true;
 	}
 	return false;
