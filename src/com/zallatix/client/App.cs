@@ -416,7 +416,7 @@ public void load (Blob genogram){
 private void load (Blob genogram, string errormsg){
    // If parsing fails, a new document is started before the error is thrown, so the view never
    // holds a half-loaded genogram.
-   setViewportCursor (3);
+   setViewportCursor (Framework.CURSOR_WAIT);
    showPropertyBar (0);
    try {
       Operations.load (genogram);

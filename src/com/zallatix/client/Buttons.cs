@@ -11,8 +11,8 @@ namespace com.zallatix.client {
 		public const int BUT_PILL = BUTTON_TOOL_HOUSEHOLD, BUT_EMOTION = BUTTON_TOOL_FAMILYTAG, BUT_TEXT = BUTTON_TOOL_LABEL;
 		public const int BUT_ALIGNMENT = BUTTON_EDIT;
 
-		const int MAX = 92;
-		const int BUTTON_GROUP = 20;
+		const int MAX = BUTTON_MAX;
+		const int BUTTON_GROUP = GROUP_BUTTON;
 		const int NIL_CODE = 0;
 
 		static int[] key = new int[MAX + 1];

@@ -7,9 +7,9 @@ namespace com.zallatix.client {
 		const int TAG_ID = 1;
 		const int TABLE_ID = 2;
 
-		const int TABLE_GROUP = 26;
+		const int TABLE_GROUP = GROUP_TABLE;
 		const int LAST_TAG_CODE = 16;
-		const int LAST_TABLE_CODE = 4;
+		const int LAST_TABLE_CODE = TABLE_MAX;
 
 		public static string[] TABLE_NAMES = new string[LAST_TABLE_CODE + 1];
 
@@ -43,8 +43,8 @@ namespace com.zallatix.client {
 		}
 
 		/// <summary>
-		/// Stream is a sequence of (id, index, payload) entries ended by writeStop; read stops on a
-		/// 0 id. Null tags and empty tables are left out.
+		/// Stream is a sequence of (id, index, payload) entries ended by writeStop; read stops on the
+		/// stop marker in place of an id. Null tags and empty tables are left out.
 		/// </summary>
 		public void write(BlobOutputStream z) {
 			for (int j = 1; j <= LAST_TAG_CODE; j++) {
@@ -78,7 +78,7 @@ namespace com.zallatix.client {
 						int table = z.readInt();
 						tables[table] = new Table (z);
 						break;
-					case 0:
+					case (int) Blobable.BlobMarkers.STOP_MARKER:
 						return;
 					default:
 						z.abort();  // not reached

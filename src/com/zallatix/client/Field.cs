@@ -2,7 +2,7 @@ using com.zallatix.blob;
 namespace com.zallatix.client {
 
 	public class Field: Blobable {
-		const int DEFAULT_ORIENTATION = 9;
+		const int DEFAULT_ORIENTATION = Framework.ORIENTATION_SE;
 
 		public string name;
 		public int x;
@@ -25,7 +25,7 @@ namespace com.zallatix.client {
 			z.writeInt(y);
 			z.writeInt(w);
 			// Orientation and mask are written only when either differs from the defaults; read
-			// takes a 0 in that slot as the end and keeps the defaults.
+			// takes the stop marker in that slot as the end and keeps the defaults.
 			if (initialOrientation != DEFAULT_ORIENTATION || initialMask != 0) {
 				z.writeInt(initialOrientation);
 				z.writeInt(initialMask);
@@ -39,7 +39,7 @@ namespace com.zallatix.client {
 			y = z.readInt();
 			w = z.readInt();
 			int orientation = z.readInt();
-			if (orientation == 0) {
+			if (orientation == (int) Blobable.BlobMarkers.STOP_MARKER) {
 				return;
 			}
 			initialOrientation = orientation;

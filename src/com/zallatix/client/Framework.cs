@@ -598,9 +598,7 @@ public abstract class Framework {
 
 	private const int bcolorBlobKey = 7;
 	/// <summary>
-	/// These keys mirror the case labels in getRecords one for one. The switch uses literal
-	/// numbers, so renumbering a key here does not change the reading; both must be changed
-	/// together.
+	/// These keys are the case labels in getRecords, one for each field of Record.
 	/// </summary>
 	private const int drawBlobKey = 6;
 	private const int fcolorBlobKey = 17;
@@ -656,65 +654,65 @@ public abstract class Framework {
 					// Every later field tag fills this record until the next tag 0.
 					records.addElement(record= new Framework.Record());
 					break;
-				case 1:
+				case winkeyBlobKey:
 					record.winkey= input.readInt();
 					break;
-				case 2:
+				case imageBlobKey:
 					// The image is read as a nested Blob from the same stream, so the following
 					// tag is read only after the image's bytes.
 					record.image= new Blob(input);
 					break;
-				case 3:
+				case subBlobKey:
 					record.sub= input.readInt();
 					break;
-				case 4:
+				case maxBlobKey:
 					record.max= input.readInt();
 					break;
-				case 5:
+				case indexBlobKey:
 					record.index= input.readInt();
 					break;
-				case 6:
+				case drawBlobKey:
 					record.draw= input.readInt();
 					break;
-				case 7:
+				case bcolorBlobKey:
 					record.bcolor= input.readInt();
 					break;
-				case 8:
+				case textBlobKey:
 					// Text, hint and mackey are read as strings. The other fields are read as
 					// integers.
 					record.text= input.readUTF();
 					break;
-				case 9:
+				case keyBlobKey:
 					record.key= input.readInt();
 					break;
-				case 10:
+				case rgbBlobKey:
 					record.rgb= input.readInt();
 					break;
-				case 11:
+				case subx0BlobKey:
 					record.subx0= input.readInt();
 					break;
-				case 12:
+				case hintBlobKey:
 					record.hint= input.readUTF();
 					break;
-				case 13:
+				case valueBlobKey:
 					record.value= input.readInt();
 					break;
-				case 14:
+				case parentBlobKey:
 					record.parent= input.readInt();
 					break;
-				case 15:
+				case mackeyBlobKey:
 					record.mackey= input.readUTF();
 					break;
-				case 16:
+				case initBlobKey:
 					record.init= input.readInt();
 					break;
-				case 17:
+				case fcolorBlobKey:
 					record.fcolor= input.readInt();
 					break;
-				case 18:
+				case groupBlobKey:
 					record.group= input.readInt();
 					break;
-				case 19:
+				case toggleBlobKey:
 					record.toggle= input.readInt();
 					break;
 				};

@@ -22,18 +22,18 @@ namespace com.zallatix.client
     private int quantum;
 
     /// <summary>
-    /// Seven pen slots filled by init from group 24 records; a slot with no record stays null.
+    /// Pen slots 0 to PEN_MAX filled by init from GROUP_PEN records; a slot with no record stays
+    /// null.
     /// </summary>
-    private static Properties[] preconfiguredPens = new Properties[7];
+    private static Properties[] preconfiguredPens = new Properties[PEN_MAX + 1];
 
     public static void init(Framework.Record[] data)
     {
       for (int i = 0; i < data.Length; i++) {
         Framework.Record r = data[i];
-        if (r.group == 24) {
+        if (r.group == GROUP_PEN) {
           Properties p = new Properties();
-          // Property keys 1, 6 and 7 hold the draw mode, foreground colour and background colour.
-          p.init(new int[] { 1, r.draw, 6, r.fcolor, 7, r.bcolor });
+          p.init(new int[] { KEY_DRAW, r.draw, KEY_PENCOLOR, r.fcolor, KEY_FILLCOLOR, r.bcolor });
           preconfiguredPens[r.index] = p;
         }
       }
@@ -98,7 +98,7 @@ namespace com.zallatix.client
     /// </summary>
     public void drawMargin(Point p1, Point p2)
     {
-      Properties pen = getPen(5);
+      Properties pen = getPen(PEN_MARGIN);
       ensurePenTool(pen);
       p1 = new Point(p1.x - originX, p1.y - originY);
       p2 = new Point(p2.x - originX, p2.y - originY);
@@ -109,12 +109,12 @@ namespace com.zallatix.client
     {
       ensurePenTool(pen);
       int pw = zoomIn;
-      if (pen.getLogicalValue(2)) pw *= 2;
+      if (pen.getLogicalValue(KEY_EMPHASIZE)) pw *= 2;
       p1 = toPlatform(p1);
       p2 = toPlatform(p2);
-      // One-pixel lines and pens whose draw mode is not 1 go straight to the device; wider solid
-      // lines are filled as a polygon of width pw.
-      if (pw == 1 || pen.getValue(1) != 1) {
+      // One-pixel lines and pens whose draw mode is not DRAW_NORMAL go straight to the device;
+      // wider solid lines are filled as a polygon of width pw.
+      if (pw == 1 || pen.getValue(KEY_DRAW) != DRAW_NORMAL) {
         dg.drawLine(pen.tool, p1, p2);
         return;
       }
@@ -214,9 +214,9 @@ namespace com.zallatix.client
     {
       ensurePenTool(pen);
       int pw = zoomIn;
-      if (pen.getLogicalValue(2)) pw *= 2;
-      // Draw mode 3 always uses one-pixel dots whatever the zoom or thickness flag.
-      if (pen.getValue(1) == 3)
+      if (pen.getLogicalValue(KEY_EMPHASIZE)) pw *= 2;
+      // DRAW_XOR_VIDEO_ONLY always uses one-pixel dots whatever the zoom or thickness flag.
+      if (pen.getValue(KEY_DRAW) == DRAW_XOR_VIDEO_ONLY)
         pw = 1;
       p1 = toPlatform(p1);
       p2 = toPlatform(p2);
@@ -240,7 +240,7 @@ namespace com.zallatix.client
     {
       ensurePenTool(pen);
       int pw = zoomIn;
-      if (pen.getLogicalValue(2)) pw *= 2;
+      if (pen.getLogicalValue(KEY_EMPHASIZE)) pw *= 2;
       // r1 is the inner edge of the stroke; concentric outlines shrink one side at a time in
       // rotation until the bottom edge reaches it, giving a pw-thick ring.
       Rectangle r1 = Rectangle.margin(toPlatform(r), -pw);
@@ -284,7 +284,7 @@ namespace com.zallatix.client
     {
       ensurePenTool(pen);
       int pw = zoomIn;
-      if (pen.getLogicalValue(2)) pw *= 2;
+      if (pen.getLogicalValue(KEY_EMPHASIZE)) pw *= 2;
       Rectangle r1 = Rectangle.margin(toPlatform(r), -pw);
       r = toPlatform(r);
       // Angles are negated to flip between diagram direction and the device's angle direction.
@@ -337,9 +337,9 @@ namespace com.zallatix.client
 
     public void drawTags(int flags, Point p)
     {
-      // Tags are 16 diagram units high; when zoomed out far enough the height truncates to zero
-      // and nothing is drawn.
-      int height = 16 / zoomOut * zoomIn;
+      // Tags are TagImage.SIZE diagram units high; when zoomed out far enough the height
+      // truncates to zero and nothing is drawn.
+      int height = TagImage.SIZE / zoomOut * zoomIn;
       if (height == 0) return;
       dg.drawTags(flags, height, toPlatform(p));
     }
@@ -369,7 +369,7 @@ namespace com.zallatix.client
 
     public void drawPreviewRectangle(Rectangle r)
     {
-      Properties pen = getPen(2);
+      Properties pen = getPen(PEN_PREVIEW);
       ensurePenTool(pen);
       // The outline sits HIGHLIGHT_GAP pixels outside the shape regardless of zoom.
       dg.drawRectangle(pen.tool, Rectangle.margin(toPlatform(r), HIGHLIGHT_GAP));
@@ -383,7 +383,7 @@ namespace com.zallatix.client
 
     public void drawPreviewCircle(Rectangle r)
     {
-      Properties pen = getPen(2);
+      Properties pen = getPen(PEN_PREVIEW);
       ensurePenTool(pen);
       r = Rectangle.margin(toPlatform(r), HIGHLIGHT_GAP);
       dg.drawCircle(pen.tool, r);
@@ -392,19 +392,19 @@ namespace com.zallatix.client
     private void ensurePenTool(Properties p)
     {
       if (p.tool != null) return;
-      int fcolor = p.getValue(6);
-      int bcolor = p.getValue(7);
-      int draw = p.getValue(1);
-      // A negative background colour means none was set: modes 1 and 4 reuse the foreground
-      // colour, modes 2 and 3 use 0.
+      int fcolor = p.getValue(KEY_PENCOLOR);
+      int bcolor = p.getValue(KEY_FILLCOLOR);
+      int draw = p.getValue(KEY_DRAW);
+      // A negative background colour means none was set: DRAW_NORMAL and DRAW_VIDEO_ONLY reuse
+      // the foreground colour, DRAW_XOR and DRAW_XOR_VIDEO_ONLY use 0.
       if (bcolor < 0)
         switch (draw) {
-          case 1:
-          case 4:
+          case DRAW_NORMAL:
+          case DRAW_VIDEO_ONLY:
             bcolor = fcolor;
             break;
-          case 2:
-          case 3:
+          case DRAW_XOR:
+          case DRAW_XOR_VIDEO_ONLY:
             bcolor = 0;
             break;
         } // switch
@@ -416,10 +416,10 @@ namespace com.zallatix.client
     private void ensureFontTool(Properties p)
     {
       if (p.tool != null) return;
-      // Keys 8, 10 and 11 hold face, style and colour; the tool is built once and cached.
-      int face = p.getValue(8);
-      int style = p.getValue(10);
-      int color = p.getValue(11);
+      // The tool is built once and cached.
+      int face = p.getValue(KEY_FONTFACE);
+      int style = p.getValue(KEY_FONTSTYLE);
+      int color = p.getValue(KEY_FONTCOLOR);
       p.tool = dg.getFont(face, style, color);
     } // ensureFontTool
 

@@ -24,19 +24,19 @@ namespace com.zallatix.client
     } // Menus
 
     /// <summary>
-    /// Menu tables are indexed 1 to 46; index 0 is the root and ends parent walks.
+    /// Menu tables are indexed 1 to MENU_MAX; index 0 is the root and ends parent walks.
     /// </summary>
-    private static int[] parent = new int[46 + 1];
-    private static int[] key = new int[46 + 1];
-    private static bool[] isPropertyMenu = new bool[46 + 1];
-    private static bool[] toggle = new bool[46 + 1];
-    private static bool[] isPreset = new bool[46 + 1];
+    private static int[] parent = new int[MENU_MAX + 1];
+    private static int[] key = new int[MENU_MAX + 1];
+    private static bool[] isPropertyMenu = new bool[MENU_MAX + 1];
+    private static bool[] toggle = new bool[MENU_MAX + 1];
+    private static bool[] isPreset = new bool[MENU_MAX + 1];
 
     public static void init(Framework.Record[] data)
     {
       for (int i = 0; i < data.Length; i++) {
         Framework.Record r = data[i];
-        if (r.group == 18) {
+        if (r.group == GROUP_MENU) {
           parent[r.index] = r.parent;
           key[r.index] = r.key;
           toggle[r.index] = r.toggle != 0;
@@ -55,11 +55,11 @@ namespace com.zallatix.client
 
     public static void preset(Properties p)
     {
-      // A menu is enabled when any descendant's property has a value other than -1.
-      bool[] isEnabled = new bool[46 + 1];
-      for (int i = 1; i <= 46; i++) {
+      // A menu is enabled when any descendant's property has a value other than NO_VALUE.
+      bool[] isEnabled = new bool[MENU_MAX + 1];
+      for (int i = 1; i <= MENU_MAX; i++) {
         int k = key[i];
-        if (k > 0 && p.getValue(k) != -1) {
+        if (k > 0 && p.getValue(k) != Properties.NO_VALUE) {
           int index = i;
           while (index != 0 && !isEnabled[index]) {
             isEnabled[index] = true;
@@ -67,7 +67,7 @@ namespace com.zallatix.client
           }
         }
       } // for
-      for (int i = 1; i <= 46; i++)
+      for (int i = 1; i <= MENU_MAX; i++)
         if (isPropertyMenu[i]) {
           int parentIndex = parent[i];
           // Only menus whose parent is enabled or top level are updated, so children of a disabled
@@ -97,7 +97,7 @@ namespace com.zallatix.client
       int value;
       // Toggles set the opposite of the current state; other items set the chosen value j.
       if (toggle[i])
-        value = isPreset[i] ? 0 : 1;
+        value = isPreset[i] ? VALUE_NO : VALUE_YES;
       else
         value = j;
       Operations.setProperty(k, value);

@@ -40,13 +40,13 @@ namespace com.zallatix.client
     public System.Object tool = null;
 
     /// <summary>
-    /// Indexed by property key. Filled only for records of group 16; keys from other groups stay at
+    /// Indexed by property key. Filled only for records of GROUP_KEY; keys from other groups stay at
     /// zero, so read rejects any nonzero stored value for them.
     /// </summary>
     private static int[] maxValue;
 
     /// <summary>
-    /// Slot 0 is never used as a property; every loop over properties runs from 1 to 51.
+    /// Slot 0 is never used as a property; every loop over properties runs from 1 to KEY_MAX.
     /// </summary>
     private int[] value;
 
@@ -57,12 +57,12 @@ namespace com.zallatix.client
     /// </param>
     public static void  init(Record[] r)
     {
-      // Sized to match the per-instance arrays so any key from 0 to 51 indexes safely.
-      maxValue = new int[52];
+      // Sized to match the per-instance arrays so any key from 0 to KEY_MAX indexes safely.
+      maxValue = new int[KEY_MAX + 1];
       for (int i = 0; i < r.Length; i++)
       {
         Record s = r[i];
-        if (s.group == 16)
+        if (s.group == GROUP_KEY)
         {
           maxValue[s.index] = s.max;
         }
@@ -71,10 +71,10 @@ namespace com.zallatix.client
 
     public Properties()
     {
-      defaultValue = new int[52];
-      value = new int[52];
+      defaultValue = new int[KEY_MAX + 1];
+      value = new int[KEY_MAX + 1];
       // Starts at 1 because key 0 is reserved; slot 0 keeps the default zero.
-      for (int i = 1; i < 52; i++)
+      for (int i = 1; i <= KEY_MAX; i++)
       {
         defaultValue[i] = value[i] = NO_VALUE;
       }
@@ -171,7 +171,7 @@ namespace com.zallatix.client
       {
         return;
       }
-      for (int i = 1; i < 52; i++)
+      for (int i = 1; i <= KEY_MAX; i++)
       {
         int d = defaultValue[i];
         int m = p.value[i];
@@ -197,7 +197,7 @@ namespace com.zallatix.client
     /// </param>
     public void  sup(Properties p)
     {
-      for (int i = 1; i < 52; i++)
+      for (int i = 1; i <= KEY_MAX; i++)
       {
         // Both sentinels are negative, so any real value wins over NO_VALUE or VALUE_MULTIPLE.
         value[i] = GMath.max(value[i], p.value[i]);
@@ -212,7 +212,7 @@ namespace com.zallatix.client
     /// </param>
     public void  write(BlobOutputStream z)
     {
-      for (int i = 1; i < 52; i++)
+      for (int i = 1; i <= KEY_MAX; i++)
       {
         // Only properties that apply, with a nonnegative default, are stored, and only when they
         // differ, so an unchanged document writes just the stop marker.
@@ -237,7 +237,7 @@ namespace com.zallatix.client
       int i;
       // Resets everything to defaults first so properties absent from the stream do not keep stale
       // values.
-      for (i = 1; i < 52; i++)
+      for (i = 1; i <= KEY_MAX; i++)
       {
         value[i] = defaultValue[i];
       }
@@ -246,7 +246,7 @@ namespace com.zallatix.client
       {
         // Each key and value is validated against range, applicability and maximum; any failure
         // aborts the stream.
-        if (i > 51)
+        if (i > KEY_MAX)
         {
           z.abort();
         }

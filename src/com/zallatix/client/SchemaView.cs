@@ -1,4 +1,5 @@
 using static com.zallatix.client.Framework;
+using static com.zallatix.client.BaseView;
 using com.zallatix.util;
 
 namespace com.zallatix.client
@@ -236,8 +237,9 @@ namespace com.zallatix.client
     }
 
     /// <summary>
-    /// Layout grid: 450 by 105 pixels in cells 9 wide and 35 high, which gives 50 columns and 3
-    /// rows. A field is hit only within its 18 pixel text band starting 13 pixels into its row.
+    /// Layout grid: PANEL_WIDTH by PANEL_HEIGHT pixels in cells CELL_WIDTH wide and CELL_HEIGHT
+    /// high, which gives COLUMNS columns and ROWS rows. A field is hit only within its EDIT_HEIGHT
+    /// pixel text band starting LABEL_HEIGHT pixels into its row.
     /// </summary>
     private int whatsAt(int x, int y)
     {
@@ -246,7 +248,7 @@ namespace com.zallatix.client
       {
         return 0;
       }
-      if (x >= 450)
+      if (x >= PANEL_WIDTH)
       {
         return 0;
       }
@@ -254,14 +256,12 @@ namespace com.zallatix.client
       {
         return 0;
       }
-      if (y >= 105)
+      if (y >= PANEL_HEIGHT)
       {
         return 0;
       }
-      const int CHAR_W = 9;
-      const int CHAR_H = 35;
-      int u = x / CHAR_W;
-      int v = y / CHAR_H;
+      int u = x / CELL_WIDTH;
+      int v = y / CELL_HEIGHT;
       GEnumeration ee = b.fields.elements();
       while (ee.hasMoreElements())
       {
@@ -272,16 +272,16 @@ namespace com.zallatix.client
           {
             if (u >= f.x && u < f.x + f.w)
             {
-              if (y >= f.y * CHAR_H + 13 && y <= f.y * CHAR_H + 13 + 18)
+              if (y >= f.y * CELL_HEIGHT + LABEL_HEIGHT && y <= f.y * CELL_HEIGHT + LABEL_HEIGHT + EDIT_HEIGHT)
               {
                 flybyField = f;
                 // Within a third of a cell of either end, the press resizes that edge instead of
                 // moving the field.
-                if (x <= f.x * CHAR_W + CHAR_W / 3)
+                if (x <= f.x * CELL_WIDTH + CELL_WIDTH / 3)
                 {
                   return POINT_LEFT;
                 }
-                if (x >= (f.x + f.w) * CHAR_W - CHAR_W / 3)
+                if (x >= (f.x + f.w) * CELL_WIDTH - CELL_WIDTH / 3)
                 {
                   return POINT_RIGHT;
                 }
@@ -299,8 +299,8 @@ namespace com.zallatix.client
       Field f = new Field();
       // Converts the press position into grid cells; for example, x 100 and y 40 give column 11,
       // row 1.
-      f.x = flybyX / 9;
-      f.y = flybyY / 35;
+      f.x = flybyX / CELL_WIDTH;
+      f.y = flybyY / CELL_HEIGHT;
       f.w = INIT_WIDTH;
       f.name = "unnamed";
       GEnumeration ee = getBaseView().fields.elements();
@@ -323,8 +323,7 @@ namespace com.zallatix.client
       insertField(f);
       flybyField = selectedField = f;
       flybyMode = POINT_INTERIOR;
-      // Cursor 1 is POINT_INTERIOR, the mode just set.
-      setCursor(1);
+      setCursor(POINT_INTERIOR);
     }
 
     private void  drag(int x, int y)
@@ -332,9 +331,9 @@ namespace com.zallatix.client
       BaseView b = getBaseView();
       // Recomputed from the stored field on every call because moves are measured from the
       // original press, not the last drag step.
-      dragLeftX = selectedField.x * 9;
-      dragRightX = (selectedField.x + selectedField.w) * 9;
-      dragY = selectedField.y * 35;
+      dragLeftX = selectedField.x * CELL_WIDTH;
+      dragRightX = (selectedField.x + selectedField.w) * CELL_WIDTH;
+      dragY = selectedField.y * CELL_HEIGHT;
       // A left-edge drag moves only the left edge, a right-edge drag only the right, and an
       // interior drag both.
       if (flybyMode != POINT_RIGHT)
@@ -347,8 +346,8 @@ namespace com.zallatix.client
       }
       if (flybyMode != POINT_RIGHT)
       {
-        // Keeps the edges in order, with width never negative, and clamps them to the 0 to 450
-        // pixel width.
+        // Keeps the edges in order, with width never negative, and clamps them to the 0 to
+        // PANEL_WIDTH pixel width.
         if (dragLeftX > dragRightX)
         {
           dragLeftX = dragRightX;
@@ -364,9 +363,9 @@ namespace com.zallatix.client
         {
           dragRightX = dragLeftX;
         }
-        if (dragRightX > 450)
+        if (dragRightX > PANEL_WIDTH)
         {
-          dragRightX = 450;
+          dragRightX = PANEL_WIDTH;
         }
       }
       // Only an interior drag moves the field between rows.
@@ -382,7 +381,7 @@ namespace com.zallatix.client
       drag(x, y);
       BaseView b = getBaseView();
       // A field dropped with zero width or more than half a row outside the three rows is deleted.
-      bool keep = dragLeftX < dragRightX && dragY >= - 17 && dragY < 35 * 2 + 18;
+      bool keep = dragLeftX < dragRightX && dragY >= - 17 && dragY < CELL_HEIGHT * 2 + 18;
       if (!keep)
       {
         setFieldSelected(selectedField, false);
@@ -391,9 +390,9 @@ namespace com.zallatix.client
         return ;
       }
       // Rounds pixels to the nearest cell; for example, dragLeftX 50 gives (50+4)/9 = 6.
-      selectedField.x = (dragLeftX + 4) / 9;
-      selectedField.y = (dragY + 17) / 35;
-      selectedField.w = (dragRightX + 4) / 9 - selectedField.x;
+      selectedField.x = (dragLeftX + 4) / CELL_WIDTH;
+      selectedField.y = (dragY + 17) / CELL_HEIGHT;
+      selectedField.w = (dragRightX + 4) / CELL_WIDTH - selectedField.x;
       getBaseView().repositionField(selectedField);
       GEnumeration ee = b.fields.elements();
       while (ee.hasMoreElements())
