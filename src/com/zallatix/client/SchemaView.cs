@@ -169,8 +169,7 @@ namespace com.zallatix.client
     /// </param>
     public void  onMouseEvent(int mouseEventIndex, int x, int y)
     {
-      int type = mouseEventIndex;
-      switch (type)
+      switch (mouseEventIndex)
       {
         
         case InputProcessor.MOUSE_PRESS: 
