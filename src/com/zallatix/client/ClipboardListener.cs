@@ -1,0 +1,7 @@
+namespace com.zallatix.client
+{
+public interface ClipboardListener
+{
+	void onClipboardChange();
+}
+}
