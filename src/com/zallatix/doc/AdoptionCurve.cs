@@ -48,14 +48,14 @@ namespace com.zallatix.doc
             // case 1:
             //     x(t) = x0 + (x1 - x0) * t^2, xdot0 = 0, xdot1 = 1
             float mul = (float)(x1 - x0) / (float)(n * n);
-            int divisor;
+            int t;
             // The end slope agrees with the direction of travel: a parabola flat at the start.
             // With x0 = 0, x1 = 100, n = 10, mul is 1 and point 5 is 25.
             if ((x1 - x0) * xdot1 > 0)
             {  // case 1
-                for (divisor = 0; divisor <= n; divisor++)
+                for (t = 0; t <= n; t++)
                 {
-                    result[divisor] = x0 + (int)(mul * divisor * divisor);
+                    result[t] = x0 + (int)(mul * t * t);
                 }
                 return result;
             }
@@ -63,14 +63,13 @@ namespace com.zallatix.doc
             // x1.
             if ((x1 - x0) * xdot0 > 0)
             {  // case 2
-                for (divisor = 0; divisor <= n; divisor++)
+                for (t = 0; t <= n; t++)
                 {
-                    result[n - divisor] = x1 - (int)(mul * divisor * divisor);
+                    result[n - t] = x1 - (int)(mul * t * t);
                 }
                 return result;
             }
 
-            int t;
             // normally we make something like xdot(t) = (1, 2/3, 0).
             // here we do the reciprical: xdot(t) = 1/(1, 2/3, 0).
             // when integrating, we get this:

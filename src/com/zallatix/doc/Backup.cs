@@ -18,29 +18,29 @@ namespace com.zallatix.doc
         private const int BACKUP_ID = 2;
 
         private Blob config;
-        private Record[] a = new Record[0];
+        private Record[] records = new Record[0];
         private int focusIndex = -1;
         private int editPos;
 
         public Backup()
         {
             config = ChangeManager.getCurrentConfig();
-            // Records are placed by handle and then packed, so array a is always in ascending
+            // Records are placed by handle and then packed, so records is always in ascending
             // handle order; eq and restore rely on that order.
-            Record[] v = new Record[Element.getMaxHandle() + 1];
+            Record[] byHandle = new Record[Element.getMaxHandle() + 1];
             GEnumeration g = Element.elements();
             while (g.hasMoreElements())
             {
                 Record rec = new Record((Element) g.nextElement());
-                v[rec.handle] = rec;
+                byHandle[rec.handle] = rec;
             }
-            a = new Record[Element.elementCount()];
+            records = new Record[Element.elementCount()];
             int k = 0;
-            for (int i = 0; i < v.Length; i++)
+            for (int i = 0; i < byHandle.Length; i++)
             {
-                if (v[i] != null)
+                if (byHandle[i] != null)
                 {
-                    a[k++] = v[i];
+                    records[k++] = byHandle[i];
                 }
             }
             // Without an open record view there is no edit position to restore.
@@ -72,15 +72,15 @@ namespace com.zallatix.doc
         {
             if (!(obj is Backup)) return false;
             if (!config.eq(((Backup) obj).config)) return false;
-            Record[] a2 = ((Backup) obj).a;
-            if (a.Length != a2.Length) return false;
-            for (int i = 0; i < a.Length; i++)
+            Record[] otherRecords = ((Backup) obj).records;
+            if (records.Length != otherRecords.Length) return false;
+            for (int i = 0; i < records.Length; i++)
             {
-                Record backup1 = a[i];
-                Record backup2 = a2[i];
-                if (backup1.handle != backup2.handle) return false;
-                if (backup1.isSelected != backup2.isSelected) return false;
-                if (!backup1.details.eq(backup2.details)) return false;
+                Record mine = records[i];
+                Record theirs = otherRecords[i];
+                if (mine.handle != theirs.handle) return false;
+                if (mine.isSelected != theirs.isSelected) return false;
+                if (!mine.details.eq(theirs.details)) return false;
             }
             return true;
         }
@@ -107,34 +107,34 @@ namespace com.zallatix.doc
                         {
                             // First, read the data into my array.
                             int l = z.readInt();
-                            a = new Record[l];
+                            records = new Record[l];
                             for (int i = 0; i < l; i++)
                             {
-                                a[i] = new Record(z);
+                                records[i] = new Record(z);
                             }
                             // Next, transfer the data into a handle-indexed array.
                             int maxHandle = 0;
                             for (int i = 0; i < l; i++)
                             {
-                                maxHandle = GMath.max(maxHandle, a[i].handle);
+                                maxHandle = GMath.max(maxHandle, records[i].handle);
                             }
-                            Record[] v = new Record[maxHandle + 1];
+                            Record[] byHandle = new Record[maxHandle + 1];
                             for (int i = 0; i < l; i++)
                             {
-                                Record br = a[i];
-                                v[br.handle] = br;
+                                Record br = records[i];
+                                byHandle[br.handle] = br;
                             }
                             // At this point, I have two arrays for indexing the Records.
-                            // First I stored the records as I received them in array a.
-                            // Then I stored the records by their handle in array v.
-                            // So what I need to just get the originals back in array a,
-                            // skipping the nulls which may have occurred in array v.
+                            // First I stored the records as I received them in the records array.
+                            // Then I stored the records by their handle in byHandle.
+                            // So what I need to just get the originals back in records,
+                            // skipping the nulls which may have occurred in byHandle.
                             int j = 0;
-                            for (int i = 0; i < v.Length; i++)
+                            for (int i = 0; i < byHandle.Length; i++)
                             {
-                                if (v[i] != null)
+                                if (byHandle[i] != null)
                                 {
-                                    a[j++] = v[i];
+                                    records[j++] = byHandle[i];
                                 }
                             }
                             break;
@@ -157,10 +157,10 @@ namespace com.zallatix.doc
             z.writeInt(CONFIG_ID);
             config.write(z);
             z.writeInt(BACKUP_ID);
-            z.writeInt(a.Length);
-            for (int i = 0; i < a.Length; i++)
+            z.writeInt(records.Length);
+            for (int i = 0; i < records.Length; i++)
             {
-                a[i].write(z);
+                records[i].write(z);
             }
             z.writeStop();
         }
@@ -169,36 +169,36 @@ namespace com.zallatix.doc
         {
             ChangeManager.restoreConfig(config);
 
-            // Create an array, v3, to index the elements by their handles.
+            // Create an array, elementsByHandle, to index the elements by their handles.
             // Preload it with the current elements. Then I'll be able to use it
             // at the end, to see which objects need to be replaced by the restored
             // versions, and which don't.
             int size = Element.getMaxHandle();
-            // The last record has the largest handle because a is sorted.
-            if (a.Length > 0)
+            // The last record has the largest handle because records is sorted.
+            if (records.Length > 0)
             {
-                size = GMath.max(size, a[a.Length - 1].handle);
+                size = GMath.max(size, records[records.Length - 1].handle);
             }
             size = size + 1;
-            Record[] v1 = new Record[size];
+            Record[] recordsByHandle = new Record[size];
             int k;
-            for (k = 0; k < a.Length; k++)
+            for (k = 0; k < records.Length; k++)
             {
-                v1[a[k].handle] = a[k];
+                recordsByHandle[records[k].handle] = records[k];
             }
-            Element[] v3 = new Element[size];
+            Element[] elementsByHandle = new Element[size];
             GEnumeration g = Element.elements();
             while (g.hasMoreElements())
             {
                 Element el = (Element) g.nextElement();
-                v3[el.getHandle()] = el;
+                elementsByHandle[el.getHandle()] = el;
             }
             // Now, I go over all the handles and create all the missing elements,
             // or delete redundant elements.
             for (int i = 1; i < size; i++)
             {
-                Record br = v1[i];
-                Element el = v3[i];
+                Record br = recordsByHandle[i];
+                Element el = elementsByHandle[i];
                 if (br == null)
                 {
                     // All extra handles should be deleted.
@@ -260,7 +260,7 @@ namespace com.zallatix.doc
                                     break;
                                 }
                         }
-                        v3[i] = el;
+                        elementsByHandle[i] = el;
                     }
                     // Make sure its state matches.
                     if (br.isSelected != el.isSelected())
@@ -273,8 +273,8 @@ namespace com.zallatix.doc
 
             for (int i = 1; i < size; i++)
             {
-                Record br = v1[i];
-                Element el = v3[i];
+                Record br = recordsByHandle[i];
+                Element el = elementsByHandle[i];
                 if (br == null)
                 {
                     continue;
@@ -290,7 +290,7 @@ namespace com.zallatix.doc
                 if (!br.details.eq(b))
                 {
                     el.modifyBody();
-                    el.restore(br.details, v3);
+                    el.restore(br.details, elementsByHandle);
                 }
             }
         }

@@ -6,8 +6,8 @@ using com.zallatix.util;
 namespace com.zallatix.doc
 {
     /// <summary>
-    /// Keeps the undo history: v holds at most MAX_UNDO + 1 backups, and versionIndex counts every
-    /// version ever marked, so v's slot is versionIndex - baseIndex.
+    /// Keeps the undo history: history holds at most MAX_UNDO + 1 backups, and versionIndex counts
+    /// every version ever marked, so a version's slot in history is versionIndex - baseIndex.
     /// </summary>
     public abstract class ChangeManager
     {
@@ -15,7 +15,7 @@ namespace com.zallatix.doc
 
         private static int versionIndex = -1;
         private static int baseIndex = 0;
-        private static GVector v = new GVector();
+        private static GVector history = new GVector();
         private static Blob config;
         private static Blob genogram;
         private static Backup currentBackup;
@@ -28,7 +28,7 @@ namespace com.zallatix.doc
         {
             versionIndex = -1;
             baseIndex = 0;
-            v = new GVector();
+            history = new GVector();
         }
 
         public static void load(Blob newGenogram)
@@ -46,7 +46,7 @@ namespace com.zallatix.doc
         public static void undo()
         {
             versionIndex--;
-            currentBackup = (Backup)v.elementAt(versionIndex - baseIndex);
+            currentBackup = (Backup)history.elementAt(versionIndex - baseIndex);
             // Any failure part way through a restore is ignored and the history still moves to
             // that version.
             try 
@@ -62,7 +62,7 @@ namespace com.zallatix.doc
         public static void redo()
         {
             versionIndex++;
-            currentBackup = (Backup)v.elementAt(versionIndex - baseIndex);
+            currentBackup = (Backup)history.elementAt(versionIndex - baseIndex);
             try
             {
                 currentBackup.restore();
@@ -80,7 +80,7 @@ namespace com.zallatix.doc
 
         public static bool canRedo()
         {
-            return (versionIndex < baseIndex + v.size() - 1);
+            return (versionIndex < baseIndex + history.size() - 1);
         }
 
         public static Blob getCurrentGenogram()
@@ -135,21 +135,21 @@ namespace com.zallatix.doc
             // undo steps.
             if (versionIndex >= baseIndex)
             {
-                Backup oldBackup = (Backup)v.elementAt(versionIndex - baseIndex);
+                Backup oldBackup = (Backup)history.elementAt(versionIndex - baseIndex);
                 if (oldBackup.eq(newBackup))
                 {
                     return;
                 }
             }
-            // Cutting v just after the current version drops any redo steps.
-            v.setSize(++versionIndex - baseIndex);
-            v.addElement(newBackup);
+            // Cutting history just after the current version drops any redo steps.
+            history.setSize(++versionIndex - baseIndex);
+            history.addElement(newBackup);
             // Past MAX_UNDO steps the oldest backup is dropped and baseIndex moves so indexes
             // still line up.
             if (versionIndex - baseIndex > MAX_UNDO)
             {
                 baseIndex++;
-                v.removeElementAt(0);
+                history.removeElementAt(0);
             }
             genogram = new Blob(newBackup);
         }

@@ -359,30 +359,30 @@ namespace com.zallatix.doc
 	return;
       }
 		
-      // Get the youngest twin older than *this* and keep it in c only if it
-      // is marked as an identical twin.
-      ChildBar c = null;
+      // Get the youngest twin older than *this* and keep it in older only if
+      // it is marked as an identical twin.
+      ChildBar older = null;
       GEnumeration en = followers.elements();
       while (en.hasMoreElements())
       {
 	ChildBar cb = (ChildBar) en.nextElement();
 	if (compareSiblingRank(cb) <= 0)
 	{
-	  if (c == null || c.compareSiblingRank(cb) > 0)
+	  if (older == null || older.compareSiblingRank(cb) > 0)
 	  {
-            c = cb;
+            older = cb;
 	  }
 	}
       }
       // An older neighbour counts only when its key 48 value is 2.
-      if (c != null && c.properties.getValue(48) != 2)
+      if (older != null && older.properties.getValue(48) != 2)
       {
-	c = null;
+	older = null;
       }
 		
-      // Get the oldest ChildBar younger than *this* and set i to
+      // Get the oldest ChildBar younger than *this* and set younger to
       // reference it.
-      ChildBar i = null;
+      ChildBar younger = null;
       if (properties.getValue(48) == 2)
       {
 	en = followers.elements();
@@ -391,9 +391,9 @@ namespace com.zallatix.doc
 	  ChildBar cb = (ChildBar) en.nextElement();
 	  if (compareSiblingRank(cb) >= 0)
 	  {
-	    if (i == null || i.compareSiblingRank(cb) < 0)
+	    if (younger == null || younger.compareSiblingRank(cb) < 0)
 	    {
-	      i = cb;
+	      younger = cb;
 	    }
 	  }
 	}
@@ -402,14 +402,14 @@ namespace com.zallatix.doc
       // If neither an older nor a younger identical twin was found, then we
       // can stop early and return immediately with identicalTwinMarker1 and
       // identicalTwinMarker2 still equal to null.
-      if (c == null && i == null)
+      if (older == null && younger == null)
       {	
 	return;
       }
 
       // Set the coordinates of identicalTwinMarker1 and identicalTwinMarker2.
-      identicalTwinMarker1 = computeIdenticalTwinMarkerEndpoint(c);
-      identicalTwinMarker2 = computeIdenticalTwinMarkerEndpoint(i);
+      identicalTwinMarker1 = computeIdenticalTwinMarkerEndpoint(older);
+      identicalTwinMarker2 = computeIdenticalTwinMarkerEndpoint(younger);
     }
 	
     private Point computeIdenticalTwinMarkerEndpoint(ChildBar cb)
@@ -441,7 +441,7 @@ namespace com.zallatix.doc
 
     public override void paint(Graphics g)
     {
-      int childAlignment = properties.getValue(5);
+      int childStyle = properties.getValue(5);
 
       if (identicalTwinMarker1 != null)
       {
@@ -450,7 +450,7 @@ namespace com.zallatix.doc
 
       // Vertical lines stop one line width above the bottom of the range.
       int y = getInnerRange().p2.y - getLineWidth();
-      switch (childAlignment)
+      switch (childStyle)
       {
       case 0:
       case 2:
@@ -465,7 +465,7 @@ namespace com.zallatix.doc
 	else
 	{
 	  int x = (getInnerRange().center().x - getLineWidth() / 2);
-	  if (childAlignment == 2)
+	  if (childStyle == 2)
 	  {
 	    x -= getLineWidth();
 	  }
@@ -474,7 +474,7 @@ namespace com.zallatix.doc
 	break;
       }
       }
-      switch (childAlignment)
+      switch (childStyle)
       {
       case 1:
       case 2:
@@ -489,7 +489,7 @@ namespace com.zallatix.doc
 	else
 	{
 	  int x = (getInnerRange().center().x - getLineWidth() / 2);
-	  if (childAlignment == 2)
+	  if (childStyle == 2)
 	  {
 	    x += getLineWidth();
 	  }
@@ -582,25 +582,25 @@ namespace com.zallatix.doc
       {
 	childY -= child.getWidth() / 2;
       }
-      int bottomY = child.position.y - familyBar.getBottomY();
-      if (bottomY <= 0)
+      int drop = child.position.y - familyBar.getBottomY();
+      if (drop <= 0)
       {
 	// A child at or above the bar gets weight 1 and no division by zero.
-	bottomY = 1;
+	drop = 1;
       }
-      float f = 1.0f / bottomY;
+      float f = 1.0f / drop;
       float tx = f * child.position.x;
       float ta = f;
       GEnumeration en2 = followers.elements();
       while (en2.hasMoreElements()) 
       {
 	Point pc = ((ChildBar) en2.nextElement()).getChild().position;
-	bottomY = pc.y - familyBar.getBottomY();
-	if (bottomY <= 0)
+	drop = pc.y - familyBar.getBottomY();
+	if (drop <= 0)
 	{
-	  bottomY = 1;
+	  drop = 1;
 	}
-	f = 1.0f / bottomY;
+	f = 1.0f / drop;
 	tx += f * pc.x;
 	ta += f;
       }

@@ -87,7 +87,7 @@ namespace com.zallatix.doc
     /// </summary>
     public bool overlaps(Rectangle r)
     {
-      bool flag = true;
+      bool inside = true;
       if (p1.x < r.p1.x)
       {
 	if (p2.x < r.p1.x)
@@ -99,7 +99,7 @@ namespace com.zallatix.doc
 	{
 	  return true;
 	}
-	flag = false;
+	inside = false;
       }
       if (p1.y < r.p1.y)
       {
@@ -112,7 +112,7 @@ namespace com.zallatix.doc
 	{
 	  return true;
 	}
-	flag = false;
+	inside = false;
       }
       if (p1.x > r.p2.x)
       {
@@ -125,7 +125,7 @@ namespace com.zallatix.doc
 	{
 	  return true;
 	}
-	flag = false;
+	inside = false;
       }
       if (p1.y > r.p2.y)
       {
@@ -138,9 +138,9 @@ namespace com.zallatix.doc
 	{
 	  return true;
 	}
-	flag = false;
+	inside = false;
       }
-      return flag;
+      return inside;
     }
        
   }

@@ -49,10 +49,10 @@ public class DragPreview : Preview {
       // Margin 0 and the source excluded, so a figure never targets itself.
       target = Element.find (new Rectangle (p1, p1), 0, null, source);
       if (target is Figure) {
-        Figure ft = (Figure) source;
-        Figure fs = (Figure) target;
+        Figure sourceFigure = (Figure) source;
+        Figure targetFigure = (Figure) target;
         // Two figures that both already hang under a child bar are not merged.
-        if (ft.getChildBar () != null && fs.getChildBar () != null) {
+        if (sourceFigure.getChildBar () != null && targetFigure.getChildBar () != null) {
           target = null;
         }
         // Merging is refused when both figures carry logical property 45.

@@ -13,7 +13,7 @@ namespace com.zallatix.doc
   {
   //variables
 
-    private static GVector v = new GVector();
+    private static GVector all = new GVector();
     private static int selectCount;
     private static int maxHandle;
      
@@ -40,10 +40,10 @@ namespace com.zallatix.doc
     /// <summary>
     /// The margin for a hit under the pointer.
     /// </summary>
-    public const int PART = NEAR_MARGIN, Ptr_FIGURE = NEAR_MARGIN;
-    public const int Ptr_RELATIONSHIP = Framework.ELEMENT_RELATIONSHIP, Ptr_FAMILY1 = Framework.ELEMENT_PARENTBAR;
-    public const int BAR_MID = Framework.BAR_RELATIONSHIP, BAR_FULL = Framework.BAR_PARENT, BAR_FORK = Framework.BAR_PARENT;
-    public const int PAINT_RELATIONSHIP = Framework.PAINT_RELATIONSHIPS, PAINT_BACKGROUND = Framework.PAINT_FAMILIES;
+    public const int PART = NEAR_MARGIN, FIGURE_MARGIN = NEAR_MARGIN;
+    public const int ELEMENT_RELATIONSHIP = Framework.ELEMENT_RELATIONSHIP, ELEMENT_PARENT_BAR = Framework.ELEMENT_PARENTBAR;
+    public const int BAR_RELATIONSHIP = Framework.BAR_RELATIONSHIP, BAR_FULL = Framework.BAR_PARENT, BAR_FORK = Framework.BAR_PARENT;
+    public const int PAINT_RELATIONSHIP = Framework.PAINT_RELATIONSHIPS, PAINT_FAMILIES = Framework.PAINT_FAMILIES;
     public enum ElementIndex {
       FIGURE = Framework.ELEMENT_FIGURE, LABEL = Framework.ELEMENT_LABEL, RELATIONSHIP = Framework.ELEMENT_RELATIONSHIP,
       FIGURE_TAG = Framework.ELEMENT_FIGURETAG, PARENT_BAR = Framework.ELEMENT_PARENTBAR, FAMILY_BAR = Framework.ELEMENT_FAMILYBAR,
@@ -62,21 +62,21 @@ namespace com.zallatix.doc
       // Handles start at 1 and increase; restored elements raise maxHandle so later new handles
       // never collide with loaded ones.
       handle = ++maxHandle;
-      v.addElement(this);
+      all.addElement(this);
     }
 
     public Element(int handle)
     {
       this.handle = handle;
       maxHandle = GMath.max(maxHandle, handle);
-      v.addElement(this);	
+      all.addElement(this);	
     }
 
     /// <summary>
-    /// Leaders and followers are read as handles and then swapped for the real elements, so a must
+    /// Leaders and followers are read as handles and then swapped for the real elements, so byHandle must
     /// be indexed by handle and every referenced handle must already be present in it.
     /// </summary>
-    public virtual void restore(Blob b, Element []a)
+    public virtual void restore(Blob b, Element []byHandle)
     {
       // Marks the range change from this load so updateViewX does not move attached labels as if
       // the element had been resized.
@@ -86,13 +86,13 @@ namespace com.zallatix.doc
       for (int i = 0; i < leaders.size(); i++)
       {
 	GInteger id = (GInteger)leaders.elementAt(i);
-	Element r = a[id.intValue()];
+	Element r = byHandle[id.intValue()];
 	leaders.setElementAt(r, i);
       }
       for (int i = 0; i < followers.size(); i++)
       {
 	GInteger id = (GInteger)followers.elementAt(i);
-	Element r = a[id.intValue()];
+	Element r = byHandle[id.intValue()];
 	followers.setElementAt(r, i);
       }
     }
@@ -101,17 +101,17 @@ namespace com.zallatix.doc
     {
       maxHandle = 0;
       selectCount = 0;
-      v = new GVector();
+      all = new GVector();
     }    
 
     public static GEnumeration elements()
     {
-      return v.elements();
+      return all.elements();
     }
 
     public static int elementCount()
     {
-      return v.size();
+      return all.size();
     }
 	
     public static int getMaxHandle()
@@ -214,7 +214,7 @@ namespace com.zallatix.doc
     /// </summary>
     public static void updateView()
     {
-      GVector v2 = new GVector();
+      GVector kept = new GVector();
       GEnumeration e = elements();
       while (e.hasMoreElements()) 
       {
@@ -227,7 +227,7 @@ namespace com.zallatix.doc
 	  }
 	  if (o.state != 3)
 	  {
-	    v2.addElement(o);
+	    kept.addElement(o);
 	  }
 	  o.state = 0;;
 	}
@@ -244,12 +244,12 @@ namespace com.zallatix.doc
 	  }
 	  if (o.state != 3)
 	  {
-	    v2.addElement(o);
+	    kept.addElement(o);
 	  }
 	  o.state = 0;;
 	}
       }
-      v = v2;
+      all = kept;
     }
 
     /// <summary>
@@ -629,7 +629,7 @@ namespace com.zallatix.doc
 	
     public static bool isEmpty()
     {
-      return v.isEmpty();
+      return all.isEmpty();
     }
 
     public static bool hasConfigSpecificContent()
@@ -697,7 +697,7 @@ namespace com.zallatix.doc
     /// </summary>
     public static Element find(com.zallatix.client.Rectangle r, int margin, System.Type c, Element exclude)
     {
-      GVector u = null;
+      GVector candidates = null;
       int current = -1;
       if (margin > 0)
       {
@@ -718,25 +718,25 @@ namespace com.zallatix.doc
 		if (v.getPaintIndex() > current)
 		{
 		  current = v.getPaintIndex();
-		  u = new GVector();
+		  candidates = new GVector();
 		}
-		u.addElement(v);
+		candidates.addElement(v);
 	      }
 	    }
 	  }
 	}
       }
-      if (u == null || u.isEmpty())
+      if (candidates == null || candidates.isEmpty())
       {
 	return null;
       }
-      Element best = (Element) u.firstElement();
-      int n = u.size();
+      Element best = (Element) candidates.firstElement();
+      int n = candidates.size();
       while (n > 1 && r.width() >= 2 && r.height() >= 2)
       {
 	r = com.zallatix.client.Rectangle.margin(r, -1);
 	n = 0;
-	GEnumeration en2 = u.elements();
+	GEnumeration en2 = candidates.elements();
 	while (en2.hasMoreElements()) 
 	{
 	  Element v = (Element) en2.nextElement();

@@ -158,23 +158,23 @@ public class FamilyBar : Element {
     }
   }
   public override bool modifyBody () {
-    bool xFlag = base.modifyBody ();
-    if (xFlag) {
+    bool changed = base.modifyBody ();
+    if (changed) {
       // Collected in a static list of changed bars shared by all instances.
       modified.addElement (this);
     }
-    return xFlag;
+    return changed;
   }
   /// <summary>
   /// Breadth-first walk from root over parent bars whose property 3 is 0, collecting family bars at
   /// root's y. With selectedOnly, selected bars are skipped since they already shift themselves.
   /// </summary>
   private static GVector getExtensions (FamilyBar root, bool selectedOnly) {
-    GVector stack = new GVector ();
+    GVector queue = new GVector ();
     GVector list = new GVector ();
-    stack.addElement (root);
-    while (!stack.isEmpty ()) {
-      FamilyBar current = (FamilyBar) stack.firstElement ();
+    queue.addElement (root);
+    while (!queue.isEmpty ()) {
+      FamilyBar current = (FamilyBar) queue.firstElement ();
       GEnumeration e = current.leaders.elements ();
       while (e.hasMoreElements ()) {
         ParentBar leader = (ParentBar) e.nextElement ();
@@ -188,14 +188,14 @@ public class FamilyBar : Element {
                 continue;
               }
               // The contains checks stop cycles through shared parents from looping.
-              if (fb.y == root.y && !stack.contains (fb) && !list.contains (fb)) {
-                stack.addElement (fb);
+              if (fb.y == root.y && !queue.contains (fb) && !list.contains (fb)) {
+                queue.addElement (fb);
               }
             }
           }
         }
       }
-      stack.removeElement (current);
+      queue.removeElement (current);
       list.addElement (current);
     }
     return list;

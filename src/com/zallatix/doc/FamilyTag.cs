@@ -5,7 +5,7 @@ using com.zallatix.util;
 namespace com.zallatix.doc {
 
 /// <summary>
-/// Mark placed on a family bar; its position is stored as ratio r along the bar so it follows when
+/// Mark placed on a family bar; its position is stored as a ratio along the bar so it follows when
 /// the bar stretches.
 /// </summary>
 public class FamilyTag : Element {
@@ -17,7 +17,7 @@ public class FamilyTag : Element {
 
   //------------------------------------------------------------------
 
-  private float r;
+  private float ratio;
   private int x;
   private int y;
   private bool dragMode;
@@ -28,21 +28,21 @@ public class FamilyTag : Element {
 
   private void rToX () {
     Rectangle r = ((FamilyBar) getAnchor ()).getRange ();
-    // Interpolates along the bar and keeps 8 pixels from each end; e.g. bar 100 to 200 with r 0.5
+    // Interpolates along the bar and keeps 8 pixels from each end; e.g. bar 100 to 200 with ratio 0.5
     // gives 150.
-    x = GMath.round (this.r * r.p2.x + (1.0f - this.r) * r.p1.x);
+    x = GMath.round (this.ratio * r.p2.x + (1.0f - this.ratio) * r.p1.x);
     x = GMath.max (x, r.p1.x + 8);
     x = GMath.min (x, r.p2.x - 8);
   }
   private void xToR () {
     Rectangle r = ((FamilyBar) getAnchor ()).getRange ();
     // Range is clamped to 0..1; a zero-length bar would divide by zero.
-    this.r = 1.0f * (x - r.p1.x) / (r.p2.x - r.p1.x);
-    if (this.r < 0.0f) {
-      this.r = 0.0f;
+    this.ratio = 1.0f * (x - r.p1.x) / (r.p2.x - r.p1.x);
+    if (this.ratio < 0.0f) {
+      this.ratio = 0.0f;
     }
-    if (this.r > 1.0f) {
-      this.r = 1.0f;
+    if (this.ratio > 1.0f) {
+      this.ratio = 1.0f;
     }
   }
 
@@ -87,7 +87,7 @@ public class FamilyTag : Element {
     return base.setProperty (key, value);
   }
   public override void shift (int dx, int dy) {
-    // While dragged, the tag moves freely and r follows the pointer.
+    // While dragged, the tag moves freely and ratio follows the pointer.
     if (dragMode) {
       x += dx;
       y += dy;
@@ -95,7 +95,7 @@ public class FamilyTag : Element {
       modifyBody ();
       return;
     }
-    // Skipped when the anchor is selected too, since the tag follows the bar through r.
+    // Skipped when the anchor is selected too, since the tag follows the bar through ratio.
     if (getAnchor ().isSelected ()) {
       return;
     }
@@ -119,8 +119,8 @@ public class FamilyTag : Element {
 
   public override void paint (Graphics g) {
     Properties p = g.getPen (1);
-    int pointer = properties.getValue (31);
-    switch (pointer) {
+    int kind = properties.getValue (31);
+    switch (kind) {
       case 1 :
       case 3 :
         g.drawLine (p, new Point (getInnerRange ().p1.x + 2,
@@ -147,13 +147,13 @@ public class FamilyTag : Element {
 
   public override void write (BlobOutputStream z) {
     base.write (z);
-    // Only r is saved; x and y are rebuilt from the anchor in update.
-    z.writeFloat (r);
+    // Only ratio is saved; x and y are rebuilt from the anchor in update.
+    z.writeFloat (ratio);
     z.writeStop ();
   }
   public override void read (BlobInputStream z) {
     base.read (z);
-    r = z.readFloat ();
+    ratio = z.readFloat ();
     z.readStop ();
   }
   public override GInteger getX () {

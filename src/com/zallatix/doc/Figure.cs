@@ -267,7 +267,7 @@ public class Figure: Element {
 	/// chosen core shape.
 	/// </summary>
 	public override bool setProperty(int key, int value) {
-		bool flag = false;
+		bool changed = false;
 		switch (key) {
 			case 18:
 			case 19:
@@ -300,7 +300,7 @@ public class Figure: Element {
 				}
 				break;
 		}
-		flag = base.setProperty(key, value);
+		changed = base.setProperty(key, value);
 		// Post-steps run after the base setter; changing gender (15) clears the core body (46),
 		// and any gender other than male or female clears every marker that only squares and
 		// circles can show.
@@ -332,7 +332,7 @@ public class Figure: Element {
 				}
 				break;
 		}
-		return flag;
+		return changed;
 	}
 
 
@@ -436,10 +436,10 @@ public class Figure: Element {
 	}
 	
 	private void dot(Graphics g, double a, double b) {
-		Properties P = g.getPen(1); /* NORMAL */
+		Properties pen = g.getPen(1); /* NORMAL */
 		Vertex v = new Vertex(a, b, Vertex.CENTER);
 		// A two-point line with both ends equal draws one pen-sized dot at (a, b).
-		inscribe(g, P, new Vertex[] { v, v }, false, false);
+		inscribe(g, pen, new Vertex[] { v, v }, false, false);
 	}
 
 	private void hash(Graphics g, Vertex[][] v) {

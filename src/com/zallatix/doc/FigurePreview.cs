@@ -325,15 +325,15 @@ public class FigurePreview: Preview {
 				new ChildBar(anchorFamilyBar, f1);
 				return f1;
 			case PARENTS:
-				Figure son = new Figure(manPoint, 1);
-				Figure daughter = new Figure(womanPoint, 2);
-				ParentBar sonsBar = new ParentBar(son);
-				ParentBar daughtersBar = new ParentBar(daughter);
-				FamilyBar newFamily = new FamilyBar(sonsBar, daughtersBar, familyY);
+				Figure father = new Figure(manPoint, 1);
+				Figure mother = new Figure(womanPoint, 2);
+				ParentBar fathersBar = new ParentBar(father);
+				ParentBar mothersBar = new ParentBar(mother);
+				FamilyBar newFamily = new FamilyBar(fathersBar, mothersBar, familyY);
 				new ChildBar(newFamily, anchorFigure);
 				anchorFigure.setSelected(false);
-				son.setSelected(true);
-				daughter.setSelected(true);
+				father.setSelected(true);
+				mother.setSelected(true);
 				return null;
 			default:
 				return null;

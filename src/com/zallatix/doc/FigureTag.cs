@@ -29,13 +29,13 @@ namespace com.zallatix.doc
 		}
 
 		/// <summary>Gets the keys from the record description.</summary>
-		public static void init (Framework.Record[] a)
+		public static void init (Framework.Record[] records)
 		{
 			// Sized 17 so record indices 0 to 16 fit; a larger index in group 17 would throw.
 			keys = new int[17];
-			for (int i = 0; i < a.Length; i++)
+			for (int i = 0; i < records.Length; i++)
 			{
-				Framework.Record record = a[i];
+				Framework.Record record = records[i];
 				if (record.group == 17)
 					keys[record.index] = record.key;
 			}

@@ -18,12 +18,12 @@ namespace com.zallatix.doc
 			properties.init (DEFAULT_PROPERTIES);
 		}
 
-		private HouseholdShape h;
+		private HouseholdShape shape;
 
 		/// <summary>Gets the shape of this object currently.</summary>
 		public HouseholdShape getShape ()
 		{
-			return h;
+			return shape;
 		}
 
 		/// <summary>Gets this element index.</summary>
@@ -77,8 +77,8 @@ namespace com.zallatix.doc
 			}
 
 			// recompute the shape
-			h = new HouseholdShape (leaders);
-			setRange (h.getRange ());
+			shape = new HouseholdShape (leaders);
+			setRange (shape.getRange ());
 
 			// When property 2 is set the range grows by one pixel right and down, so the last row
 			// and column of the outline stay inside the repaint area.
@@ -94,7 +94,7 @@ namespace com.zallatix.doc
 		/// <summary>Paints the household shape.</summary>
 		public override void paint (Graphics g)
 		{
-			GEnumeration e = h.getSegments ();
+			GEnumeration e = shape.getSegments ();
 			while (e.hasMoreElements ())
 			{
 				Diagonal d = (Diagonal) e.nextElement ();
@@ -109,14 +109,14 @@ namespace com.zallatix.doc
 		/// <summary>Paints the household shape's spots on corners.</summary>
 		public override void paintHighlight (Graphics g)
 		{
-			GEnumeration e = h.getSegments ();
+			GEnumeration e = shape.getSegments ();
 			while (e.hasMoreElements ())
 			{
 				Diagonal d = (Diagonal) e.nextElement ();
 				d.paintHighlight (g);
 			}
 			Properties p = g.getPen (6);
-			GEnumeration f = h.getVertices ();
+			GEnumeration f = shape.getVertices ();
 			while (f.hasMoreElements ())
 			{
 				Point k = (Point) f.nextElement ();
@@ -127,7 +127,7 @@ namespace com.zallatix.doc
 		/// <summary>A household is hit when the rectangle overlaps any segment of its shape.</summary>
 		public override bool overlaps (Rectangle r)
 		{
-			GEnumeration e = h.getSegments ();
+			GEnumeration e = shape.getSegments ();
 			while (e.hasMoreElements ())
 			{
 				Diagonal d = (Diagonal) e.nextElement ();

@@ -11,10 +11,10 @@ namespace com.zallatix.doc
 	{
 		private const int NEAR = 20;
 
-		private GVector v = new GVector ();
-		private Household h = null;
+		private GVector sketch = new GVector ();
+		private Household household = null;
 		private bool firstTime = true;
-		private bool b = false;
+		private bool selectionChanged = false;
 
 		private static bool near (Point p, Point q)
 		{
@@ -36,28 +36,28 @@ namespace com.zallatix.doc
 			Properties pen = g.getPen (2);
 			if (firstTime)
 			{
-				v.addElement (p0);
+				sketch.addElement (p0);
 				firstTime = false;
 				// A sketch that starts on an existing household edits that household instead of
 				// creating a new one.
-				h = (Household) Element.find (new Rectangle (p0, p0), 10, typeof (Household), null);
-				// b remembers any selection change so the view is refreshed once at the end of
-				// paint.
-				if (h != null) b = h.setSelected (true) || b;
+				household = (Household) Element.find (new Rectangle (p0, p0), 10, typeof (Household), null);
+				// selectionChanged remembers any selection change so the view is refreshed once at the
+				// end of paint.
+				if (household != null) selectionChanged = household.setSelected (true) || selectionChanged;
 			}
-			Point p = (Point) v.lastElement ();
+			Point p = (Point) sketch.lastElement ();
 			if (!near (p, p1))
 			{
 				g.drawLine (pen, p, p1);
-				v.addElement (p1);
+				sketch.addElement (p1);
 				p = p1;
 			}
-			if (h != null)
-				b = h.setSelected (h == Element.find (new Rectangle (p1, p1), 10, typeof (Household), null)) || b;
+			if (household != null)
+				selectionChanged = household.setSelected (household == Element.find (new Rectangle (p1, p1), 10, typeof (Household), null)) || selectionChanged;
 			if (paintAll)
 			{
 				Point q = null;
-				GEnumeration e = v.elements ();
+				GEnumeration e = sketch.elements ();
 				while (e.hasMoreElements ())
 				{
 					Point r = (Point) e.nextElement ();
@@ -68,7 +68,7 @@ namespace com.zallatix.doc
 			}
 			if (p1 != p)
 				g.drawLine (pen, p, p1);
-			if (b) Operations.updateView ();
+			if (selectionChanged) Operations.updateView ();
 		}
 
 		/// <summary>
@@ -81,38 +81,38 @@ namespace com.zallatix.doc
 		public override Element finish (Point p0, Point p1)
 		{
 			// A new household is only made when the sketch ends near its start, closing the loop.
-			if (h == null)
+			if (household == null)
 			{
-				v.addElement (p0);
+				sketch.addElement (p0);
 				if (!near (p1, p0)) return null;
-				h = new Household ();
+				household = new Household ();
 			}
 			else
 			{
 				// Merging requires the sketch to end on the same household it started on;
 				// otherwise nothing is created.
-				if (!h.isSelected ()) return null;
-				v.addElement (p1);
+				if (!household.isSelected ()) return null;
+				sketch.addElement (p1);
 				
 				// create the margin rectangles at both ends of the datum vector
-				Point first = (Point) v.firstElement ();
-				Point last = (Point) v.lastElement ();
+				Point first = (Point) sketch.firstElement ();
+				Point last = (Point) sketch.lastElement ();
 				Rectangle r0 = Rectangle.margin (new Rectangle (first, first), 10);
 				Rectangle r1 = Rectangle.margin (new Rectangle (last, last), 10);
 				
 				// scan the household's shape to see where we cross it at both ends
 				bool b0 = false;
 				bool b1 = false;
-				GVector[] w = new GVector[2];	// the 2 paths between the 2 crossed segments, for the final update
-				w[0] = new GVector ();
-				w[1] = new GVector ();
+				GVector[] paths = new GVector[2];	// the 2 paths between the 2 crossed segments, for the final update
+				paths[0] = new GVector ();
+				paths[1] = new GVector ();
 				int k = 0;
-				GEnumeration e = h.getShape ().getSegments ();
+				GEnumeration e = household.getShape ().getSegments ();
 				while (e.hasMoreElements ())
 				{
 					Diagonal s = (Diagonal) e.nextElement ();
 					Point p = s.p1;
-					w[k].addElement (p);
+					paths[k].addElement (p);
 					// Only the first segment hit near each end counts, so one end cannot split the
 					// outline twice.
 					bool c0 = !b0 && s.overlaps (r0);	// is this segment crossed?
@@ -124,31 +124,31 @@ namespace com.zallatix.doc
 						// The sketch is spliced into both paths: appended to the current one and
 						// inserted at the split point of the other, so each path closes through
 						// the new line.
-						int n = w[1-k].size ();
-						GEnumeration g = v.elements ();
+						int n = paths[1-k].size ();
+						GEnumeration g = sketch.elements ();
 						while (g.hasMoreElements ())
 						{
 							Object o = g.nextElement ();
-							w[k].addElement (o);
-							w[1-k].insertElementAt (o, n);
+							paths[k].addElement (o);
+							paths[1-k].insertElementAt (o, n);
 						}
 					}
 					// The walk switches path on each crossing; when both ends hit the same segment
 					// no switch happens.
 					if (c0 ^ c1) k = 1 - k;
 				}
-				w[0].addElement (w[0].firstElement ());
-				w[1].addElement (w[1].firstElement ());
+				paths[0].addElement (paths[0].firstElement ());
+				paths[1].addElement (paths[1].firstElement ());
 				// The path with more points becomes the new outline, favouring the larger merged
 				// loop.
-				if (w[0].size () > w[1].size ())
-					v = w[0];
+				if (paths[0].size () > paths[1].size ())
+					sketch = paths[0];
 				else
-					v = w[1];
+					sketch = paths[1];
 			}
 			
 			// collects a vector of pointers to all objects considered to be enclosed
-			GVector w3 = new GVector ();
+			GVector enclosed = new GVector ();
 			GEnumeration e1 = Element.elements ();
 			while (e1.hasMoreElements ())
 			{
@@ -158,55 +158,55 @@ namespace com.zallatix.doc
 						m is ParentBar ||
 						m is Label ))
 					if (isInside (m.getInnerRange().center ()))
-						w3.addElement (m);
+						enclosed.addElement (m);
 			}
 			// A loop that encloses nothing disposes the household, including an existing one being
 			// edited.
-			if (w3.isEmpty ())
+			if (enclosed.isEmpty ())
 			{
-				h.dispose ();
+				household.dispose ();
 				return null;
 			}
-			GEnumeration e2 = w3.elements ();
+			GEnumeration e2 = enclosed.elements ();
 			while (e2.hasMoreElements ())
 			{
 				Object o = e2.nextElement ();
-				if (!h.leaders.contains (o))
-					h.link ((Element) o);
+				if (!household.leaders.contains (o))
+					household.link ((Element) o);
 			}
 			// Collected first because unlinking while enumerating leaders would change the vector
 			// under the enumeration.
-			GVector w4 = new GVector ();
-			GEnumeration e3 = h.leaders.elements ();
+			GVector dropped = new GVector ();
+			GEnumeration e3 = household.leaders.elements ();
 			while (e3.hasMoreElements ())
 			{
 				Object o = e3.nextElement ();
-				if (!w3.contains (o))
-					w4.addElement (o);
+				if (!enclosed.contains (o))
+					dropped.addElement (o);
 			}
-			GEnumeration e4 = w4.elements ();	// the elements no longer enclosed
+			GEnumeration e4 = dropped.elements ();	// the elements no longer enclosed
 			while (e4.hasMoreElements ())
-				h.unlink ((Element) e4.nextElement ());
-			h.modifyBody ();
-			return h;
+				household.unlink ((Element) e4.nextElement ());
+			household.modifyBody ();
+			return household;
 		}
 
 		private bool isInside (Point pos)
 		{
-			if (v.isEmpty ()) return false;
+			if (sketch.isEmpty ()) return false;
 			// Starts from the last point so the closing edge back to the first point is also
 			// tested.
-			Point s = (Point) v.lastElement ();
-			bool b = false;	// a ray casting methodology
-			GEnumeration e = v.elements ();
+			Point s = (Point) sketch.lastElement ();
+			bool inside = false;	// a ray casting methodology
+			GEnumeration e = sketch.elements ();
 			while (e.hasMoreElements ())
 			{
 				Point p = (Point) e.nextElement ();
 				if (isCrossing (s, p, pos))
-					b = !b;
+					inside = !inside;
 				s = p;
 			}
-			return b;
+			return inside;
 		}
 
 		private bool isCrossing (Point p, Point q, Point pos)

@@ -49,9 +49,9 @@ namespace com.zallatix.doc
 
 		public class BasisElement
 		{
-			public Element f;	// the element this object describes
-			public bool b;		// true if the element is a member of the household
-			public bool d;		// false if NOT in envelope (such as parent bar)
+			public Element element;	// the element this object describes
+			public bool isMember;	// true if the element is a member of the household
+			public bool hasCorners;	// false if NOT in envelope (such as parent bar)
 			public Rectangle r;	// its range
 			public int cx;		// centers
 			public int cy;		// of its bounds
@@ -61,17 +61,17 @@ namespace com.zallatix.doc
 			/// Insertion order, used as a tie-break so elements with equal centers keep a stable
 			/// order.
 			/// </summary>
-			public int i;		// an index number to sort equally
+			public int order;	// an index number to sort equally
 
 			public static void sort (BasisElement[] a)
 			{
-				new MySorter (a);
+				new CenterXSorter (a);
 			}
 		}
 
-		public class MySorter : Sorter
+		public class CenterXSorter : Sorter
 		{
-			public MySorter (BasisElement[] a) : base (a) {}
+			public CenterXSorter (BasisElement[] a) : base (a) {}
 
 			public override int compare (Object x, Object y)
 			{
@@ -79,7 +79,7 @@ namespace com.zallatix.doc
 				BasisElement yy = (BasisElement) y;
 				if (xx.cx != yy.cx)
 					return xx.cx - yy.cx;
-				return xx.i - yy.i;
+				return xx.order - yy.order;
 			}
 		}
 		
@@ -97,12 +97,12 @@ namespace com.zallatix.doc
 				if (!o.getInnerRange().overlaps (innerRange)) continue;
 				if (o.isDisposed ()) continue;
 				BasisElement b = new BasisElement ();
-				b.f = o;
-				b.b = members.contains (o);
+				b.element = o;
+				b.isMember = members.contains (o);
 				b.r = o.getInnerRange ();
 				// Parent bars are kept in the basis but have no corners, so they do not shape the
 				// outline.
-				b.d = !(o is ParentBar);
+				b.hasCorners = !(o is ParentBar);
 				if (o is Figure)
 				{
 					ParentBar p = ((Figure) o).getParentBar ();
@@ -113,7 +113,7 @@ namespace com.zallatix.doc
 						b.r = Rectangle.span (b.r, t.getInnerRange ());
 				}
 				v.addElement (b);
-				b.i = i++;
+				b.order = i++;
 			}
 			return v;
 		}
@@ -232,7 +232,7 @@ namespace com.zallatix.doc
 			while (e.hasMoreElements ())
 			{
 				BasisElement b = (BasisElement) e.nextElement ();
-				if (!b.d) continue;
+				if (!b.hasCorners) continue;
 				b.cx = (b.r.p1.x + b.r.p2.x) / 2;
 				b.cy = (b.r.p1.y + b.r.p2.y) / 2;
 				Rectangle r = Rectangle.margin (b.r, MARGIN);
@@ -240,7 +240,7 @@ namespace com.zallatix.doc
 				b.ur = new Point (r.p2.x, r.p1.y);
 				b.ll = new Point (r.p1.x, r.p2.y);
 				b.lr = r.p2;
-				if (!b.b) continue;
+				if (!b.isMember) continue;
 				Rectangle rr = new Rectangle (b.ul, b.lr);
 				if (outerRange == null)
 					outerRange = rr;
@@ -367,26 +367,24 @@ namespace com.zallatix.doc
 		private void getPath (GVector members)
 		{
 			if (basis.isEmpty ()) return;
-			BasisElement east = null;
-			BasisElement west = null;
+			BasisElement leftmost = null;
+			BasisElement rightmost = null;
 			GEnumeration e = basis.elements ();
 			while (e.hasMoreElements ())
 			{
 				BasisElement p = (BasisElement) e.nextElement ();
-				if (!p.d) continue;
-				if (p.b)
+				if (!p.hasCorners) continue;
+				if (p.isMember)
 				{
-					// east holds the smallest center x and west the largest, the reverse of their
-					// names; the path starts at east.
-					if (east == null || east.cx > p.cx)
-						east = p;
-					if (west == null || west.cx < p.cx)
-						west = p;
+					if (leftmost == null || leftmost.cx > p.cx)
+						leftmost = p;
+					if (rightmost == null || rightmost.cx < p.cx)
+						rightmost = p;
 				}
 			}
 			// All member centers share one x, so the regression slope would divide by zero; a
 			// rectangle is used instead.
-			if (east.cx == west.cx)	// in this case the household is trivially rect
+			if (leftmost.cx == rightmost.cx)	// in this case the household is trivially rect
 			{
 				vertices = new GVector ();
 				vertices.addElement (new Point (outerRange.p1.x, outerRange.p1.y));
@@ -403,8 +401,8 @@ namespace com.zallatix.doc
 			while (f.hasMoreElements ())
 			{
 				BasisElement p = (BasisElement) f.nextElement ();
-				if (!p.d) continue;
-				if (p.b)
+				if (!p.hasCorners) continue;
+				if (p.isMember)
 				{
 					n ++;
 					sx_ += p.cx;
@@ -416,16 +414,16 @@ namespace com.zallatix.doc
 			}
 			// Least-squares line through member centers; points above it go to the north path, the
 			// rest to the south.
-			float a = (n * sxy_ - sx_ * sy_) / (n * sxx - sx_ * sx_);	// the normal equation: y = mx + d
-			float d = (sy_ - a * sx_) / n;								// where m = slope, d = intercept
+			float slope = (n * sxy_ - sx_ * sy_) / (n * sxx - sx_ * sx_);	// the normal equation: y = slope * x + intercept
+			float intercept = (sy_ - slope * sx_) / n;
 			GVector north = new GVector ();
 			GVector south = new GVector ();
 			GEnumeration g = basis.elements ();
 			while (g.hasMoreElements ())
 			{
 				BasisElement p = (BasisElement) g.nextElement ();
-				if (!p.d || p == east || p == west) continue;
-				if (p.cy <= a * p.cx + d)
+				if (!p.hasCorners || p == leftmost || p == rightmost) continue;
+				if (p.cy <= slope * p.cx + intercept)
 					north.addElement (p);
 				else
 					south.addElement (p);
@@ -438,11 +436,11 @@ namespace com.zallatix.doc
 			HouseholdShape.BasisElement.sort (ss);
 			vertices = new GVector ();
 			UpperPathMaker up = new UpperPathMaker (vertices);
-			up.include (east.ul);
-			up.include (east.ur);
+			up.include (leftmost.ul);
+			up.include (leftmost.ur);
 			for (int i = 0; i < nn.Length; i++)
 			{
-				if (nn[i].b)
+				if (nn[i].isMember)
 				{
 					up.include (nn[i].ll);
 					up.include (nn[i].ul);
@@ -457,17 +455,17 @@ namespace com.zallatix.doc
 					up.exclude (nn[i].ur);
 				}
 			}
-			up.include (west.ul);
-			up.include (west.ur);
+			up.include (rightmost.ul);
+			up.include (rightmost.ur);
 			up.finish ();
 			LowerPathMaker low = new LowerPathMaker (vertices);
-			low.include (west.lr);
-			low.include (west.ll);
+			low.include (rightmost.lr);
+			low.include (rightmost.ll);
 			// The south side is walked from high x back to low, so the polygon closes in one
 			// direction.
 			for (int j = ss.Length-1; j >= 0; j--)
 			{
-				if (ss[j].b)
+				if (ss[j].isMember)
 				{
 					low.include (ss[j].ur);
 					low.include (ss[j].lr);
@@ -482,8 +480,8 @@ namespace com.zallatix.doc
 					low.exclude (ss[j].ll);
 				}
 			}
-			low.include (east.lr);
-			low.include (east.ll);
+			low.include (leftmost.lr);
+			low.include (leftmost.ll);
 			low.finish ();
 			computeSegments ();
 		}

@@ -78,10 +78,10 @@ public class Label : Element {
 	    int t;
 	    int mask;
 	    int ori;
-	    Element a = this.getAnchor();
+	    Element anchor = this.getAnchor();
 	    Field f;
-	    if (a != null) {
-		t = a.getTableIndex();
+	    if (anchor != null) {
+		t = anchor.getTableIndex();
 		// Indexes the table of the anchor's record type with fieldIndex, so the index must exist
 		// in that table.
 		f = (Field)App.app.getExpandedCurrentConfig().tables[t].elementAt(this.fieldIndex);
@@ -127,9 +127,9 @@ public class Label : Element {
 	}
     }
 
-    public static void init(Framework.Record[] a) {
-	for (int i=0; i<a.Length; i++) {
-	    Framework.Record r = a[i];
+    public static void init(Framework.Record[] records) {
+	for (int i=0; i<records.Length; i++) {
+	    Framework.Record r = records[i];
 	    if (r.group == Framework.DEFAULT_LABEL_SIZE)
 		size[r.index] = r.value*100/72;
 	}
@@ -252,13 +252,13 @@ public class Label : Element {
     /// editing. The check reads isSelected before the base call changes it.
     /// </summary>
     public override bool setSelected(bool b) {
-	bool resurrect = !b && this.isSelected() && this.text.Length == 0;
-	bool old = base.setSelected(b);
-	if (resurrect) {
+	bool disposeEmpty = !b && this.isSelected() && this.text.Length == 0;
+	bool changed = base.setSelected(b);
+	if (disposeEmpty) {
 	    this.dispose();
 	    this.update();
 	}
-	return old;
+	return changed;
     }
 
     public override void shift(int dx, int dy) {
@@ -282,27 +282,27 @@ public class Label : Element {
 	}
 	this.lines = new GVector();
 	int s = size[this.properties.getValue(Properties.SIZE)];
-	int m = 0;
-	String a = this.text;
+	int maxWidth = 0;
+	String rest = this.text;
 	// Text is split into lines at '÷'. Each line is trimmed and the widest sets the width. An
 	// empty text still yields one empty line, so height is at least one line height.
 	do {
-	    int i = GStringUtil.indexOf(a, "÷");
-	    String b;
+	    int i = GStringUtil.indexOf(rest, "÷");
+	    String line;
 	    if (i >= 0) {
-		b = GStringUtil.substring(a, 0, i);
-		a = GStringUtil.substring(a, i+1);
+		line = GStringUtil.substring(rest, 0, i);
+		rest = GStringUtil.substring(rest, i+1);
 	    } else {
-		b = a;
-		a = "";
+		line = rest;
+		rest = "";
 	    }
 	    // Trimming here must match paint, which measures the stored trimmed lines for
 	    // justification.
-	    b = b.Trim();
-	    this.lines.addElement(b);
-	    m = GMath.max(m, App.app.getStringWidth(this.properties, s, b));
-	} while (a.Length > 0);
-	this.width = m;
+	    line = line.Trim();
+	    this.lines.addElement(line);
+	    maxWidth = GMath.max(maxWidth, App.app.getStringWidth(this.properties, s, line));
+	} while (rest.Length > 0);
+	this.width = maxWidth;
 	this.height = this.lines.size()*s;
 	switch (this.properties.getValue(Properties.ORIENTATION)) {
 	case Properties.TopLeft:
@@ -442,13 +442,13 @@ public class Label : Element {
     /// overwrites hide, clear and property 10.
     /// </summary>
     public void format() {
-	Element a = this.getAnchor();
-	if (a == null) return;
-	int t = a.getTableIndex();
+	Element anchor = this.getAnchor();
+	if (anchor == null) return;
+	int t = anchor.getTableIndex();
 	Field f = (Field)App.app.getExpandedCurrentConfig().tables[t].elementAt(this.fieldIndex);
 	int mask = f.initialMask;
 	int ori = f.initialOrientation;
-	int ju=0, b, n;
+	int ju=0, hide, clear;
 	switch (ori) {
 	case Properties.TopLeft:
 	case Properties.CenterLeft:
@@ -466,23 +466,23 @@ public class Label : Element {
 	    ju = Properties.LEFT;
 	    break;
 	}
-	b = (mask&1) == 0 ? 0 : 1;
-	n = (mask&2) == 0 ? 0 : 1;
-	int i;
-	if ((mask&4) != 0) i = 1;
-	else if ((mask&8) != 0) i = 2;
-	else i = 0;
+	hide = (mask&1) == 0 ? 0 : 1;
+	clear = (mask&2) == 0 ? 0 : 1;
+	int fontStyle;
+	if ((mask&4) != 0) fontStyle = 1;
+	else if ((mask&8) != 0) fontStyle = 2;
+	else fontStyle = 0;
 	this.properties.setValue(Properties.ORIENTATION, ori);
 	this.properties.setValue(Properties.JUSTIFY, ju);
-	this.properties.setValue(Properties.HIDE, b);
-	this.properties.setValue(Properties.CLEAR, n);
-	this.properties.setValue(10, i);
+	this.properties.setValue(Properties.HIDE, hide);
+	this.properties.setValue(Properties.CLEAR, clear);
+	this.properties.setValue(10, fontStyle);
 	// For a figure with a tag, the box spans figure and tag so labels clear the tag. center is
 	// taken before that widening and stays on the figure itself.
-	Rectangle r = a.getInnerRange();
+	Rectangle r = anchor.getInnerRange();
 	Point center = r.center();
-	if (a is Figure) {
-	    FigureTag t0 = ((Figure)a).getTag();
+	if (anchor is Figure) {
+	    FigureTag t0 = ((Figure)anchor).getTag();
 	    if (t0 != null) r = Rectangle.span(r, t0.getInnerRange());
 	}
 	switch (ori) {

@@ -28,15 +28,15 @@ public abstract class Operations {
 	public const int FAMILY_TAG = Framework.BUTTON_TOOL_FAMILYTAG, LABEL = Framework.BUTTON_TOOL_LABEL;
     }
     class Cursor {
-	public const int HAND = Framework.CURSOR_SELECT, DEFAULT = Framework.CURSOR_INSERT;
+	public const int SELECT = Framework.CURSOR_SELECT, INSERT = Framework.CURSOR_INSERT;
     }
     class Keystroke {
 	public const int LEFT = Framework.KEYBOARD_LEFT, RIGHT = Framework.KEYBOARD_RIGHT, UP = Framework.KEYBOARD_UP, DOWN = Framework.KEYBOARD_DOWN;
     }
     class Event {
 	public const int MOUSE_MOVE = Framework.MOUSE_MOVE, MOUSE_DOWN = Framework.MOUSE_DOWN, MOUSE_DRAG = Framework.MOUSE_DRAG;
-	public const int MOUSE_UP = Framework.MOUSE_UP, MOUSE_DCLICK = Framework.MOUSE_DOWN_EXTEND;
-	public const int MOUSE_RDOWN = Framework.MOUSE_DOWN_TOGGLE, MOUSE_RDCLICK = Framework.MOUSE_DOWN_RIGHT;
+	public const int MOUSE_UP = Framework.MOUSE_UP, MOUSE_DOWN_SHIFT = Framework.MOUSE_DOWN_EXTEND;
+	public const int MOUSE_DOWN_CTRL = Framework.MOUSE_DOWN_TOGGLE, MOUSE_DOWN_RIGHT = Framework.MOUSE_DOWN_RIGHT;
     }
 
 
@@ -65,10 +65,10 @@ public abstract class Operations {
     private Operations() {
     }
 
-    public static void init(com.zallatix.client.Framework.Record[] a) {
-	Figure.init(a);
-	Label.init(a);
-	FigureTag.init(a);
+    public static void init(com.zallatix.client.Framework.Record[] records) {
+	Figure.init(records);
+	Label.init(records);
+	FigureTag.init(records);
 	Operations.setToolCursor();
     }
 
@@ -173,10 +173,10 @@ public abstract class Operations {
     private static void setToolCursor() {
 	switch (Operations.tool) {
 	case Tool.SELECTION:
-	    Operations.toolCursorIndex = Cursor.HAND;
+	    Operations.toolCursorIndex = Cursor.SELECT;
 	    break;
 	default:
-	    Operations.toolCursorIndex = Cursor.DEFAULT;
+	    Operations.toolCursorIndex = Cursor.INSERT;
 	    break;
 	}
 	App.app.setViewportCursor(Operations.toolCursorIndex);
@@ -503,9 +503,9 @@ public abstract class Operations {
 	switch (mouseEventIndex) {
 	case Event.MOUSE_MOVE:
 	case Event.MOUSE_DOWN:
-	case Event.MOUSE_RDOWN:
-	case Event.MOUSE_DCLICK:
-	case Event.MOUSE_RDCLICK:
+	case Event.MOUSE_DOWN_CTRL:
+	case Event.MOUSE_DOWN_SHIFT:
+	case Event.MOUSE_DOWN_RIGHT:
 	    // Hit testing happens on every move and press kind, so the cursor and the later drag and
 	    // up handling agree on the element.
 	    Operations.mouseDownElement = Element.find(r, Element.PART, null, null);
@@ -516,7 +516,7 @@ public abstract class Operations {
 	switch (mouseEventIndex) {
 	case Event.MOUSE_MOVE:
 	    {
-		App.app.setViewportCursor(Operations.mouseDownElement != null ? Cursor.HAND : Operations.toolCursorIndex);
+		App.app.setViewportCursor(Operations.mouseDownElement != null ? Cursor.SELECT : Operations.toolCursorIndex);
 	    }
 	    break;
 	case Event.MOUSE_DOWN:
@@ -626,7 +626,7 @@ public abstract class Operations {
 		Operations.updateDoc();
 		break;
 	    }
-	case Event.MOUSE_RDOWN:
+	case Event.MOUSE_DOWN_CTRL:
 	    {
 		if (Operations.mouseDownElement == null) break;
 		Operations.mouseDownElement.setSelected(!Operations.mouseDownElement.isSelected());
@@ -635,13 +635,13 @@ public abstract class Operations {
 		Operations.updateDoc();
 	    }
 	    break;
-	case Event.MOUSE_DCLICK:
+	case Event.MOUSE_DOWN_SHIFT:
 	    {
 		if (Operations.mouseDownElement == null) break;
 		if (Operations.mouseDownElement.getInnerRange() == null) break;
 		if (Operations.rootElement == null) Operations.rootElement = Operations.mouseDownElement;
 		if (Operations.rootElement.getInnerRange() == null) break;
-		// A double click selects every element overlapping the span of the root and the clicked
+		// A shift click selects every element overlapping the span of the root and the clicked
 		// element.
 		Rectangle s = Rectangle.span(Operations.rootElement.getInnerRange(), Operations.mouseDownElement.getInnerRange());
 		GEnumeration e = Element.elements();
@@ -652,7 +652,7 @@ public abstract class Operations {
 		Operations.updateDoc();
 	    }
 	    break;
-	case Event.MOUSE_RDCLICK:
+	case Event.MOUSE_DOWN_RIGHT:
 	    {
 		if (Operations.mouseDownElement == null) break;
 		if (Operations.mouseDownElement.isSelected()) break;

@@ -71,11 +71,11 @@ public class ParentBar : Element {
 	}
 	
 	public override int getElementIndex() {
-		return Element.Ptr_FAMILY1;
+		return Element.ELEMENT_PARENT_BAR;
 	}
 	
 	public override int getPaintIndex() {
-		return Element.PAINT_BACKGROUND;
+		return Element.PAINT_FAMILIES;
 	}
 	
 	public override int getBarIndex() {

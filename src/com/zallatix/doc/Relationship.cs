@@ -118,11 +118,11 @@ public class Relationship : Element {
 // toolkit
 	
 	public override int getElementIndex() {
-		return Element.Ptr_RELATIONSHIP;
+		return Element.ELEMENT_RELATIONSHIP;
 	}
 	
 	public override int getBarIndex() {
-		return Element.BAR_MID;
+		return Element.BAR_RELATIONSHIP;
 	}
 	
 	public override bool isDragable() {
@@ -190,9 +190,9 @@ public class Relationship : Element {
 	
 	public override void paint(Graphics g) {
 		if (properties.getValue(Key.RELATIONSHIP) == Properties.RELATIONSHIP_ADOPTION) {
-			Diagonal d = adoptionDiagonals[ADOPTION_N];
-			Point start = d.getP1();
-			Point end = d.getP2();
+			Diagonal arrow = adoptionDiagonals[ADOPTION_N];
+			Point start = arrow.getP1();
+			Point end = arrow.getP2();
 			Point[] p = {
 				new Point(start.x, start.y-CUT_WIDTH/2), 
 				new Point(start.x, start.y+CUT_WIDTH/2),

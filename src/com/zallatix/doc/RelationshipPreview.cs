@@ -18,7 +18,7 @@ public class RelationshipPreview : Preview {
 	
 	public override void paint(Graphics g, Point p0, Point p1, bool paintAll) {
 		// Figure under the pointer becomes the candidate second partner.
-		Figure f3 = (Figure)Element.find(new Rectangle(p1,p1), Element.Ptr_FIGURE, typeof(Figure), null);
+		Figure f3 = (Figure)Element.find(new Rectangle(p1,p1), Element.FIGURE_MARGIN, typeof(Figure), null);
 		bool repaint = false;
 		if (f1 != null && f3 != null) {
 			com.zallatix.util.GEnumeration elements = Element.elements();
