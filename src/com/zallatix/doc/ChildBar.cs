@@ -12,12 +12,12 @@ namespace com.zallatix.doc
   {
     private static int[] DEFAULT_PROPERTIES = new int[]
     {
-      1, 1,
-      2, 0,
-      6, 1,
-      5, 0,
-      47, 0,
-      48, 0
+      Key.FOREGROUND, 1,
+      Key.PEDIGREE_THICK, 0,
+      Framework.KEY_PENCOLOR, Framework.COLOR_BLACK,
+      Framework.KEY_CHILDSTYLE, 0,
+      Framework.KEY_CHILD_CULTURE, 0,
+      Framework.KEY_TWIN, 0
     };
 
     private const int IMMIGRATION_DIAMETER = 10;
@@ -72,7 +72,7 @@ namespace com.zallatix.doc
     private int getLineWidth()
     {
       int width = 1;
-      if (properties.getLogicalValue(2))
+      if (properties.getLogicalValue(Key.PEDIGREE_THICK))
       {
 	width *= 2;
       }
@@ -80,13 +80,13 @@ namespace com.zallatix.doc
     }
 
     /// <summary>
-    /// Property 5 value 2 draws a solid and a dotted line side by side, so the bar is three line
-    /// widths wide.
+    /// CHILDSTYLE_SOLIDANDDOTTED draws a solid and a dotted line side by side, so the bar is three
+    /// line widths wide.
     /// </summary>
     private int getWidth()
     {
       int width = getLineWidth();
-      if (properties.getValue(5) == 2)
+      if (properties.getValue(Framework.KEY_CHILDSTYLE) == Framework.CHILDSTYLE_SOLIDANDDOTTED)
       {
 	width *= 3;
       }
@@ -123,17 +123,17 @@ namespace com.zallatix.doc
 
     public override int getElementIndex()
     {
-      return 7;
+      return Framework.ELEMENT_CHILDBAR;
     }
 	
     public override int getPaintIndex()
     {
-      return 4;
+      return Framework.PAINT_FAMILIES;
     }
 	
     public override int getBarIndex()
     {
-      return 4;
+      return Framework.BAR_CHILD;
     }
 	
     public override bool isDragable()
@@ -235,13 +235,13 @@ namespace com.zallatix.doc
     }
 
     /// <summary>
-    /// Key 48 sets twin grouping. Setting 0 splits this bar and younger group members from the
+    /// KEY_TWIN sets twin grouping. Setting 0 splits this bar and younger group members from the
     /// older ones. Setting a nonzero value from 0 joins this group with the group of the nearest
     /// older sibling; with no older sibling nothing changes and false is returned.
     /// </summary>
     public override bool setProperty(int key, int value)
     {
-      if (key == 48)
+      if (key == Framework.KEY_TWIN)
       {
 	if (value == 0)
 	{
@@ -374,8 +374,8 @@ namespace com.zallatix.doc
 	  }
 	}
       }
-      // An older neighbour counts only when its key 48 value is 2.
-      if (older != null && older.properties.getValue(48) != 2)
+      // An older neighbour counts only when it is marked TWIN_IDENTICAL.
+      if (older != null && older.properties.getValue(Framework.KEY_TWIN) != Framework.TWIN_IDENTICAL)
       {
 	older = null;
       }
@@ -383,7 +383,7 @@ namespace com.zallatix.doc
       // Get the oldest ChildBar younger than *this* and set younger to
       // reference it.
       ChildBar younger = null;
-      if (properties.getValue(48) == 2)
+      if (properties.getValue(Framework.KEY_TWIN) == Framework.TWIN_IDENTICAL)
       {
 	en = followers.elements();
 	while (en.hasMoreElements())
@@ -441,11 +441,11 @@ namespace com.zallatix.doc
 
     public override void paint(Graphics g)
     {
-      int childStyle = properties.getValue(5);
+      int childStyle = properties.getValue(Framework.KEY_CHILDSTYLE);
 
       if (identicalTwinMarker1 != null)
       {
-	g.drawLine(g.getPen(1), identicalTwinMarker1, identicalTwinMarker2);
+	g.drawLine(g.getPen(Pen.FOREGROUND), identicalTwinMarker1, identicalTwinMarker2);
       }	
 
       // Vertical lines stop one line width above the bottom of the range.
@@ -453,7 +453,7 @@ namespace com.zallatix.doc
       switch (childStyle)
       {
       case 0:
-      case 2:
+      case Framework.CHILDSTYLE_SOLIDANDDOTTED:
       {
 	if (diagonal != null)
 	{
@@ -465,7 +465,7 @@ namespace com.zallatix.doc
 	else
 	{
 	  int x = (getInnerRange().center().x - getLineWidth() / 2);
-	  if (childStyle == 2)
+	  if (childStyle == Framework.CHILDSTYLE_SOLIDANDDOTTED)
 	  {
 	    x -= getLineWidth();
 	  }
@@ -476,8 +476,8 @@ namespace com.zallatix.doc
       }
       switch (childStyle)
       {
-      case 1:
-      case 2:
+      case Framework.CHILDSTYLE_DOTTED:
+      case Framework.CHILDSTYLE_SOLIDANDDOTTED:
       {
 	if (diagonal != null)
 	{
@@ -489,7 +489,7 @@ namespace com.zallatix.doc
 	else
 	{
 	  int x = (getInnerRange().center().x - getLineWidth() / 2);
-	  if (childStyle == 2)
+	  if (childStyle == Framework.CHILDSTYLE_SOLIDANDDOTTED)
 	  {
 	    x += getLineWidth();
 	  }
@@ -499,13 +499,13 @@ namespace com.zallatix.doc
       }
       }
 
-      switch (properties.getValue(47))
+      switch (properties.getValue(Framework.KEY_CHILD_CULTURE))
       {
       case 0:
       {
 	break;
       }
-      case 1:
+      case Framework.CHILDCULTURE_SINGLE:
       {
 	float halfWidth = getWidth() / 2.0f;
 	Point p;
@@ -517,11 +517,11 @@ namespace com.zallatix.doc
 	{
 	  p = getInnerRange().center();
 	}
-	g.drawArc(g.getPen(1), new Rectangle(p.x - IMMIGRATION_DIAMETER - 1, p.y - 5, IMMIGRATION_DIAMETER, IMMIGRATION_DIAMETER), 180, 180);
-	g.drawArc(g.getPen(1), new Rectangle(p.x, p.y - 5, IMMIGRATION_DIAMETER, IMMIGRATION_DIAMETER), 0, 180);
+	g.drawArc(g.getPen(Pen.FOREGROUND), new Rectangle(p.x - IMMIGRATION_DIAMETER - 1, p.y - 5, IMMIGRATION_DIAMETER, IMMIGRATION_DIAMETER), 180, 180);
+	g.drawArc(g.getPen(Pen.FOREGROUND), new Rectangle(p.x, p.y - 5, IMMIGRATION_DIAMETER, IMMIGRATION_DIAMETER), 0, 180);
 	break;
       }
-      case 2:
+      case Framework.CHILDCULTURE_DOUBLE:
       {
 	float halfWidth = getWidth() / 2.0f;
 	Point p;
@@ -535,10 +535,10 @@ namespace com.zallatix.doc
 	}
 	int side = 4;
 	int diameter = 12;
-	g.drawArc(g.getPen(1), new Rectangle(p.x - IMMIGRATION_DIAMETER + side, p.y - side / 2, side, side), 180, 180);
-	g.drawArc(g.getPen(1), new Rectangle(p.x - IMMIGRATION_DIAMETER, p.y - diameter / 2, diameter, diameter), 180, 180);
-	g.drawArc(g.getPen(1), new Rectangle(p.x - IMMIGRATION_DIAMETER + side + side, p.y - diameter / 2, diameter, diameter), 0, 180);
-	g.drawArc(g.getPen(1), new Rectangle(p.x - IMMIGRATION_DIAMETER + diameter, p.y - side / 2, side, side), 0, 180);
+	g.drawArc(g.getPen(Pen.FOREGROUND), new Rectangle(p.x - IMMIGRATION_DIAMETER + side, p.y - side / 2, side, side), 180, 180);
+	g.drawArc(g.getPen(Pen.FOREGROUND), new Rectangle(p.x - IMMIGRATION_DIAMETER, p.y - diameter / 2, diameter, diameter), 180, 180);
+	g.drawArc(g.getPen(Pen.FOREGROUND), new Rectangle(p.x - IMMIGRATION_DIAMETER + side + side, p.y - diameter / 2, diameter, diameter), 0, 180);
+	g.drawArc(g.getPen(Pen.FOREGROUND), new Rectangle(p.x - IMMIGRATION_DIAMETER + diameter, p.y - side / 2, side, side), 0, 180);
 	break;
       }
       }
@@ -578,7 +578,7 @@ namespace com.zallatix.doc
 	return;
       }
       int childY = child.position.y;
-      if (child.properties.getValue(15) != 0)
+      if (child.properties.getValue(Framework.KEY_FIGURE) != 0)
       {
 	childY -= child.getWidth() / 2;
       }
@@ -622,7 +622,7 @@ namespace com.zallatix.doc
 			  , new Point(child.position.x + (getWidth() + 1) / 2
 				      , childY));
       }
-      if (properties.getLogicalValue(47))
+      if (properties.getLogicalValue(Framework.KEY_CHILD_CULTURE))
       {
 	Point p = r.center();
 	// Grows the range so the immigration arcs are inside the repaint and hit area.

@@ -72,7 +72,7 @@ namespace com.zallatix.doc
     }
     public void paintHighlight(Graphics g)
     {
-      Properties properties = g.getPen(6);
+      Properties properties = g.getPen(Pen.HIGHLIGHT);
       float m = HIGHLIGHT_GAP + w;
       Point[] p = new Point[4];
       p[0] = translate(0, m);

@@ -55,8 +55,8 @@ public class DragPreview : Preview {
         if (sourceFigure.getChildBar () != null && targetFigure.getChildBar () != null) {
           target = null;
         }
-        // Merging is refused when both figures carry logical property 45.
-        if (target != null && source.properties.getLogicalValue (45) && target.properties.getLogicalValue (45)) {
+        // Merging is refused when both figures are locked.
+        if (target != null && source.properties.getLogicalValue (Framework.KEY_LOCKED) && target.properties.getLogicalValue (Framework.KEY_LOCKED)) {
           target = null;
         }
       }
@@ -207,11 +207,11 @@ public class DragPreview : Preview {
             Label l = (Label) o3;
             l.shift (dx, dy);
             int i = l.getFieldIndex ();
-            // Both figures have a label in this field; the one not kept is detached. With property
-            // 45 on the source, the target's label is dropped instead.
+            // Both figures have a label in this field; the one not kept is detached. With the
+            // source locked, the target's label is dropped instead.
             if (i < labels.Length && labels [i] != null) {
               Element z = source;
-              if (source.properties.getLogicalValue (45)) {
+              if (source.properties.getLogicalValue (Framework.KEY_LOCKED)) {
                 z = target;
                 l = labels [i];
               }

@@ -158,11 +158,11 @@ namespace com.zallatix.doc
     /// </summary>
     private void updateViewX()
     {
-      if (state >= 1 && oldRange != null)
+      if (state >= SELECTION_MODIFIED && oldRange != null)
       {
 	com.zallatix.client.App.app.repaint(oldRange);
       }
-      if (state >= 1 && outerRange != null)
+      if (state >= SELECTION_MODIFIED && outerRange != null)
       {
 	com.zallatix.client.App.app.repaint(outerRange);
       }
@@ -225,7 +225,7 @@ namespace com.zallatix.doc
 	  {
 	    o.updateViewX();
 	  }
-	  if (o.state != 3)
+	  if (o.state != DISPOSED)
 	  {
 	    kept.addElement(o);
 	  }
@@ -242,7 +242,7 @@ namespace com.zallatix.doc
 	  {
 	    o.updateViewX();
 	  }
-	  if (o.state != 3)
+	  if (o.state != DISPOSED)
 	  {
 	    kept.addElement(o);
 	  }
@@ -325,12 +325,12 @@ namespace com.zallatix.doc
     /// </summary>
     public virtual bool dispose()
     {
-      if (state == 3)
+      if (state == DISPOSED)
       {
 	return false;
       }
       setSelected(false);
-      state = 3;
+      state = DISPOSED;
       while (leaders.size() > 0)
       {
 	unlink((Element) leaders.firstElement());
@@ -348,7 +348,7 @@ namespace com.zallatix.doc
     public virtual void simpleDispose()
     {
       setSelected(false);
-      state = 3;
+      state = DISPOSED;
     }
 
     public virtual void link(Element leader)
@@ -388,7 +388,7 @@ namespace com.zallatix.doc
     public virtual void modifySelection()
     {
       // Only raises the state; a body change or disposal is never lowered to a selection change.
-      if (state < 1)
+      if (state < SELECTION_MODIFIED)
       {
 	state = SELECTION_MODIFIED;
       }
@@ -401,7 +401,7 @@ namespace com.zallatix.doc
     public virtual bool modifyBody()
     {
       this.blob = null;
-      if (state >= 2)
+      if (state >= BODY_MODIFIED)
       {
 	return false;
       }
@@ -456,7 +456,7 @@ namespace com.zallatix.doc
       }
       if (!selectionOnly)
       {
-	for (int pi = 1; pi <= 7; pi++)
+	for (int pi = 1; pi <= Framework.PAINT_MAX; pi++)
 	{
 	  GEnumeration en = elements();
 	  Element v;
@@ -479,7 +479,7 @@ namespace com.zallatix.doc
 	  }
 	}
       }
-      for (int pi = 1; pi <= 7; pi++)
+      for (int pi = 1; pi <= Framework.PAINT_MAX; pi++)
       {
 	GEnumeration en = elements();
 	Element v;
@@ -536,7 +536,7 @@ namespace com.zallatix.doc
 	Element v = (Element) en.nextElement();
 	if (v is Figure)
 	{
-	  if (v.state >= 1)
+	  if (v.state >= SELECTION_MODIFIED)
 	  {
 	    v.update();
 	  }
@@ -548,7 +548,7 @@ namespace com.zallatix.doc
 	Element v = (Element) en.nextElement();
 	if (v is FamilyBar)
 	{
-	  if (v.state >= 1)
+	  if (v.state >= SELECTION_MODIFIED)
 	  {
 	    v.update();
 	  }
@@ -560,7 +560,7 @@ namespace com.zallatix.doc
 	Element v = (Element) en.nextElement();
 	if (!(v is Figure) && !(v is FamilyBar) && !(v is Household))
 	{
-	  if (v.state >= 1)
+	  if (v.state >= SELECTION_MODIFIED)
 	  {
 	    v.update();
 	  }
@@ -572,7 +572,7 @@ namespace com.zallatix.doc
 	Element v = (Element) en.nextElement();
 	if (v is Household)
 	{
-	  if (v.state >= 1)
+	  if (v.state >= SELECTION_MODIFIED)
 	  {
 	    v.update();
 	  }
@@ -587,7 +587,7 @@ namespace com.zallatix.doc
 
     public virtual void paintHighlight(com.zallatix.client.Graphics g)
     {
-      g.fillRectangle(g.getPen(6), getOuterRange());
+      g.fillRectangle(g.getPen(Pen.HIGHLIGHT), getOuterRange());
     }
 
     public virtual void write(BlobOutputStream z)

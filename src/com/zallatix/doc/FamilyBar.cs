@@ -5,7 +5,8 @@ using com.zallatix.util;
 namespace com.zallatix.doc {
 
 /// <summary>
-/// Horizontal bar joining two partners' parent bars at height y; line style comes from property 4.
+/// Horizontal bar joining two partners' parent bars at height y; line style comes from
+/// KEY_FAMILYSTYLE.
 /// </summary>
 public class FamilyBar : Element {
   //==================================================================
@@ -34,10 +35,10 @@ public class FamilyBar : Element {
   private const int AFFAIR_HEIGHT = 7;
 
   private static int [] DEFAULT_PROPERTIES = {
-    1, 1,
-    2, 0,
-    6, 1,
-    4, 0
+    Key.FOREGROUND, 1,
+    Key.PEDIGREE_THICK, 0,
+    Framework.KEY_PENCOLOR, Framework.COLOR_BLACK,
+    Framework.KEY_FAMILYSTYLE, 0
   };
 
   //------------------------------------------------------------------
@@ -67,10 +68,10 @@ public class FamilyBar : Element {
   //------------------------------------------------------------------
 
   private int getHeight () {
-    // Logical property 2 doubles the stroke thickness.
-    int h = properties.getLogicalValue (2)? 2: 1;
-    switch (properties.getValue (4)) {
-      case 2 :
+    // PEDIGREE_THICK doubles the stroke thickness.
+    int h = properties.getLogicalValue (Key.PEDIGREE_THICK)? 2: 1;
+    switch (properties.getValue (Framework.KEY_FAMILYSTYLE)) {
+      case Framework.FAMILYSTYLE_SOLIDANDDOTTED :
         return 3 * h;
     }
     return h;
@@ -80,23 +81,24 @@ public class FamilyBar : Element {
     return y;
   }
   public int getBottomY () {
-    // Bottom edge uses only the stroke thickness, not the extra height of style 2.
-    return y + (properties.getLogicalValue (2)? 2: 1);
+    // Bottom edge uses only the stroke thickness, not the extra height of the solid-and-dotted
+    // style.
+    return y + (properties.getLogicalValue (Key.PEDIGREE_THICK)? 2: 1);
   }
 
   //------------------------------------------------------------------
 
   public override int getElementIndex () {
-    return 6;
+    return Framework.ELEMENT_FAMILYBAR;
   }
   public override int getPaintIndex () {
-    return 4;
+    return Framework.PAINT_FAMILIES;
   }
   public override int getBarIndex () {
-    return 5;
+    return Framework.BAR_FAMILY;
   }
   public override int getTableIndex () {
-    return 3;
+    return Framework.TABLE_FAMILY;
   }
 
   //------------------------------------------------------------------
@@ -111,21 +113,21 @@ public class FamilyBar : Element {
   //------------------------------------------------------------------
 
   public override void paint (Graphics g) {
-    int h = properties.getLogicalValue (2)? 2: 1;
+    int h = properties.getLogicalValue (Key.PEDIGREE_THICK)? 2: 1;
     Point p1 = new Point (pb1.getRightX (), y);
     // Right end is pulled left by the stroke width so the line stops before the right parent bar.
     Point p2 = new Point (pb2.getLeftX () - h, y);
-    switch (properties.getValue (4)) {
+    switch (properties.getValue (Framework.KEY_FAMILYSTYLE)) {
       case 0 :
         g.drawLine (properties, p1, p2);
         break;
-      case 1 :
+      case Framework.FAMILYSTYLE_DOTTED :
         g.drawDottedLine (properties, p1, p2);
         break;
-      case 2 :
+      case Framework.FAMILYSTYLE_SOLIDANDDOTTED :
         g.drawLine (properties, p1, p2);
-        // Style 2 adds a dotted line 2h above, inset 2h at both ends; e.g. h=2 gives a 4 pixel
-        // offset and inset.
+        // The solid-and-dotted style adds a dotted line 2h above, inset 2h at both ends; e.g. h=2
+        // gives a 4 pixel offset and inset.
         int dh = h + h;
         p1.y -= dh;
         p2.y -= dh;
@@ -133,9 +135,9 @@ public class FamilyBar : Element {
         p2.x -= dh;
         g.drawDottedLine (properties, p1, p2);
         break;
-      case 3 :
+      case Framework.FAMILYSTYLE_AFFAIR :
         g.drawDottedLine (properties, p1, p2);
-        // Style 3 draws a filled triangle centred on the dotted bar, AFFAIR_GAP above it.
+        // The affair style draws a filled triangle centred on the dotted bar, AFFAIR_GAP above it.
         int xc = (p1.x + p2.x) / 2;
         Point [] ps = { new Point (xc - AFFAIR_WIDTH / 2, y - AFFAIR_GAP), new Point (xc, y - AFFAIR_GAP - AFFAIR_HEIGHT),
             new Point (xc + AFFAIR_WIDTH / 2, y - AFFAIR_GAP)};
@@ -166,7 +168,7 @@ public class FamilyBar : Element {
     return changed;
   }
   /// <summary>
-  /// Breadth-first walk from root over parent bars whose property 3 is 0, collecting family bars at
+  /// Breadth-first walk from root over parent bars whose FORK is 0, collecting family bars at
   /// root's y. With selectedOnly, selected bars are skipped since they already shift themselves.
   /// </summary>
   private static GVector getExtensions (FamilyBar root, bool selectedOnly) {
@@ -178,7 +180,7 @@ public class FamilyBar : Element {
       GEnumeration e = current.leaders.elements ();
       while (e.hasMoreElements ()) {
         ParentBar leader = (ParentBar) e.nextElement ();
-        if (leader.properties.getValue (3) == 0) {
+        if (leader.properties.getValue (Key.FORK) == 0) {
           GEnumeration f = leader.leaders.elements ();
           while (f.hasMoreElements ()) {
             object o = f.nextElement ();
@@ -223,14 +225,14 @@ public class FamilyBar : Element {
       pb1 = pb2;
       pb2 = pbz;
     }
-    int h = properties.getLogicalValue (2)? 2: 1;
+    int h = properties.getLogicalValue (Key.PEDIGREE_THICK)? 2: 1;
     int hy = 0;
-    switch (properties.getValue (4)) {
-      case 2 :
+    switch (properties.getValue (Framework.KEY_FAMILYSTYLE)) {
+      case Framework.FAMILYSTYLE_SOLIDANDDOTTED :
         hy = 2 * h;
         break;
-      case 3 :
-        // Style 3 reserves AFFAIR_WIDTH above the line for the triangle.
+      case Framework.FAMILYSTYLE_AFFAIR :
+        // The affair style reserves AFFAIR_WIDTH above the line for the triangle.
         hy = AFFAIR_WIDTH;
         break;
     }

@@ -12,7 +12,7 @@ public class FamilyTag : Element {
   //==================================================================
 
   private static int [] DEFAULT_PROPERTIES = {
-    31, 1
+    Framework.KEY_FAMILYTAG, Framework.FAMILYTAG_SEPARATION
   };
 
   //------------------------------------------------------------------
@@ -60,10 +60,10 @@ public class FamilyTag : Element {
     properties.init (DEFAULT_PROPERTIES);
   }
   public override int getElementIndex () {
-    return 8;
+    return Framework.ELEMENT_FAMILYTAG;
   }
   public override int getBarIndex () {
-    return 6;
+    return Framework.BAR_FAMILYTAG;
   }
   public override void unlink (Element leader) {
     base.unlink (leader);
@@ -77,7 +77,7 @@ public class FamilyTag : Element {
     xToR ();
   }
   public override int getPaintIndex () {
-    return 4;
+    return Framework.PAINT_FAMILIES;
   }
   public override bool setProperty (int key, int value) {
     // Property values below 1 are raised to 1, so a tag always shows a mark.
@@ -118,26 +118,26 @@ public class FamilyTag : Element {
   }
 
   public override void paint (Graphics g) {
-    Properties p = g.getPen (1);
-    int kind = properties.getValue (31);
+    Properties p = g.getPen (Pen.FOREGROUND);
+    int kind = properties.getValue (Framework.KEY_FAMILYTAG);
     switch (kind) {
-      case 1 :
-      case 3 :
+      case Framework.FAMILYTAG_SEPARATION :
+      case Framework.FAMILYTAG_SEPARATION_RECONCILIATION :
         g.drawLine (p, new Point (getInnerRange ().p1.x + 2,
             getInnerRange ().p2.y - 3), new Point (getInnerRange ().p2.x - 3,
             getInnerRange ().p1.y + 2));
         break;
-      case 2 :
-      case 4 :
+      case Framework.FAMILYTAG_DIVORCE :
+      case Framework.FAMILYTAG_DIVORCE_RECONCILIATION :
         g.drawLine (p, new Point (getInnerRange ().p1.x, getInnerRange ().p2.y - 3),
             new Point (getInnerRange ().p2.x - 5, getInnerRange ().p1.y + 2));
         g.drawLine (p, new Point (getInnerRange ().p1.x + 4, getInnerRange ().p2.y - 3),
             new Point (getInnerRange ().p2.x - 1, getInnerRange ().p1.y + 2));
         break;
     }
-    switch (properties.getValue (31)) {
-      case 3 :
-      case 4 :
+    switch (properties.getValue (Framework.KEY_FAMILYTAG)) {
+      case Framework.FAMILYTAG_SEPARATION_RECONCILIATION :
+      case Framework.FAMILYTAG_DIVORCE_RECONCILIATION :
         g.drawLine (p, new Point (getInnerRange ().p1.x + 2,
             getInnerRange ().p1.y + 2), new Point (getInnerRange ().p2.x - 3,
             getInnerRange ().p2.y - 3));

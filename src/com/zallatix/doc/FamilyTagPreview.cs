@@ -35,7 +35,7 @@ public class FamilyTagPreview : Preview {
       int r = 8;
       int x = p1.x;
       int y = target.getY ().intValue ();
-      g.drawLine (g.getPen (2), new Point (x - r + 2, y + r - 3),
+      g.drawLine (g.getPen (Pen.FOREGROUND_THICK), new Point (x - r + 2, y + r - 3),
           new Point (x + r - 3, y - r + 2));
     }
     if (repaintAll) {

@@ -15,13 +15,13 @@ public class Figure: Element {
     private static int[] size = new int[5];
     
 	/// <summary>
-	/// Only records in group 15 fill the size table, indexed by the record index; an index of 5 or
-	/// more throws.
+	/// Only records in GROUP_FIGURESIZE fill the size table, indexed by the record index; an index
+	/// of 5 or more throws.
 	/// </summary>
 	public static void init(Framework.Record[] records) {
         for (int i = 0; i < records.Length; i++) {
             Framework.Record r = records[i];
-            if (r.group == 15) {
+            if (r.group == GROUP_FIGURESIZE) {
                 size[r.index] = r.value;
             }
         }
@@ -57,9 +57,14 @@ public class Figure: Element {
     /// Pairs of property key and default value.
     /// </summary>
     private int[] DEFAULT_PROPERTIES = { 
-        1, 1, 2, 0, 6, 1, 7, 0, 15, 0, 16, 3, 17, 0, 18, 0, 20, 0, 19, 0, 21, 0, 
-        27, 0, 28, 0, 29, 0, 30, 0, 33, 0, 34, 0, 35, 0, 36, 0, 37, 0, 38, 0, 39, 
-        0, 40, 0, 41, 0, 42, 0, 43, 0, 44, 0, 45, 0, 49, 0, 50, 0, 46, 0
+        KEY_DRAW, 1, KEY_EMPHASIZE, 0, KEY_PENCOLOR, COLOR_BLACK, KEY_FILLCOLOR, 0,
+        KEY_FIGURE, 0, KEY_FIGURESIZE, FIGURESIZE_STANDARD, KEY_DEAD, 0, KEY_HOMOSEXUAL, 0,
+        KEY_DISTURBED, 0, KEY_INDEX_PERSON, 0, KEY_ALCOHOLIC, 0,
+        KEY_CUSTOM_A, 0, KEY_CUSTOM_B, 0, KEY_CUSTOM_C, 0, KEY_CUSTOM_D, 0,
+        KEY_CUSTOM_E, 0, KEY_CUSTOM_F, 0, KEY_CUSTOM_G, 0, KEY_CUSTOM_H, 0,
+        KEY_CUSTOM_I, 0, KEY_CUSTOM_J, 0, KEY_CUSTOM_K, 0, KEY_CUSTOM_L, 0,
+        KEY_CUSTOM_M, 0, KEY_CUSTOM_N, 0, KEY_CUSTOM_O, 0, KEY_CUSTOM_P, 0,
+        KEY_LOCKED, 0, KEY_SUSPECTED, 0, KEY_REMISSION, 0, KEY_TRANSGENDER, 0
     };
 
 	private Vertex[] PREGNANCY = { 
@@ -174,28 +179,28 @@ public class Figure: Element {
 	
 	public Figure(Point position, int gender): base() {
 		properties.init(DEFAULT_PROPERTIES);
-		properties.setValue(15, gender);
+		properties.setValue(KEY_FIGURE, gender);
 		this.position = position;
 		// Every new figure gets a tag following it.
 		new FigureTag(this);
 	}
 
 	public override int getElementIndex() {
-		return 1;	
+		return ELEMENT_FIGURE;	
 	}
 
 	public override int getTableIndex() {
-		return 2;	
+		return TABLE_FIGURE;	
 	}
 
 
 
 
 	/// <summary>
-	/// Property 16 picks an entry of the size table; defaults to index 3.
+	/// KEY_FIGURESIZE picks an entry of the size table; defaults to FIGURESIZE_STANDARD.
 	/// </summary>
 	public int getWidth() {
-		return size[properties.getValue(16)];
+		return size[properties.getValue(KEY_FIGURESIZE)];
 	}
 	
 	public FigureTag getTag() {
@@ -245,7 +250,7 @@ public class Figure: Element {
 	    }
 	    int width = getWidth();
 		setRange(new Rectangle(position, width, width));
-		isCircle = properties.getValue(15) == 2;
+		isCircle = properties.getValue(KEY_FIGURE) == FIGURE_FEMALE;
 		base.update();
 	}
 
@@ -254,7 +259,7 @@ public class Figure: Element {
     }
     
     public override int getBarIndex() {
-        return 1;
+        return BAR_FIGURE;
     }
     
     private int square(int i) {
@@ -262,73 +267,73 @@ public class Figure: Element {
     }
 	
 	/// <summary>
-	/// Pre-steps run before the base setter so linked properties agree with the new value: markers
-	/// 18 to 21 force the gender to male unless it is already male or female, and 46 follows the
-	/// chosen core shape.
+	/// Pre-steps run before the base setter so linked properties agree with the new value: the
+	/// homosexual, index person, disturbed and alcoholic markers force the gender to male unless it
+	/// is already male or female, and the gender follows the chosen transgender core shape.
 	/// </summary>
 	public override bool setProperty(int key, int value) {
 		bool changed = false;
 		switch (key) {
-			case 18:
-			case 19:
-			case 20:
-			case 21:
-				switch (properties.getValue(15)) {
-					case 1:
-					case 2:
+			case KEY_HOMOSEXUAL:
+			case KEY_INDEX_PERSON:
+			case KEY_DISTURBED:
+			case KEY_ALCOHOLIC:
+				switch (properties.getValue(KEY_FIGURE)) {
+					case FIGURE_MALE:
+					case FIGURE_FEMALE:
 						break;
 					default:
-						properties.setValue(15, 1);
+						properties.setValue(KEY_FIGURE, FIGURE_MALE);
 						break;
 				}
 				break;
-			case 46:
+			case KEY_TRANSGENDER:
 				switch (value) {
-					case 1:
-						properties.setValue(15, 1);
+					case TRANSGENDER_F2M:
+						properties.setValue(KEY_FIGURE, FIGURE_MALE);
 						break;
-					case 2:
-						properties.setValue(15, 2);
+					case TRANSGENDER_M2F:
+						properties.setValue(KEY_FIGURE, FIGURE_FEMALE);
 						break;
 				}
 				break;
-			case 50:
-				// Turning on recovering (50) with neither disturbed (20) nor alcoholic (21) set
-				// also turns on 20, so the recovering fill always has an illness beside it.
-				if (value == 1 && properties.getValue(20) == 0 && properties.getValue(21) == 0) {
-					properties.setValue(20, 1);
+			case KEY_REMISSION:
+				// Turning on recovering with neither disturbed nor alcoholic set also turns on
+				// disturbed, so the recovering fill always has an illness beside it.
+				if (value == 1 && properties.getValue(KEY_DISTURBED) == 0 && properties.getValue(KEY_ALCOHOLIC) == 0) {
+					properties.setValue(KEY_DISTURBED, 1);
 				}
 				break;
 		}
 		changed = base.setProperty(key, value);
-		// Post-steps run after the base setter; changing gender (15) clears the core body (46),
+		// Post-steps run after the base setter; changing gender clears the transgender core body,
 		// and any gender other than male or female clears every marker that only squares and
 		// circles can show.
 		switch (key) {
-			case 15:
-				properties.setValue(46, 0);
+			case KEY_FIGURE:
+				properties.setValue(KEY_TRANSGENDER, 0);
 				switch (value) {
-					case 1:
-					case 2:
+					case FIGURE_MALE:
+					case FIGURE_FEMALE:
 						break;
 					default:
-						properties.setValue(18, 0);
-						properties.setValue(19, 0);
-						properties.setValue(20, 0);
-						properties.setValue(21, 0);
-						properties.setValue(49, 0);
-						properties.setValue(50, 0);
+						properties.setValue(KEY_HOMOSEXUAL, 0);
+						properties.setValue(KEY_INDEX_PERSON, 0);
+						properties.setValue(KEY_DISTURBED, 0);
+						properties.setValue(KEY_ALCOHOLIC, 0);
+						properties.setValue(KEY_SUSPECTED, 0);
+						properties.setValue(KEY_REMISSION, 0);
 						// Returns true even when the base setter returned false, because the
 						// cleared markers count as a change.
 						return true;
 				}
 				break;
-			case 20:
-			case 21:
+			case KEY_DISTURBED:
+			case KEY_ALCOHOLIC:
 				// Recovering is dropped once the last of disturbed and alcoholic is switched off.
-				if (value == 0 && properties.getValue(20) == 0 && properties.getValue(21) == 0 &&
-						properties.getValue(50) == 1) {
-					properties.setValue(50, 0);
+				if (value == 0 && properties.getValue(KEY_DISTURBED) == 0 && properties.getValue(KEY_ALCOHOLIC) == 0 &&
+						properties.getValue(KEY_REMISSION) == 1) {
+					properties.setValue(KEY_REMISSION, 0);
 				}
 				break;
 		}
@@ -378,7 +383,7 @@ public class Figure: Element {
 	private void inscribe(Graphics g, Properties pen, Vertex[] v,
 			bool circuit, bool dotted) {
 		double quantum = g.getQuantum();
-		if (pen.getLogicalValue(2)) {
+		if (pen.getLogicalValue(KEY_EMPHASIZE)) {
 			quantum *= 2.0;
 		}
 		Point[] sample = new Point[v.Length];
@@ -436,14 +441,14 @@ public class Figure: Element {
 	}
 	
 	private void dot(Graphics g, double a, double b) {
-		Properties pen = g.getPen(1); /* NORMAL */
+		Properties pen = g.getPen(Pen.FOREGROUND);
 		Vertex v = new Vertex(a, b, Vertex.CENTER);
 		// A two-point line with both ends equal draws one pen-sized dot at (a, b).
 		inscribe(g, pen, new Vertex[] { v, v }, false, false);
 	}
 
 	private void hash(Graphics g, Vertex[][] v) {
-		Properties pen = g.getPen(1); /* NORMAL */
+		Properties pen = g.getPen(Pen.FOREGROUND);
 		for (int i = 0; i < v.Length; i++) {
 			inscribe(g, pen, v[i], false, false);
 		}
@@ -455,7 +460,7 @@ public class Figure: Element {
 	/// </summary>
 	private void inscribeRectangle(Graphics g, Properties pen, Rectangle r) {
 		int quantum = g.getQuantum();
-		if (pen.getLogicalValue(2)) { /* STRENGTHEN */
+		if (pen.getLogicalValue(KEY_EMPHASIZE)) {
 			quantum += quantum;
 		}
 		Point[] v = {
@@ -471,154 +476,154 @@ public class Figure: Element {
 	}
 
 	public override int getPaintIndex() {
-		return 2;
+		return PAINT_FIGURES;
 	}
 
 	/// <summary>
 	/// Paint order matters: body fill first, then illness fills, separators, hash, core body,
-	/// sexuality mark, death cross, token border, and the outline last so it sits on top of every
-	/// fill.
+	/// sexuality mark, death cross, index person border, and the outline last so it sits on top of
+	/// every fill.
 	/// </summary>
 	public override void paint(Graphics g) {
 		//'Fill the figure with the desired color:
-		switch (properties.getValue(15)) {
-			case 1: //MALE:
+		switch (properties.getValue(KEY_FIGURE)) {
+			case FIGURE_MALE:
 				g.fillRectangle(properties, getInnerRange());
 				break;
-			case 2: //FEMALE:
+			case FIGURE_FEMALE:
 				g.fillCircle(properties, getInnerRange());
 				break;
-			case 3: //FETUS:
+			case FIGURE_PREGNANCY:
 				fill(g, properties, PREGNANCY);
 				break;
-			case 4: //THERAPIST:
+			case FIGURE_THERAPIST:
 				fill(g, properties, THERAPIST);
 				break;
-			case 5: //PET:
+			case FIGURE_PET:
 				fill(g, properties, PET);
 				break;
-			case 6: //SECRET:
+			case FIGURE_SECRET:
 				fillForeground(g, properties, SECRET);
 				break;
 		}
 		// Fill male disturbed:
-		if (properties.getLogicalValue(20) && !properties.getLogicalValue(50)) {
-			switch (properties.getValue(15)) {
-				case 1: //MALE:
-					fill(g, g.getPen(3), DISTURBED_FILL);
+		if (properties.getLogicalValue(KEY_DISTURBED) && !properties.getLogicalValue(KEY_REMISSION)) {
+			switch (properties.getValue(KEY_FIGURE)) {
+				case FIGURE_MALE:
+					fill(g, g.getPen(PEN_SHADE), DISTURBED_FILL);
 					break;
-				case 2: //FEMALE:
-					g.fillPie(g.getPen(3), getInnerRange(), 90, 180);
+				case FIGURE_FEMALE:
+					g.fillPie(g.getPen(PEN_SHADE), getInnerRange(), 90, 180);
 					break;
 			}
 		}
 		// Fill male alcoholic:
-		if (properties.getLogicalValue(21) && !properties.getLogicalValue(50)) {
-			switch (properties.getValue(15)) {
-				case 1: //MALE:
-					fill(g, g.getPen(3), ALCOHOLIC_FILL);
+		if (properties.getLogicalValue(KEY_ALCOHOLIC) && !properties.getLogicalValue(KEY_REMISSION)) {
+			switch (properties.getValue(KEY_FIGURE)) {
+				case FIGURE_MALE:
+					fill(g, g.getPen(PEN_SHADE), ALCOHOLIC_FILL);
 					break;
-				case 2: //FEMALE:
-					g.fillPie(g.getPen(3), getInnerRange(), 180, 180);
+				case FIGURE_FEMALE:
+					g.fillPie(g.getPen(PEN_SHADE), getInnerRange(), 180, 180);
 					break;
 			}
 		}
 		// Fill male recovering:
-		if (properties.getLogicalValue(50)) {
-			switch (properties.getValue(15)) {
-				case 1: //MALE:
-					fill(g, g.getPen(3), RECOVERING_FILL);
+		if (properties.getLogicalValue(KEY_REMISSION)) {
+			switch (properties.getValue(KEY_FIGURE)) {
+				case FIGURE_MALE:
+					fill(g, g.getPen(PEN_SHADE), RECOVERING_FILL);
 					break;
-				case 2: //FEMALE:
-					g.fillPie(g.getPen(3), getInnerRange(), 180, 90);
+				case FIGURE_FEMALE:
+					g.fillPie(g.getPen(PEN_SHADE), getInnerRange(), 180, 90);
 					break;
 			}
 		}
 		// Inscribe disturbed separator line:
-		if (properties.getLogicalValue(50)) {
-			inscribe(g, g.getPen(1),REMISSION_SEPARATOR, false, false);
+		if (properties.getLogicalValue(KEY_REMISSION)) {
+			inscribe(g, g.getPen(Pen.FOREGROUND),REMISSION_SEPARATOR, false, false);
 		}
-		if (properties.getLogicalValue(20)) {
-			inscribe(g, g.getPen(1), DISTURBED_SEPARATOR, false, false);
+		if (properties.getLogicalValue(KEY_DISTURBED)) {
+			inscribe(g, g.getPen(Pen.FOREGROUND), DISTURBED_SEPARATOR, false, false);
 		}
-		if (properties.getLogicalValue(21) || properties.getLogicalValue(49)) {
-			inscribe(g, g.getPen(1), ALCOHOLIC_SEPARATOR, false, false);
+		if (properties.getLogicalValue(KEY_ALCOHOLIC) || properties.getLogicalValue(KEY_SUSPECTED)) {
+			inscribe(g, g.getPen(Pen.FOREGROUND), ALCOHOLIC_SEPARATOR, false, false);
 		}
 		// Draw suspected male or female:
-		if (properties.getLogicalValue(49)) {
-			switch (properties.getValue(15)) {
-				case 1: //MALE:
+		if (properties.getLogicalValue(KEY_SUSPECTED)) {
+			switch (properties.getValue(KEY_FIGURE)) {
+				case FIGURE_MALE:
 					hash(g, SUSPECTED_MALE_HASH);
 					break;
-				case 2: //FEMALE:
+				case FIGURE_FEMALE:
 					hash(g, SUSPECTED_FEMALE_HASH);
 					break;
 			}
 		}
 		// Inscribe core body:
-		if (properties.getLogicalValue(46)) {
+		if (properties.getLogicalValue(KEY_TRANSGENDER)) {
 			Rectangle r = getInnerRange();
-			bool rectangle = properties.getValue(46) == 2;
-			if (properties.getLogicalValue(19)) { /* TOKEN_MEMBER */
-				// A token member's core body shrinks further so it stays inside the token border
-				// drawn at one seventh of the width.
+			bool rectangle = properties.getValue(KEY_TRANSGENDER) == TRANSGENDER_M2F;
+			if (properties.getLogicalValue(KEY_INDEX_PERSON)) {
+				// An index person's core body shrinks further so it stays inside the index person
+				// border drawn at one seventh of the width.
 				r = Rectangle.margin(r, -r.width() / 7);
 			}
 			if (rectangle) {
 				r = Rectangle.margin(r, -r.width() / 5);
-				inscribeRectangle(g, g.getPen(1), r);
+				inscribeRectangle(g, g.getPen(Pen.FOREGROUND), r);
 			} else {
 				r = Rectangle.margin(r, -r.width() / 10);
-				g.drawCircle(g.getPen(1), r);
+				g.drawCircle(g.getPen(Pen.FOREGROUND), r);
 			}
 		}
-		switch (properties.getValue(18)) {
-			case 1: //HOMOSEXUAL:
-				inscribe(g, g.getPen(1), HOMOSEXUAL, true, false);
+		switch (properties.getValue(KEY_HOMOSEXUAL)) {
+			case SEXUALORIENTATION_GAY:
+				inscribe(g, g.getPen(Pen.FOREGROUND), HOMOSEXUAL, true, false);
 				break;
-			case 2: //HETEROSEXUAL:
-				inscribe(g, g.getPen(1), HOMOSEXUAL, true, true);
+			case SEXUALORIENTATION_BI:
+				inscribe(g, g.getPen(Pen.FOREGROUND), HOMOSEXUAL, true, true);
 				break;
 		}
-		if (properties.getLogicalValue(17)) { /* DEAD */
+		if (properties.getLogicalValue(KEY_DEAD)) {
 			// Males get corner-to-corner crosses; other shapes use points near 0.146 and 0.854,
 			// where the diagonals meet the circle.
-			if (properties.getValue(15) == 1) {
-				inscribe(g, g.getPen(1), DEAD_MALE_A, false, false);
-				inscribe(g, g.getPen(1), DEAD_MALE_B, false, false);
+			if (properties.getValue(KEY_FIGURE) == FIGURE_MALE) {
+				inscribe(g, g.getPen(Pen.FOREGROUND), DEAD_MALE_A, false, false);
+				inscribe(g, g.getPen(Pen.FOREGROUND), DEAD_MALE_B, false, false);
 			} else {
-				inscribe(g, g.getPen(1), DEAD_A, false, false);
-				inscribe(g, g.getPen(1), DEAD_B, false, false);
+				inscribe(g, g.getPen(Pen.FOREGROUND), DEAD_A, false, false);
+				inscribe(g, g.getPen(Pen.FOREGROUND), DEAD_B, false, false);
 			}
 		}
-		if (properties.getLogicalValue(19)) { /* TOKEN_MEMBER */
+		if (properties.getLogicalValue(KEY_INDEX_PERSON)) {
 			int borderWidth = getInnerRange().width() / 7;
 			Rectangle innerRange = Rectangle.margin(getInnerRange(),
 					-borderWidth);
-			switch (properties.getValue(15)) {
-				case 1: //MALE:
-					inscribeRectangle(g, g.getPen(1), innerRange);
+			switch (properties.getValue(KEY_FIGURE)) {
+				case FIGURE_MALE:
+					inscribeRectangle(g, g.getPen(Pen.FOREGROUND), innerRange);
 					break;
-				case 2: //FEMALE:
-					g.drawCircle(g.getPen(1), innerRange);
+				case FIGURE_FEMALE:
+					g.drawCircle(g.getPen(Pen.FOREGROUND), innerRange);
 					break;
 			}
 		}
 		//'Draw the extra foreground icons:
-		switch (properties.getValue(15)) {
-			case 1: //MALE:
+		switch (properties.getValue(KEY_FIGURE)) {
+			case FIGURE_MALE:
 				inscribeRectangle(g, properties, getInnerRange());
 				break;
-			case 2: //FEMALE:
+			case FIGURE_FEMALE:
 				g.drawCircle(properties, getInnerRange());
 				break;
-			case 3: //FETUS:
+			case FIGURE_PREGNANCY:
 				inscribe(g, properties, PREGNANCY, true, false);
 				break;
-			case 4: //THERAPIST:
+			case FIGURE_THERAPIST:
 				inscribe(g, properties, THERAPIST, true, false);
 				break;
-			case 5: //PET:
+			case FIGURE_PET:
 				inscribe(g, properties, PET, true, false);
 				break;
 		}
@@ -626,7 +631,7 @@ public class Figure: Element {
 
 	public override void paintHighlight(Graphics g) {
 		if (isCircle) {
-			g.fillCircle(g.getPen(6), getOuterRange()); /* HIGHLIGHT */
+			g.fillCircle(g.getPen(Pen.HIGHLIGHT), getOuterRange());
 			return;
 		}
 		base.paintHighlight(g);
@@ -637,7 +642,7 @@ public class Figure: Element {
 	/// the radius, taken as the distance from position to the right edge.
 	/// </summary>
 	public override bool overlaps(Rectangle r) {
-		if (properties.getValue(15) != 2) {
+		if (properties.getValue(KEY_FIGURE) != FIGURE_FEMALE) {
 			return base.overlaps(r);
 		}
 		int x = position.x;
@@ -673,17 +678,17 @@ public class Figure: Element {
 		base.read(z);
 		position = new Point(z.readInt(), z.readInt());
 		z.readStop();
-		// Older files stored suspected and recovering states in property 21 itself: value 2
-		// becomes suspected (49) with 21 cleared, value 3 becomes recovering (50) with 21 kept
-		// set.
-		switch (properties.getValue(21)) {
-			case 2:
-				properties.setValue(49, 1);
-			    properties.setValue(21, 0);
+		// Older files stored suspected and recovering states in KEY_ALCOHOLIC itself: suspected
+		// becomes KEY_SUSPECTED with KEY_ALCOHOLIC cleared, recovering becomes KEY_REMISSION with
+		// KEY_ALCOHOLIC kept set.
+		switch (properties.getValue(KEY_ALCOHOLIC)) {
+			case ALCOHOLIC_SUSPECTED:
+				properties.setValue(KEY_SUSPECTED, 1);
+			    properties.setValue(KEY_ALCOHOLIC, 0);
                 break;
-			case 3:
-				properties.setValue(50, 1);
-                properties.setValue(21, 1);
+			case ALCOHOLIC_RECOVERING:
+				properties.setValue(KEY_REMISSION, 1);
+                properties.setValue(KEY_ALCOHOLIC, 1);
                 break;
 		}
 	}

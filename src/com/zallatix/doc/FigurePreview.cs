@@ -58,8 +58,8 @@ public class FigurePreview: Preview {
 		int intersection = 2 * size;
 		int family = 3 * size;
 		Rectangle innerRange = new Rectangle(p1, p1);
-		anchorFigure = (Figure)Element.find(innerRange, 10, typeof(Figure), null);
-		anchorFamilyBar = (FamilyBar)Element.find(innerRange, 10, typeof(FamilyBar), null);
+		anchorFigure = (Figure)Element.find(innerRange, Element.NEAR_MARGIN, typeof(Figure), null);
+		anchorFamilyBar = (FamilyBar)Element.find(innerRange, Element.NEAR_MARGIN, typeof(FamilyBar), null);
 		if (previousPoint != null) {
 			if (p1.x > previousPoint.x) {
 				moveRight = true;
@@ -186,7 +186,7 @@ public class FigurePreview: Preview {
 					womanRectangle = r2;
 					break;
 			}
-		} else if (Element.find(new Rectangle(p1, p1), 30, null, null) != null) {
+		} else if (Element.find(new Rectangle(p1, p1), Element.REMOTE_MARGIN, null, null) != null) {
 			mode = NONE;
 		} else {
 			Rectangle r3 = new Rectangle(p1, size, size);
@@ -202,7 +202,7 @@ public class FigurePreview: Preview {
 	}
 
 	public override void paint(Graphics g, Point p0, Point p1, bool paintAll) {
-		Properties pen = g.getPen(2);
+		Properties pen = g.getPen(Pen.FOREGROUND_THICK);
 
 		//Try to move the new figure to p1:
 		targetChanged = false;
@@ -307,26 +307,26 @@ public class FigurePreview: Preview {
 		Figure f1 = null;
 		switch (mode) {
 			case MAN:
-				return new Figure(p1, 1);
+				return new Figure(p1, Framework.FIGURE_MALE);
 			case WOMAN:
-				return new Figure(p1, 2);
+				return new Figure(p1, Framework.FIGURE_FEMALE);
 			case HUSBAND:
-				f1 = new Figure(manPoint, 1);
+				f1 = new Figure(manPoint, Framework.FIGURE_MALE);
 				break;
 			case WIFE:
-				f1 = new Figure(womanPoint, 2);
+				f1 = new Figure(womanPoint, Framework.FIGURE_FEMALE);
 				break;
 			case SON:
-				f1 = new Figure(manPoint, 1);
+				f1 = new Figure(manPoint, Framework.FIGURE_MALE);
 				new ChildBar(anchorFamilyBar, f1);
 				return f1;
 			case DAUGHTER:
-				f1 = new Figure(womanPoint, 2);
+				f1 = new Figure(womanPoint, Framework.FIGURE_FEMALE);
 				new ChildBar(anchorFamilyBar, f1);
 				return f1;
 			case PARENTS:
-				Figure father = new Figure(manPoint, 1);
-				Figure mother = new Figure(womanPoint, 2);
+				Figure father = new Figure(manPoint, Framework.FIGURE_MALE);
+				Figure mother = new Figure(womanPoint, Framework.FIGURE_FEMALE);
 				ParentBar fathersBar = new ParentBar(father);
 				ParentBar mothersBar = new ParentBar(mother);
 				FamilyBar newFamily = new FamilyBar(fathersBar, mothersBar, familyY);

@@ -9,8 +9,8 @@ namespace com.zallatix.doc
 	public class FigureTag : Element
 	{
 		/// <summary>
-		/// Indexed by the record index of group 17 entries; slot 0 is never read by update, so at
-		/// most 16 flags are used.
+		/// Indexed by the record index of GROUP_CUSTOM entries; slot 0 is never read by update, so
+		/// at most 16 flags are used.
 		/// </summary>
 		public static int[] keys;
 		private int flags = 0;
@@ -31,12 +31,12 @@ namespace com.zallatix.doc
 		/// <summary>Gets the keys from the record description.</summary>
 		public static void init (Framework.Record[] records)
 		{
-			// Sized 17 so record indices 0 to 16 fit; a larger index in group 17 would throw.
+			// Sized 17 so record indices 0 to 16 fit; a larger index in GROUP_CUSTOM would throw.
 			keys = new int[17];
 			for (int i = 0; i < records.Length; i++)
 			{
 				Framework.Record record = records[i];
-				if (record.group == 17)
+				if (record.group == Framework.GROUP_CUSTOM)
 					keys[record.index] = record.key;
 			}
 		}
@@ -44,7 +44,7 @@ namespace com.zallatix.doc
 		/// <summary>Gets the index of this element.</summary>
 		public override int getElementIndex ()
 		{
-			return 4;
+			return Framework.ELEMENT_FIGURETAG;
 		}
 
 		/// <summary>Tags are not dragable themselves but can move with their leaders.</summary>
@@ -115,7 +115,7 @@ namespace com.zallatix.doc
 		/// <summary>Gets the paint index of tags.</summary>
 		public override int getPaintIndex ()
 		{
-			return 3;
+			return Framework.PAINT_FIGURE_TAGS;
 		}
 
 		/// <summary>Paints the tag at its position.</summary>
@@ -124,6 +124,6 @@ namespace com.zallatix.doc
 			g.drawTags (flags, getInnerRange().p1);
 		}
 
-		private static int[] DEFAULT_PROPERTIES = {45, 0};
+		private static int[] DEFAULT_PROPERTIES = {Framework.KEY_LOCKED, 0};
 	}
 }

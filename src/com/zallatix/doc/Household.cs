@@ -29,25 +29,25 @@ namespace com.zallatix.doc
 		/// <summary>Gets this element index.</summary>
 		public override int getElementIndex ()
 		{
-			return 9;
+			return Framework.ELEMENT_HOUSEHOLD;
 		}
 
 		/// <summary>Gets the table index.</summary>
 		public override int getTableIndex ()
 		{
-			return 4;
+			return Framework.TABLE_HOME;
 		}
 
 		/// <summary>Gets the paint index: household lines should be painted as surface.</summary>
 		public override int getPaintIndex ()
 		{
-			return 4;
+			return Framework.PAINT_FAMILIES;
 		}
 
 		/// <summary>Gets the bar index.</summary>
 		public override int getBarIndex ()
 		{
-			return 8;
+			return Framework.BAR_HOUSEHOLD;
 		}
 		
 		/// <summary>It is not dragable because it moves with its members.</summary>
@@ -80,16 +80,21 @@ namespace com.zallatix.doc
 			shape = new HouseholdShape (leaders);
 			setRange (shape.getRange ());
 
-			// When property 2 is set the range grows by one pixel right and down, so the last row
-			// and column of the outline stay inside the repaint area.
-			if (properties.getLogicalValue (2))
+			// When PEDIGREE_THICK is set the range grows by one pixel right and down, so the last
+			// row and column of the outline stay inside the repaint area.
+			if (properties.getLogicalValue (Key.PEDIGREE_THICK))
 			{
 				getInnerRange().p2.x ++;
 				getInnerRange().p2.y ++;
 			}
 		}
 
-		private static int[] DEFAULT_PROPERTIES = {1, 1, 2, 0, 6, 1, 51, 0};
+		private static int[] DEFAULT_PROPERTIES = {
+			Key.FOREGROUND, 1,
+			Key.PEDIGREE_THICK, 0,
+			Framework.KEY_PENCOLOR, Framework.COLOR_BLACK,
+			Framework.KEY_HOUSEHOLD, 0
+		};
 
 		/// <summary>Paints the household shape.</summary>
 		public override void paint (Graphics g)
@@ -98,8 +103,8 @@ namespace com.zallatix.doc
 			while (e.hasMoreElements ())
 			{
 				Diagonal d = (Diagonal) e.nextElement ();
-				// Property 51 chooses a solid outline; otherwise the outline is dotted.
-				if (properties.getLogicalValue (51))
+				// KEY_HOUSEHOLD chooses a solid outline; otherwise the outline is dotted.
+				if (properties.getLogicalValue (Framework.KEY_HOUSEHOLD))
 					g.drawLine (properties, d.p1, d.p2);
 				else
 					g.drawDottedLine (properties, d.p1, d.p2);
@@ -115,7 +120,7 @@ namespace com.zallatix.doc
 				Diagonal d = (Diagonal) e.nextElement ();
 				d.paintHighlight (g);
 			}
-			Properties p = g.getPen (6);
+			Properties p = g.getPen (Pen.HIGHLIGHT);
 			GEnumeration f = shape.getVertices ();
 			while (f.hasMoreElements ())
 			{

@@ -33,14 +33,14 @@ namespace com.zallatix.doc
 		/// <summary>Constructs the polygonal shape considering the segments relative to existing households.</summary>
 		public override void paint (Graphics g, Point p0, Point p1, bool paintAll)
 		{
-			Properties pen = g.getPen (2);
+			Properties pen = g.getPen (Pen.FOREGROUND_THICK);
 			if (firstTime)
 			{
 				sketch.addElement (p0);
 				firstTime = false;
 				// A sketch that starts on an existing household edits that household instead of
 				// creating a new one.
-				household = (Household) Element.find (new Rectangle (p0, p0), 10, typeof (Household), null);
+				household = (Household) Element.find (new Rectangle (p0, p0), Element.NEAR_MARGIN, typeof (Household), null);
 				// selectionChanged remembers any selection change so the view is refreshed once at the
 				// end of paint.
 				if (household != null) selectionChanged = household.setSelected (true) || selectionChanged;
@@ -53,7 +53,7 @@ namespace com.zallatix.doc
 				p = p1;
 			}
 			if (household != null)
-				selectionChanged = household.setSelected (household == Element.find (new Rectangle (p1, p1), 10, typeof (Household), null)) || selectionChanged;
+				selectionChanged = household.setSelected (household == Element.find (new Rectangle (p1, p1), Element.NEAR_MARGIN, typeof (Household), null)) || selectionChanged;
 			if (paintAll)
 			{
 				Point q = null;

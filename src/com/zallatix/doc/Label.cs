@@ -18,15 +18,14 @@ using GVector=com.zallatix.util.GVector;
 public class Label : Element {
 
     /// <summary>
-    /// Pairs of key and default value, read by properties.init. Keys shown only as numbers are left
-    /// as they stand.
+    /// Pairs of key and default value, read by properties.init.
     /// </summary>
     private static int[] DEFAULT_PROPERTIES = {
-	1,                            1,
-	8,                            2,
+	Key.FOREGROUND,               1,
+	Framework.KEY_FONTFACE,       Framework.FONTFACE_SANS_SERIF,
 	Properties.SIZE,              1,
-	10,                           0,
-	11,                           1,
+	Framework.KEY_FONTSTYLE,      0,
+	Framework.KEY_FONTCOLOR,      Framework.COLOR_BLACK,
 	Properties.CLEAR,             0,
 	Properties.JUSTIFY,           0,
 	Properties.HIDE,              0,
@@ -43,11 +42,11 @@ public class Label : Element {
     private const int DEFAULT_SIZE_INDEX = 1;
 
     public override int getElementIndex() {
-	return 2;
+	return Framework.ELEMENT_LABEL;
     }
 
     public override int getBarIndex() {
-	return 7;
+	return Framework.BAR_LABEL;
     }
 
     private int width;
@@ -69,8 +68,8 @@ public class Label : Element {
 
     /// <summary>
     /// Styles a label from its field's initial mask and orientation, but only while its text is
-    /// empty, so a label that already has text keeps its styling. With no anchor it uses mask 2 and
-    /// CenterCenter.
+    /// empty, so a label that already has text keeps its styling. With no anchor it uses mask
+    /// FIELDINIT_BLEND and CenterCenter.
     /// </summary>
     public void setFieldIndex(int i) {
 	this.fieldIndex = i;
@@ -88,20 +87,21 @@ public class Label : Element {
 		mask = f.initialMask;
 		ori = f.initialOrientation;
 	    } else {
-		mask = 2;
+		mask = Framework.FIELDINIT_BLEND;
 		ori = Properties.CenterCenter;
 	    }
-	    if ((mask & 2) != 0) {
+	    if ((mask & Framework.FIELDINIT_BLEND) != 0) {
 		this.properties.setValue(Properties.CLEAR, 1);
 	    }
-	    if ((mask & 4) != 0) {
-		this.properties.setValue(10, 1);
+	    if ((mask & Framework.FIELDINIT_BOLD) != 0) {
+		this.properties.setValue(Framework.KEY_FONTSTYLE, Framework.FONTSTYLE_BOLD);
 	    }
-	    // Mask bit 8 is tested after bit 4, so when both are set property 10 ends up as 2.
-	    if ((mask & 8) != 0) {
-		this.properties.setValue(10, 2);
+	    // FIELDINIT_ITALIC is tested after FIELDINIT_BOLD, so when both are set the font style ends
+	    // up italic.
+	    if ((mask & Framework.FIELDINIT_ITALIC) != 0) {
+		this.properties.setValue(Framework.KEY_FONTSTYLE, Framework.FONTSTYLE_ITALIC);
 	    }
-	    if ((mask & 1) != 0) {
+	    if ((mask & Framework.FIELDINIT_HIDE) != 0) {
 		this.properties.setValue(Properties.HIDE, 1);
 	    }
 	    this.properties.setValue(Properties.ORIENTATION, ori);
@@ -287,7 +287,7 @@ public class Label : Element {
 	// Text is split into lines at '÷'. Each line is trimmed and the widest sets the width. An
 	// empty text still yields one empty line, so height is at least one line height.
 	do {
-	    int i = GStringUtil.indexOf(rest, "÷");
+	    int i = GStringUtil.indexOf(rest, com.zallatix.client.Platform.MARKER);
 	    String line;
 	    if (i >= 0) {
 		line = GStringUtil.substring(rest, 0, i);
@@ -352,10 +352,10 @@ public class Label : Element {
     }
 
     /// <summary>
-    /// Clear labels use paint index 5 and opaque ones 6.
+    /// Clear labels paint in the PAINT_TEXT_BLEND layer and opaque ones in PAINT_TEXT_OVER.
     /// </summary>
     public override int getPaintIndex() {
-	return this.properties.getLogicalValue(Properties.CLEAR) ? 5 : 6;
+	return this.properties.getLogicalValue(Properties.CLEAR) ? Framework.PAINT_TEXT_BLEND : Framework.PAINT_TEXT_OVER;
     }
 
     public override void paint(Graphics g) {
@@ -439,7 +439,7 @@ public class Label : Element {
     /// <summary>
     /// Restores field defaults from the configuration and places the label FORMAT_MARGIN pixels
     /// outside the anchor on the side given by the orientation. Unlike setFieldIndex it always
-    /// overwrites hide, clear and property 10.
+    /// overwrites hide, clear and the font style.
     /// </summary>
     public void format() {
 	Element anchor = this.getAnchor();
@@ -466,17 +466,17 @@ public class Label : Element {
 	    ju = Properties.LEFT;
 	    break;
 	}
-	hide = (mask&1) == 0 ? 0 : 1;
-	clear = (mask&2) == 0 ? 0 : 1;
+	hide = (mask&Framework.FIELDINIT_HIDE) == 0 ? 0 : 1;
+	clear = (mask&Framework.FIELDINIT_BLEND) == 0 ? 0 : 1;
 	int fontStyle;
-	if ((mask&4) != 0) fontStyle = 1;
-	else if ((mask&8) != 0) fontStyle = 2;
-	else fontStyle = 0;
+	if ((mask&Framework.FIELDINIT_BOLD) != 0) fontStyle = Framework.FONTSTYLE_BOLD;
+	else if ((mask&Framework.FIELDINIT_ITALIC) != 0) fontStyle = Framework.FONTSTYLE_ITALIC;
+	else fontStyle = Framework.FONTSTYLE_PLAIN;
 	this.properties.setValue(Properties.ORIENTATION, ori);
 	this.properties.setValue(Properties.JUSTIFY, ju);
 	this.properties.setValue(Properties.HIDE, hide);
 	this.properties.setValue(Properties.CLEAR, clear);
-	this.properties.setValue(10, fontStyle);
+	this.properties.setValue(Framework.KEY_FONTSTYLE, fontStyle);
 	// For a figure with a tag, the box spans figure and tag so labels clear the tag. center is
 	// taken before that widening and stays on the figure itself.
 	Rectangle r = anchor.getInnerRange();

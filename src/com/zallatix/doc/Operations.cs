@@ -274,11 +274,12 @@ public abstract class Operations {
 	int selectCount = Element.getSelectCount();
 	int newRecordElementIndex = 0;
 	Element newRecordElement = null;
-	// Record view index: 1 for no owner or a free field label, 2 for a figure, 3 for a family bar,
-	// 4 for a household, -1 for a free label edited as plain text, 0 otherwise.
+	// Record view index: TABLE_DOC for no owner or a free field label, TABLE_FIGURE, TABLE_FAMILY
+	// or TABLE_HOME for a figure, family bar or household, TABLE_LABEL for a free label edited as
+	// plain text, 0 otherwise.
 	switch (selectCount) {
 	case 0:
-	    newRecordElementIndex = 1;
+	    newRecordElementIndex = Framework.TABLE_DOC;
 	    break;
 	case 1:
 	    Element r = Operations.rootElement;
@@ -289,24 +290,24 @@ public abstract class Operations {
 		    r = (Element)Operations.rootElement.leaders.firstElement();
 		else {
 		    if (((Label)Operations.rootElement).getFieldIndex() > 0) {
-			newRecordElementIndex = 1;
+			newRecordElementIndex = Framework.TABLE_DOC;
 			break;
 		    }
-		    newRecordElementIndex = -1;
+		    newRecordElementIndex = Framework.TABLE_LABEL;
 		    newRecordElement = Operations.rootElement;
 		}
 	    }
 	    if (r is Figure) {
 		newRecordElement = r;
-		newRecordElementIndex = 2;
+		newRecordElementIndex = Framework.TABLE_FIGURE;
 	    } else
 	    if (r is FamilyBar) {
 		newRecordElement = r;
-		newRecordElementIndex = 3;
+		newRecordElementIndex = Framework.TABLE_FAMILY;
 	    } else
 	    if (r is Household) {
 		newRecordElement = r;
-		newRecordElementIndex = 4;
+		newRecordElementIndex = Framework.TABLE_HOME;
 	    }
 	    break;
 	}
@@ -319,7 +320,7 @@ public abstract class Operations {
 	    v = App.app.getRecordView();
 	}
 	switch (newRecordViewIndex) {
-	case -1:
+	case Framework.TABLE_LABEL:
 	    String s = ((Label)Operations.rootElement).getText();
 	    Operations.editString = s;
 	    ((Label)Operations.rootElement).setText(s);
@@ -330,7 +331,7 @@ public abstract class Operations {
 		App.app.getRecordView().focus(0);
 	    }
 	    break;
-	case 1:
+	case Framework.TABLE_DOC:
 	    {
 		GEnumeration e = Element.elements();
 		while (e.hasMoreElements()) {
@@ -345,9 +346,9 @@ public abstract class Operations {
 		}
 	    }
 	    break;
-	case 2:
-	case 3:
-	case 4:
+	case Framework.TABLE_FIGURE:
+	case Framework.TABLE_FAMILY:
+	case Framework.TABLE_HOME:
 	    {
 		GEnumeration e = Operations.recordElement.followers.elements();
 		while (e.hasMoreElements()) {
@@ -482,13 +483,13 @@ public abstract class Operations {
 
     /// <summary>
     /// Typing into field i goes to its label, which onFocus finds or creates first. Text from a
-    /// view with table index -1 is converted to internal form. Returns false when the text is
-    /// unchanged.
+    /// view with table index TABLE_LABEL is converted to internal form. Returns false when the text
+    /// is unchanged.
     /// </summary>
     public static bool onTextChange(int i, String s) {
 	if (Operations.updating) return false;
 	RecordView v = App.app.getRecordView();
-	if (v != null && v.getTableIndex() == (-1))
+	if (v != null && v.getTableIndex() == Framework.TABLE_LABEL)
 	    s = Platform.toInternal(s);
 	Operations.onFocus(i, true);
 	Label l = (Label)Operations.rootElement;

@@ -12,7 +12,7 @@ public class ParentBar : Element {
 	private int[] DEFAULT_PROPERTIES = {
 		Key.FOREGROUND, 1,
 		Key.PEDIGREE_THICK, 0,
-		6, 1,
+		Framework.KEY_PENCOLOR, Framework.COLOR_BLACK,
 		Key.FORK, 0
 	};
 	

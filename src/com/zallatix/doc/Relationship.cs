@@ -28,7 +28,7 @@ public class Relationship : Element {
 
 	private static int[] DEFAULT_PROPERTIES = {
 		Key.FOREGROUND, 1,
-		6, 1,
+		Framework.KEY_PENCOLOR, Framework.COLOR_BLACK,
 		Key.RELATIONSHIP, Properties.RELATIONSHIP_MARRIAGE,
 		Key.RELATIONSHIP_CONFLICT, 0,
 		Key.RELATIONSHIP_CUT, 0,
@@ -165,8 +165,8 @@ public class Relationship : Element {
 		// Choosing conflicted with no arrow set adds one at the back when f1 is higher or level,
 		// otherwise at the front.
 		if (key == Key.RELATIONSHIP && value == Properties.RELATIONSHIP_CONFLICTED && !properties.getLogicalValue(Key.PARENTHOOD_FRONT) && !properties.getLogicalValue(Key.PARENTHOOD_BACK)) {
-			if (f1.position.y <= f2.position.y) properties.setValue(Key.PARENTHOOD_BACK, 1);
-			else properties.setValue(Key.PARENTHOOD_FRONT, 1);
+			if (f1.position.y <= f2.position.y) properties.setValue(Key.PARENTHOOD_BACK, Framework.RELATIONSHIPARROW_SOLID);
+			else properties.setValue(Key.PARENTHOOD_FRONT, Framework.RELATIONSHIPARROW_SOLID);
 		}
 		// Adoption and spiritual lines carry no cut or parenthood arrows; setting either of those
 		// later reverts the kind to marriage.
@@ -213,11 +213,11 @@ public class Relationship : Element {
 			while (r.contains(d.translate(p0-width, 0)) || r.contains(d.translate(p0-2*width/3, width/6)) || r.contains(d.translate(p0-2*width/3, -width/6)) || r.contains(d.translate(p0-width/3, width/3)) || r.contains(d.translate(p0-width/3, -width/3)) || r.contains(d.translate(p0, width/2)) || r.contains(d.translate(p0, -width/2))) p0++;
 			Point[] p = {d.translate(p0, width/2), d.translate(p0-width, 0), d.translate(p0, -width/2)};
 			switch (properties.getValue(Key.PARENTHOOD_FRONT)) {
-				case 1: g.fillPolygon(properties, p);
+				case Framework.RELATIONSHIPARROW_SOLID: g.fillPolygon(properties, p);
 					break;
-				case 2: g.drawLine(properties, p[0], p[1]); g.drawLine(properties, p[1], p[2]); g.drawLine(properties, p[2], p[0]);
+				case Framework.RELATIONSHIPARROW_HOLLOW: g.drawLine(properties, p[0], p[1]); g.drawLine(properties, p[1], p[2]); g.drawLine(properties, p[2], p[0]);
 					break;
-				case 3: g.drawLine(properties, p[0], p[1]); g.drawLine(properties, p[1], p[2]);
+				case Framework.RELATIONSHIPARROW_DOUBLE: g.drawLine(properties, p[0], p[1]); g.drawLine(properties, p[1], p[2]);
 					p = new Point[] {d.translate(p0+width/2, width/2), d.translate(p0-width/2, 0), d.translate(p0+width/2, -width/2)};
 					g.drawLine(properties, p[0], p[1]); g.drawLine(properties, p[1], p[2]);
 					// Leaves the parallel lines of divorce or separation clear of the double
@@ -231,11 +231,11 @@ public class Relationship : Element {
 			p1 = d.len-width-f2.getWidth()/2;
 			Point[] p = {d.translate(p1, width/2), d.translate(p1+width, 0), d.translate(p1, -width/2)};
 			switch (properties.getValue(Key.PARENTHOOD_BACK)) {
-				case 1: g.fillPolygon(properties, p);
+				case Framework.RELATIONSHIPARROW_SOLID: g.fillPolygon(properties, p);
 					break;
-				case 2: g.drawLine(properties, p[0], p[1]); g.drawLine(properties, p[1], p[2]); g.drawLine(properties, p[2], p[0]);
+				case Framework.RELATIONSHIPARROW_HOLLOW: g.drawLine(properties, p[0], p[1]); g.drawLine(properties, p[1], p[2]); g.drawLine(properties, p[2], p[0]);
 					break;
-				case 3: g.drawLine(properties, p[0], p[1]); g.drawLine(properties, p[1], p[2]);
+				case Framework.RELATIONSHIPARROW_DOUBLE: g.drawLine(properties, p[0], p[1]); g.drawLine(properties, p[1], p[2]);
 					p = new Point[] {d.translate(p1-width/2, width/2), d.translate(p1+width/2, 0), d.translate(p1-width/2, -width/2)};
 					g.drawLine(properties, p[0], p[1]); g.drawLine(properties, p[1], p[2]);
 					if (properties.getValue(Key.RELATIONSHIP) == Properties.RELATIONSHIP_DIVORCE || properties.getValue(Key.RELATIONSHIP) == Properties.RELATIONSHIP_SEPARATION) p1 = p1 - width/2;
@@ -292,7 +292,7 @@ public class Relationship : Element {
 			// selected.
 			g.fillPolygon(g.getPen(Pen.BACK_COLOR), points);
 			if (isSelected()) g.fillPolygon(g.getPen(Pen.HIGHLIGHT), points);
-			if (properties.getValue(Key.RELATIONSHIP_CUT) == 2) {
+			if (properties.getValue(Key.RELATIONSHIP_CUT) == Framework.RELATIONSHIPCUT_REPAIRED) {
 				g.drawLine(properties, d.translate(p-4,width/2), d.translate(p-4,-width/2));
 				g.drawLine(properties, d.translate(p+4,width/2), d.translate(p+4,-width/2));
 				Point c = d.translate(p);
