@@ -47,7 +47,7 @@ namespace com.zallatix.doc
             int[] result = new int[n + 1];
             // case 1:
             //     x(t) = x0 + (x1 - x0) * t^2, xdot0 = 0, xdot1 = 1
-            float mul = (float)(x1 - x0) / (float)(n * n);
+            float mul = (float)(x1 - x0) / (n * n);
             int t;
             // The end slope agrees with the direction of travel: a parabola flat at the start.
             // With x0 = 0, x1 = 100, n = 10, mul is 1 and point 5 is 25.

@@ -119,7 +119,7 @@ public class DragPreview : Preview {
         if (cb0 != null) {
           cb0.dispose ();
         }
-        ChildBar cb1 = new ChildBar ((FamilyBar) target, (Figure) source);
+        new ChildBar ((FamilyBar) target, (Figure) source);
         // Places the child below the bar's bottom edge, one figure width plus 2 lower.
         p1 = new Point (p1.x, ((FamilyBar) target).getBottomY () + ((Figure) source).getWidth () + 2);
         source.shift (p1.x - pm.x, p1.y - pm.y);
@@ -156,7 +156,7 @@ public class DragPreview : Preview {
               GEnumeration e0 = f0.leaders.elements ();
               while (e0.hasMoreElements ()) {
                 object p = e0.nextElement ();
-                if (p is ParentBar && p != (object) pbt) {
+                if (p is ParentBar && p != pbt) {
                   ht.put (p, f0);
                 }
               }
@@ -186,8 +186,7 @@ public class DragPreview : Preview {
         while (ef2.hasMoreElements ()) {
           object fx = ef2.nextElement ();
           if (fx is Label) {
-            int i = ((Label) fx).getFieldIndex ();
-            maxIndex = GMath.max (maxIndex, i);
+            maxIndex = GMath.max (maxIndex, ((Label) fx).getFieldIndex ());
           }
         }
         Label[] labels = new Label [maxIndex + 1];

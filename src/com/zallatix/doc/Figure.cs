@@ -485,7 +485,7 @@ public class Figure: Element {
 	/// every fill.
 	/// </summary>
 	public override void paint(Graphics g) {
-		//'Fill the figure with the desired color:
+		// Fill the figure with the desired color:
 		switch (properties.getValue(KEY_FIGURE)) {
 			case FIGURE_MALE:
 				g.fillRectangle(properties, getInnerRange());
@@ -609,7 +609,7 @@ public class Figure: Element {
 					break;
 			}
 		}
-		//'Draw the extra foreground icons:
+		// Draw the extra foreground icons:
 		switch (properties.getValue(KEY_FIGURE)) {
 			case FIGURE_MALE:
 				inscribeRectangle(g, properties, getInnerRange());

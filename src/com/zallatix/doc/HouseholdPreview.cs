@@ -111,8 +111,7 @@ namespace com.zallatix.doc
 				while (e.hasMoreElements ())
 				{
 					Diagonal s = (Diagonal) e.nextElement ();
-					Point p = s.p1;
-					paths[k].addElement (p);
+					paths[k].addElement (s.p1);
 					// Only the first segment hit near each end counts, so one end cannot split the
 					// outline twice.
 					bool c0 = !b0 && s.overlaps (r0);	// is this segment crossed?
@@ -216,7 +215,7 @@ namespace com.zallatix.doc
 			if (p.y <  pos.y && q.y <  pos.y) return false;
 			// x where the edge meets the horizontal line through pos; crossings left of pos toggle
 			// the inside flag.
-			float offset = p.x - (((float)p.y - (float)pos.y) * (p.x - q.x) / (p.y - q.y));
+			float offset = p.x - (((float)p.y - pos.y) * (p.x - q.x) / (p.y - q.y));
 			return offset < pos.x;
 		}
 	}

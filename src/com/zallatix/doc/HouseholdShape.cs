@@ -133,8 +133,7 @@ namespace com.zallatix.doc
 			// Starts on the closing segment from the last vertex to the first, so index i names
 			// the segment's first vertex.
 			int i = vertices.size () - 1;
-			Point u = (Point) vertices.lastElement ();
-			Point t = u;
+			Point t = (Point) vertices.lastElement ();
 			GEnumeration e = vertices.elements ();
 			while (e.hasMoreElements ())
 			{
@@ -272,7 +271,7 @@ namespace com.zallatix.doc
 			{
 				// Divisor is at least 1, so vertical or backward steps give a finite slope instead
 				// of dividing by zero.
-				return (float) (p.y - q.y) / (float) GMath.max (1, q.x - p.x);
+				return (float) (p.y - q.y) / GMath.max (1, q.x - p.x);
 			}
 
 			public float endSlope (GVector v, Point p)
@@ -360,7 +359,7 @@ namespace com.zallatix.doc
 			{
 				// Mirrors the upper slope so the same hull logic runs westward along the south
 				// side.
-				return (float) (q.y - p.y) / (float) GMath.max (1, p.x - q.x);
+				return (float) (q.y - p.y) / GMath.max (1, p.x - q.x);
 			}
 		}
 

@@ -592,7 +592,7 @@ public abstract class Operations {
 		if (Operations.mouseDownElement != null && Operations.mouseDownElement.isSelected()) {
 		    // Dragging a household uses HouseholdPreview and dragging anything else uses
 		    // DragPreview.
-		    Operations.preview = (Operations.mouseDownElement is Household) ? (Preview)new HouseholdPreview() : (Preview)new DragPreview();
+		    Operations.preview = (Operations.mouseDownElement is Household) ? (Preview)new HouseholdPreview() : new DragPreview();
 		    Operations.preview.init(p);
 		    Operations.preview.setPos(r.p1);
 		}

@@ -162,8 +162,6 @@ public class ParentBar : Element {
 		modifyBody();
 	}
 	
-	// m
-	
 	public override void update() {
 		if(isDisposed()) return;
 		onLinkChange();
@@ -182,8 +180,6 @@ public class ParentBar : Element {
 			base.update();
 		}
 	}
-	
-	// pio
 	
 	public override void write(BlobOutputStream z) {
 		base.write(z);

@@ -63,8 +63,7 @@ public class RelationshipPreview : Preview {
 			if (f2 != null) f2.setSelected(false);
 			return null;
 		}
-		Element f = new Relationship(f1, f2);
-		return f;
+		return new Relationship(f1, f2);
 	}
 }
 }
