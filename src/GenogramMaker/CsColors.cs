@@ -4,7 +4,7 @@ using static com.zallatix.client.App;
 
 public abstract class CsColors {
 
-	private static System.Drawing.Color[] c;
+	private static System.Drawing.Color[] colors;
 
 	//--------------------------------------------
 
@@ -18,25 +18,25 @@ public abstract class CsColors {
 
 	//--------------------------------------------
 
-	public static void init ( Framework.Record[] a ) {
+	public static void init ( Framework.Record[] records ) {
 		// Thirteen slots; a group-2 record whose index is 13 or more throws, and unset slots stay
 		// the empty colour.
-		c = new System.Drawing.Color[ 13 ];
-		for ( int i = 0; i < a.Length; i++ ) {
-			Framework.Record r = a[i];
+		colors = new System.Drawing.Color[ 13 ];
+		for ( int i = 0; i < records.Length; i++ ) {
+			Framework.Record r = records[i];
 			if ( r.group == 2 ) {
-				c[r.index] = CsColorFromAwtRgb( r.rgb );
+				colors[r.index] = CsColorFromAwtRgb( r.rgb );
 			}
 		}
 	}
 
 	public static System.Drawing.Color lookup ( int index ) {
-		return c[index];
+		return colors[index];
 	}
 
 	public static System.Drawing.Color lookup ( int index1, int index2 ) {
-		int f = c[index1].ToArgb();
-		int b = c[index2].ToArgb();
+		int f = colors[index1].ToArgb();
+		int b = colors[index2].ToArgb();
 		// XOR of both colours with all bits set, alpha included, gives the complement of their
 		// XOR; equal colours give opaque white.
 		int x = f ^ b ^ ~0;

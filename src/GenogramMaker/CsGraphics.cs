@@ -150,11 +150,11 @@ public class CsGraphics : DeviceGraphics {
 	}
 
 	private void polygon ( System.Drawing.Brush brush, Point[] p ) {
-		System.Drawing.Point[] array = new System.Drawing.Point[ p.Length ];
+		System.Drawing.Point[] points = new System.Drawing.Point[ p.Length ];
 		for ( int i = 0; i < p.Length; i++ ) {
-			array[ i ] = new System.Drawing.Point( p[ i ].x, p[ i ].y );
+			points[ i ] = new System.Drawing.Point( p[ i ].x, p[ i ].y );
 		}
-		g.FillPolygon( brush, array );
+		g.FillPolygon( brush, points );
 	}
 
 	//------------------------
@@ -167,18 +167,18 @@ public class CsGraphics : DeviceGraphics {
 
 	public override void drawString ( object font, int h, string s, Point p ) {
 		s = fixAmpersand( s );
-		CsFont f1 = (CsFont) font;
-		System.Drawing.Font f2 = f1.getFont( h );
-		using ( System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush( f1.getColor() ) ) {
-			g.DrawString( s, f2, brush, p.x, p.y );
+		CsFont csFont = (CsFont) font;
+		System.Drawing.Font sysFont = csFont.getFont( h );
+		using ( System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush( csFont.getColor() ) ) {
+			g.DrawString( s, sysFont, brush, p.x, p.y );
 		}
 	}
 
 	public override int getStringWidth ( object font, int h, string s ) {
 		s = fixAmpersand( s );
-		CsFont f1 = (CsFont) font;
-		System.Drawing.Font f2 = f1.getFont( h );
-		return (int) g.MeasureString( s, f2 ).Width;
+		CsFont csFont = (CsFont) font;
+		System.Drawing.Font sysFont = csFont.getFont( h );
+		return (int) g.MeasureString( s, sysFont ).Width;
 	}
 
 	//------------------------

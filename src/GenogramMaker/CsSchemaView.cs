@@ -21,19 +21,19 @@ namespace GenogramMaker
         /// The handlers are kept in fields so dispose can remove the very same delegates from the
         /// panel, which outlives this view.
         /// </summary>
-        private MouseEventHandler m1, m2, m3;
+        private MouseEventHandler mouseDownHandler, mouseMoveHandler, mouseUpHandler;
         private bool dragged;
 
         public CsSchemaView(ConfigDialog c, Table t, Panel p)
         {
             configDialog = c;
             panel = p;
-            m1 = new MouseEventHandler(panel_MouseDown);
-            m2 = new MouseEventHandler(panel_MouseMove);
-            m3 = new MouseEventHandler(panel_MouseUp);
-            panel.MouseDown += m1;
-            panel.MouseMove += m2;
-            panel.MouseUp += m3;
+            mouseDownHandler = new MouseEventHandler(panel_MouseDown);
+            mouseMoveHandler = new MouseEventHandler(panel_MouseMove);
+            mouseUpHandler = new MouseEventHandler(panel_MouseUp);
+            panel.MouseDown += mouseDownHandler;
+            panel.MouseMove += mouseMoveHandler;
+            panel.MouseUp += mouseUpHandler;
             bv = CsBaseView.createTableView(t);
             bv.mount(panel);
             GEnumeration g = bv.fields.elements();
@@ -53,9 +53,9 @@ namespace GenogramMaker
         public override void dispose()
         {
             base.dispose();
-            panel.MouseDown -= m1;
-            panel.MouseMove -= m2;
-            panel.MouseUp -= m3;
+            panel.MouseDown -= mouseDownHandler;
+            panel.MouseMove -= mouseMoveHandler;
+            panel.MouseUp -= mouseUpHandler;
         }
 
         public override BaseView getBaseView()
@@ -140,9 +140,9 @@ namespace GenogramMaker
         private void panel_MouseMove(Object source, MouseEventArgs e)
         {
             // Moving with the left button held counts as a drag; any other motion is only a hover.
-            int i = (e.Button == MouseButtons.Left) ? PTC_EVENT_DRAG : PTC_EVENT_OVER;
-            dragged |= i == PTC_EVENT_DRAG;
-            onMouseEvent(i, e.X, e.Y);
+            int eventType = (e.Button == MouseButtons.Left) ? PTC_EVENT_DRAG : PTC_EVENT_OVER;
+            dragged |= eventType == PTC_EVENT_DRAG;
+            onMouseEvent(eventType, e.X, e.Y);
         }
         private void panel_MouseUp(Object source, MouseEventArgs e)
         {

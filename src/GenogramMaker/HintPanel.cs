@@ -15,7 +15,7 @@ public class HintPanel : MarginPanel {
 	private delegate void SafeShow();
 
 	const int DELAY = 750;
-	static long t;
+	static long showAt;
 	static bool isShowing = false;
 
 	static long now() {
@@ -45,7 +45,7 @@ public class HintPanel : MarginPanel {
 		hint.set(PointToClient(p), s);
 		// Pushing the deadline forward is enough, as the running thread re-checks it after every
 		// sleep.
-		t = now() + DELAY;
+		showAt = now() + DELAY;
 		if (thread == null) {
 			thread = new Thread(new ThreadStart(ThreadProc));
 			thread.Start();
@@ -64,7 +64,7 @@ public class HintPanel : MarginPanel {
 	public static void ThreadProc() {
 		try {
 			long delta;
-			while ((delta = t - now()) > 0) Thread.Sleep((int)delta);
+			while ((delta = showAt - now()) > 0) Thread.Sleep((int)delta);
 			SafeShow my_SafeShow = new SafeShow(hintPanel.show);
 			// Controls may only be changed on the UI thread, so the show is marshalled through
 			// Invoke.

@@ -21,8 +21,8 @@ public class Printer
 	private PrintDocument printDoc;
 	private PageSettings pageSettings = new PageSettings();
 	private PrinterSettings printerSettings = new PrinterSettings();
-	private int n, k;
-	private com.zallatix.client.Rectangle r;
+	private int pageCount, page;
+	private com.zallatix.client.Rectangle range;
 	private bool selectionOnly;
 
 	public Printer()
@@ -97,12 +97,12 @@ public class Printer
 	{
 		if (printDoc == null) createPrintDoc();
 		if (isSelection)
-			r = com.zallatix.client.App.app.getZoomedSelectedRange();
+			range = com.zallatix.client.App.app.getZoomedSelectedRange();
 		else
-			r = com.zallatix.client.App.app.getZoomedDocumentRange();
-		n = com.zallatix.client.App.app.getPageCount(r);
-		// Pages count from 1; r, n and k are set fresh for each job.
-		k = 1;
+			range = com.zallatix.client.App.app.getZoomedDocumentRange();
+		pageCount = com.zallatix.client.App.app.getPageCount(range);
+		// Pages count from 1; range, pageCount and page are set fresh for each job.
+		page = 1;
 		selectionOnly = isSelection;
 		printDoc.Print();
 		// Cleared so the next job starts with a new document.
@@ -137,11 +137,11 @@ public class Printer
 		using (System.Drawing.Region clip = new System.Drawing.Region(new System.Drawing.Rectangle(x, y, w, h))) g.Clip = clip;
 		g.TranslateTransform(x, y);
 		CsGraphics cs = new CsGraphics(g, false);
-		com.zallatix.client.App.app.printPage(r,
-			selectionOnly, cs, k);
-		// Printing stops after page n; with n of 0 or 1 a single page is still printed.
-		e.HasMorePages = (k < n);
-		k++;
+		com.zallatix.client.App.app.printPage(range,
+			selectionOnly, cs, page);
+		// Printing stops after the last page, pageCount; with a pageCount of 0 or 1 a single page is still printed.
+		e.HasMorePages = (page < pageCount);
+		page++;
 	}
 }
 }
