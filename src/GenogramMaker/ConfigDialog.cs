@@ -452,8 +452,7 @@ namespace GenogramMaker {
 				tagNameEdit.Text = "";
 			}
 			else {
-				System.Drawing.Image bm = new Bitmap16(tag.image).toBitmap();				
-				tagPictureBox.Image = bm;
+				tagPictureBox.Image = new Bitmap16(tag.image).toBitmap();
 				tagNameEdit.Text = tag.name;
 			}
 			currentButtonIndex = i;

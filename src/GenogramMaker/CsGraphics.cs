@@ -33,8 +33,7 @@ public class CsGraphics : DeviceGraphics {
 	public static void onConfigChange () {
 		for ( int i = 1; i <= 16; i++ ) {
 			TagImage t = App.app.getExpandedCurrentConfig().tags[ i ];
-			Bitmap16 b = t != null ? new Bitmap16( t.image ) : null;
-			tagImages[ i ] = b;
+			tagImages[ i ] = t != null ? new Bitmap16( t.image ) : null;
 		}
 	}
 

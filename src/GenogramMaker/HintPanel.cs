@@ -65,10 +65,9 @@ public class HintPanel : MarginPanel {
 		try {
 			long delta;
 			while ((delta = showAt - now()) > 0) Thread.Sleep((int)delta);
-			SafeShow my_SafeShow = new SafeShow(hintPanel.show);
 			// Controls may only be changed on the UI thread, so the show is marshalled through
 			// Invoke.
-			hintPanel.Invoke(my_SafeShow);
+			hintPanel.Invoke(new SafeShow(hintPanel.show));
 		} catch (ThreadInterruptedException) {}
 		// The window may have closed during the wait, and the panel with it.
 		catch (InvalidOperationException) {}

@@ -255,7 +255,7 @@ public class MainForm : Form
 			CsButton b = button[id[i]];
 			IndexedContextMenuItem im = new IndexedContextMenuItem(b.getButtonIndex());
 			im.Text = b.getHint();
-			im.Click += new EventHandler(onCM);
+			im.Click += onCM;
 			contextMenu.MenuItems.Add(im);
 			
 		}
@@ -278,8 +278,7 @@ public class MainForm : Form
 		try {
 			foreach (MenuItem mi in contextMenu.MenuItems) {
 				IndexedContextMenuItem im = (IndexedContextMenuItem) mi;
-				int bi = im.buttonIndex;
-				CsButton b = button[bi];
+				CsButton b = button[im.buttonIndex];
 				mi.Enabled = (b.getState() != CsButton.STATE_DISABLED);
 			}
 		} catch (Exception) { }
@@ -408,8 +407,7 @@ public class MainForm : Form
 		System.Drawing.Graphics g = viewport.CreateGraphics();
 		CsGraphics cg = new CsGraphics(g, true);
 		// Drawing is offset by the current scroll position, as in viewport_Paint.
-		com.zallatix.client.Graphics gg = new com.zallatix.client.Graphics(cg, ScrollManager.getX(), ScrollManager.getY());
-		return gg;
+		return new com.zallatix.client.Graphics(cg, ScrollManager.getX(), ScrollManager.getY());
 	}
 
 	public void setScrollbarState(bool hEnabled, int hMin, int hMax, int hPos, int hWidth,
@@ -509,8 +507,7 @@ public class MainForm : Form
 
 	private void viewport_Paint(object sender, PaintEventArgs e)
 	{
-		System.Drawing.Graphics a = e.Graphics;
-		CsGraphics cs = new CsGraphics(a, true);
+		CsGraphics cs = new CsGraphics(e.Graphics, true);
 		com.zallatix.client.Graphics g = new com.zallatix.client.Graphics(cs, ScrollManager.getX(), ScrollManager.getY());
 		App.app.paint(g, false);
 	}
