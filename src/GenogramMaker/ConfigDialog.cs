@@ -18,7 +18,7 @@ namespace GenogramMaker {
         private bool configModified;
         
         private int currentButtonIndex;
-        private TagButton[] currentButtons = new TagButton[17];
+        private TagButton[] currentButtons = new TagButton[CUSTOM_MAX + 1];
         
         private int currentTableIndex;
         private CsSchemaView schemaView;
@@ -416,9 +416,9 @@ namespace GenogramMaker {
 		private void loadTagsButtonBar() {
 			tagsButtonBar.reset();
 			
-			// Tag slots are numbered 1 to 16. Index 0 of config.tags and of currentButtons is
-			// never filled here.
-			for(int i = 1; i <= 16; i++) {
+			// Tag slots are numbered 1 to CUSTOM_MAX. Index 0 of config.tags and of currentButtons
+			// is never filled here.
+			for(int i = 1; i <= CUSTOM_MAX; i++) {
 				TagImage tag = config.tags[i];
 								
 				TagButton t;
@@ -441,10 +441,11 @@ namespace GenogramMaker {
 			// overwrite the newly selected tag's name.
 			currentButtonIndex = 0;
 			
-			for(int j = 1; j <= 16; j++)
+			for(int j = 1; j <= CUSTOM_MAX; j++)
 				currentButtons[j].setPressed(i == j);
 				
-			// i must be between 1 and 16, because currentButtons is only filled for those slots.
+			// i must be between 1 and CUSTOM_MAX, because currentButtons is only filled for those
+			// slots.
 			TagImage tag = config.tags[i];
 						
 			if(tag == null) {
@@ -492,8 +493,8 @@ namespace GenogramMaker {
 			
 			if(s != null) {
 				fieldNameEdit.Enabled = true;
-				// Table index 1, the first listed table, has no style option.
-				styleButton.Enabled = (getTableIndex() != 1);
+				// The document table, the first listed, has no style option.
+				styleButton.Enabled = (getTableIndex() != TABLE_DOC);
 				fieldNameEdit.Text = s;
 				fieldNameEdit.Focus();
 				fieldNameEdit.SelectAll();

@@ -34,9 +34,9 @@ namespace GenogramMaker {
         
         private static string[] checkboxName = new string[] { "Blend", "Italic", "Bold", "Hide" };
         /// <summary>
-        /// Masks line up with checkboxName by position: Blend 2, Italic 8, Bold 4, Hide 1.
+        /// Masks line up with checkboxName by position.
         /// </summary>
-        private static int[] checkboxMask = new int[] { 2, 8, 4, 1 };
+        private static int[] checkboxMask = new int[] { FIELDINIT_BLEND, FIELDINIT_ITALIC, FIELDINIT_BOLD, FIELDINIT_HIDE };
         private const int CHECKBOX_COUNT = 4;
         private CheckBox[] checkbox;
 
@@ -61,7 +61,7 @@ namespace GenogramMaker {
             MinimizeBox = false;
 			StartPosition = FormStartPosition.CenterParent;
             
-			for(int i = 0; i < 9; i++) {
+			for(int i = 0; i < BUTTON_COUNT; i++) {
 				// This lays out a 3x3 grid with a 22 pixel pitch. For example, i=5 gives x=72 and
 				// y=50.
 				int x = 28 + (i % 3) * 22;
@@ -109,7 +109,7 @@ namespace GenogramMaker {
         }
         
 		/// <summary>
-		/// Only the first nine group-29 records with images can be stored. A tenth would overflow
+		/// Only the first nine orientation records with images can be stored. A tenth would overflow
 		/// the image array.
 		/// </summary>
 		public static void init(Record[] r) {
@@ -117,7 +117,7 @@ namespace GenogramMaker {
 			
 			for(int i = 0; i < r.Length; i++) {
 				Record record = r[i];
-				if(record.group == 29 && record.image != null) {
+				if(record.group == GROUP_ORIENTATION && record.image != null) {
 					image[j] = record.image;
 					j++;
 				}
@@ -154,7 +154,7 @@ namespace GenogramMaker {
 			// The field is written only on OK, so Cancel leaves it unchanged.
 			f.initialMask = 0;
 				
-			for(int i = 0; i < 4; i++)
+			for(int i = 0; i < CHECKBOX_COUNT; i++)
 				if(checkbox[i].Checked)
 					f.initialMask |= checkboxMask[i];
         

@@ -60,7 +60,7 @@ public class CsApp : App, ClipboardListener {
 		}
 		// The trailing backslash marks a folder, which CsFileSys.run opens as the initial
 		// directory instead of a file name.
-		filename += '\\';
+		filename += FILE_SEPARATOR;
 
 		csApp = new CsApp();
 		csApp.setTitle( "New Genogram" );
@@ -70,11 +70,11 @@ public class CsApp : App, ClipboardListener {
 		switch ( args.Length ) {
 		case 1:
 			try {
-				filename = args[0].Replace( '/', '\\' );
+				filename = args[0].Replace( '/', FILE_SEPARATOR );
 				csApp.load( CsFileSys.load( filename ) );
 				csApp.setTitle();
 			} catch ( Exception ) {
-				csApp.doPopupMessage( "Cannot load genogram file " + filename, 0 );
+				csApp.doPopupMessage( "Cannot load genogram file " + filename, STYLE_OK );
 				// Returning ends Main, so a file that fails to load closes the program rather than
 				// opening an empty diagram.
 				return;
@@ -82,7 +82,7 @@ public class CsApp : App, ClipboardListener {
 			break;
 		case 2:
 			if ( args[0].ToLower().Equals( "/p" ) ) {
-				filename = args[1].Replace( '/', '\\' );
+				filename = args[1].Replace( '/', FILE_SEPARATOR );
 				csApp.load( CsFileSys.load( filename ) );
 				csApp.doQuickPrint( csApp.getZoomedDocumentRange(), false );
 			}
@@ -131,11 +131,11 @@ public class CsApp : App, ClipboardListener {
 	}
 
 	public override void writeDefault ( string contents ) {
-		writeFile( appFolder + '\\' + "default.ggm", contents );
+		writeFile( appFolder + FILE_SEPARATOR + "default.ggm", contents );
 	}
 
 	public override string readDefault () {
-		return readFile( appFolder + '\\' + "default.ggm" );
+		return readFile( appFolder + FILE_SEPARATOR + "default.ggm" );
 	}
 
 	public override void doAbout () {
@@ -186,29 +186,30 @@ public class CsApp : App, ClipboardListener {
 	}
 
 	/// <summary>
-	/// Maps buttons to codes: Cancel gives 2, No gives 1, and OK or Yes gives 0.
+	/// Maps buttons to codes: Cancel gives RESPONSE_CANCEL, No gives RESPONSE_NO, and OK or Yes
+	/// gives RESPONSE_OK.
 	/// </summary>
 	public override int doPopupMessage ( string message, int style ) {
 		MessageBoxButtons buttons;
 		switch ( style ) {
 		default : buttons = MessageBoxButtons.OK; break;
-		case 1: buttons = MessageBoxButtons.OKCancel; break;
-		case 2: buttons = MessageBoxButtons.YesNoCancel; break;
-		case 3: buttons = MessageBoxButtons.YesNo; break;
+		case STYLE_OK_CANCEL: buttons = MessageBoxButtons.OKCancel; break;
+		case STYLE_YES_NO_CANCEL: buttons = MessageBoxButtons.YesNoCancel; break;
+		case STYLE_YES_NO: buttons = MessageBoxButtons.YesNo; break;
 		}
 		switch ( MessageBox.Show( message, "Genogram-Maker", buttons ) ) {
-		case System.Windows.Forms.DialogResult.Cancel: return 2;
-		case System.Windows.Forms.DialogResult.No: return 1;
-		default: return 0;
+		case System.Windows.Forms.DialogResult.Cancel: return RESPONSE_CANCEL;
+		case System.Windows.Forms.DialogResult.No: return RESPONSE_NO;
+		default: return RESPONSE_OK;
 		}
 	}
 
 	public override void doHelp () {
-		Help.ShowHelp( mainForm, appFolder + '\\' + "GenogramMaker.chm" );
+		Help.ShowHelp( mainForm, appFolder + FILE_SEPARATOR + "GenogramMaker.chm" );
 	}
 
 	public override void doTutorial () {
-		Help.ShowHelp( mainForm, appFolder + '\\' + "GenogramMaker.chm", "tutorial.html" );
+		Help.ShowHelp( mainForm, appFolder + FILE_SEPARATOR + "GenogramMaker.chm", "tutorial.html" );
 	}
 
 	public override void setMenuEnabled ( int menuIndex, bool b ) {
@@ -286,9 +287,9 @@ public class CsApp : App, ClipboardListener {
 
 	public override void setViewportCursor ( int cursorIndex ) {
 		switch ( cursorIndex ) {
-		case 1: mainForm.viewport.Cursor = Cursors.Arrow; break;
-		case 2: mainForm.viewport.Cursor = Cursors.Cross; break;
-		case 3: mainForm.viewport.Cursor = Cursors.WaitCursor; break;
+		case CURSOR_SELECT: mainForm.viewport.Cursor = Cursors.Arrow; break;
+		case CURSOR_INSERT: mainForm.viewport.Cursor = Cursors.Cross; break;
+		case CURSOR_WAIT: mainForm.viewport.Cursor = Cursors.WaitCursor; break;
 		}
 	}
 

@@ -19,12 +19,12 @@ public abstract class CsColors {
 	//--------------------------------------------
 
 	public static void init ( Framework.Record[] records ) {
-		// Thirteen slots; a group-2 record whose index is 13 or more throws, and unset slots stay
-		// the empty colour.
-		colors = new System.Drawing.Color[ 13 ];
+		// Slots 0 to COLOR_MAX; a colour record whose index is above COLOR_MAX throws, and unset
+		// slots stay the empty colour.
+		colors = new System.Drawing.Color[ Framework.COLOR_MAX + 1 ];
 		for ( int i = 0; i < records.Length; i++ ) {
 			Framework.Record r = records[i];
-			if ( r.group == 2 ) {
+			if ( r.group == Framework.GROUP_COLOR ) {
 				colors[r.index] = CsColorFromAwtRgb( r.rgb );
 			}
 		}

@@ -16,7 +16,8 @@ public class CsField {
 	public CsFieldIndexedEdit edit;
 
 	/// <summary>
-	/// Single multiline edit centred in a 450 by 105 area: 270 wide gives x 90, 70 high gives y 17.
+	/// Single multiline edit centred in the PANEL_WIDTH by PANEL_HEIGHT panel: 270 wide gives x 90,
+	/// 70 high gives y 17.
 	/// </summary>
 	public CsField ( Field field ) {
 		field.tool = this;
@@ -24,7 +25,7 @@ public class CsField {
 		edit = new CsFieldIndexedEdit( 0 );
 		edit.Multiline = true;
 		edit.Size = new System.Drawing.Size( 270, 70 );
-		edit.Location = new System.Drawing.Point( (450 - edit.Width) / 2, (105 - edit.Height) / 2 );
+		edit.Location = new System.Drawing.Point( (BaseView.PANEL_WIDTH - edit.Width) / 2, (BaseView.PANEL_HEIGHT - edit.Height) / 2 );
 	}
 
 	// normal field
@@ -58,9 +59,9 @@ public class CsField {
 		// The label is as high as a line of its text as drawn: Mono draws no line that does not
 		// fit whole.
 		label.Size = new System.Drawing.Size( w, TextRenderer.MeasureText( "X", label.Font ).Height );
-		// Edit sits 2 pixels under a line of the label's font.
-		edit.Location = new System.Drawing.Point( x, y + label.Font.Height + 2 );
-		edit.Size = new System.Drawing.Size( w, 18 );
+		// Edit sits GAP pixels under a line of the label's font.
+		edit.Location = new System.Drawing.Point( x, y + label.Font.Height + BaseView.GAP );
+		edit.Size = new System.Drawing.Size( w, BaseView.EDIT_HEIGHT );
 	}
 
 	public void dispose () {

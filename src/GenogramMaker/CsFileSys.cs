@@ -48,7 +48,7 @@ public class CsFileSys {
 		d.DefaultExt = "ggm";
 		// s must not be empty; a trailing backslash means a folder to open in, otherwise a file
 		// name to preselect.
-		if ( s[s.Length - 1] == '\\' ) {
+		if ( s[s.Length - 1] == com.zallatix.client.App.FILE_SEPARATOR ) {
 			d.InitialDirectory = s;
 		} else {
 			d.FileName = s;
@@ -56,7 +56,7 @@ public class CsFileSys {
 		DialogResult dr = d.ShowDialog();
 		if ( dr == DialogResult.OK ) {
 			// App works with backslash paths; MONO_IOMAP lets them reach the files.
-			return d.FileName.Replace( '/', '\\' );
+			return d.FileName.Replace( '/', com.zallatix.client.App.FILE_SEPARATOR );
 		} else {
 			// Cancel or closing the dialog gives null.
 			return null;

@@ -20,7 +20,8 @@ internal class CsFont {
 	};
 
 	/// <summary>
-	/// Style 1 is bold, 2 is italic, anything else regular; face indexes baseFont, where 0 is null.
+	/// FONTSTYLE_BOLD is bold, FONTSTYLE_ITALIC italic, anything else regular; face indexes
+	/// baseFont, where 0 is null.
 	/// </summary>
 	public CsFont ( int face, int style, int color ) {
 		this.face = face;
@@ -29,8 +30,8 @@ internal class CsFont {
 		// builds a pixel-sized font.
 		int h = DEFAULT_SIZE;
 		switch ( style ) {
-		case 2: fs = System.Drawing.FontStyle.Italic; break;
-		case 1: fs = System.Drawing.FontStyle.Bold; break;
+		case com.zallatix.client.Framework.FONTSTYLE_ITALIC: fs = System.Drawing.FontStyle.Italic; break;
+		case com.zallatix.client.Framework.FONTSTYLE_BOLD: fs = System.Drawing.FontStyle.Bold; break;
 		default: fs = System.Drawing.FontStyle.Regular; break;
 		}
 		this.color = CsColors.lookup( color );

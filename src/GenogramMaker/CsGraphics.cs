@@ -7,14 +7,14 @@ using com.zallatix.util;
 
 /// <summary>
 /// GDI+ drawing target; video means on screen, otherwise printing or a snapshot, which is filled
-/// white and omits pen modes 3 and 4.
+/// white and omits the video-only pen modes, DRAW_XOR_VIDEO_ONLY and DRAW_VIDEO_ONLY.
 /// </summary>
 public class CsGraphics : DeviceGraphics {
 
 	/// <summary>
-	/// Slots 1 to 16 match tag bits; slot 0 stays unused.
+	/// Slots 1 to CUSTOM_MAX match tag bits; slot 0 stays unused.
 	/// </summary>
-	private static Bitmap16[] tagImages = new Bitmap16[ 17 ];
+	private static Bitmap16[] tagImages = new Bitmap16[ Framework.CUSTOM_MAX + 1 ];
 
 	private System.Drawing.Graphics g;
 	private bool _isVideo;
@@ -31,7 +31,7 @@ public class CsGraphics : DeviceGraphics {
 	}
 
 	public static void onConfigChange () {
-		for ( int i = 1; i <= 16; i++ ) {
+		for ( int i = 1; i <= Framework.CUSTOM_MAX; i++ ) {
 			TagImage t = App.app.getExpandedCurrentConfig().tags[ i ];
 			tagImages[ i ] = t != null ? new Bitmap16( t.image ) : null;
 		}
@@ -67,10 +67,10 @@ public class CsGraphics : DeviceGraphics {
 			return false;
 		}
 		int mode = csPen.mode;
-		if ( mode == 3 ) {
+		if ( mode == Framework.DRAW_XOR_VIDEO_ONLY ) {
 			return true;
 		}
-		if ( mode == 4 ) {
+		if ( mode == Framework.DRAW_VIDEO_ONLY ) {
 			return true;
 		}
 		return false;
@@ -188,20 +188,20 @@ public class CsGraphics : DeviceGraphics {
 		int x = p.x;
 		int y = p.y;
 		// Bit 0 of flags is tag 1; each set bit draws its image and moves x right by size.
-		for ( int i = 1; i <= 16; i++ ) {
+		for ( int i = 1; i <= Framework.CUSTOM_MAX; i++ ) {
 			if ( ( flags & 1 ) != 0 ) {
 				Bitmap16 image = tagImages[i];
 				if ( _isVideo ) {
 					g.DrawImage( image.toBitmap(), x + 1, y + 1, size, size );
 				} else {
-					// Off screen each of the 16 by 16 pixels becomes a filled square, at least 1
-					// unit wide, so size 48 gives 3-unit squares.
-					int m = GMath.max( size / 16, 1 );
-					for ( int x2 = 0; x2 < 16; x2++ ) {
-						for ( int y2 = 0; y2 < 16; y2++ ) {
+					// Off screen each of the TAG_SIZE by TAG_SIZE pixels becomes a filled square, at least
+					// 1 unit wide, so size 48 gives 3-unit squares.
+					int m = GMath.max( size / ButtonFace.TAG_SIZE, 1 );
+					for ( int x2 = 0; x2 < ButtonFace.TAG_SIZE; x2++ ) {
+						for ( int y2 = 0; y2 < ButtonFace.TAG_SIZE; y2++ ) {
 							System.Drawing.Color c = image.toBitmap().GetPixel( x2, y2 );
 							using ( System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush( c ) ) {
-								g.FillRectangle( brush, x + x2 * size / 16, y + y2 * size / 16, m, m );
+								g.FillRectangle( brush, x + x2 * size / ButtonFace.TAG_SIZE, y + y2 * size / ButtonFace.TAG_SIZE, m, m );
 							}
 						}
 					}

@@ -11,9 +11,9 @@ public class CsPen {
 	public CsPen ( int fcolor, int bcolor, int mode ) {
 		this.mode = mode;
 		System.Drawing.Color color;
-		// Mode 1 uses the plain foreground; other modes use the XOR-derived colour of foreground
-		// and background.
-		if ( mode == 1 ) {
+		// DRAW_NORMAL uses the plain foreground; other modes use the XOR-derived colour of
+		// foreground and background.
+		if ( mode == com.zallatix.client.Framework.DRAW_NORMAL ) {
 			color = CsColors.lookup( fcolor );
 		} else {
 			color = CsColors.lookup( fcolor, bcolor );

@@ -22,14 +22,14 @@ namespace GenogramMaker
         public CsRecordView(int tableIndex)
             : base(tableIndex)
         {
-            // Only a table index above zero or exactly -1 builds a view; any other value leaves bv
-            // null and the loop below fails.
+            // Only a table index above zero or exactly TABLE_LABEL builds a view; any other value
+            // leaves bv null and the loop below fails.
             if (tableIndex > 0)
             {
                 bv = CsBaseView.createTableView(
                     App.app.getExpandedCurrentConfig().tables[tableIndex]);
             }
-            else if (tableIndex == -1)
+            else if (tableIndex == Framework.TABLE_LABEL)
             {
                 bv = CsBaseView.createLabelView();
             }

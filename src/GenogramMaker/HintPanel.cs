@@ -19,8 +19,7 @@ public class HintPanel : MarginPanel {
 	static bool isShowing = false;
 
 	static long now() {
-		// Ticks are 100 ns, so dividing by 10000 gives milliseconds.
-		return(DateTime.Now.Ticks / 10000);
+		return(DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond);
 	}
 
 	private void show() {

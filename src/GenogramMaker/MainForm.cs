@@ -44,20 +44,20 @@ public class MainForm : Form
 	private EventHandler Menu_ClickEventHandler;
 
 	private MainMenu mainMenu1 = new MainMenu();
-	private IndexedMenuItem[] menu = new IndexedMenuItem[47];
+	private IndexedMenuItem[] menu = new IndexedMenuItem[MENU_MAX+1];
 	private ContextMenu contextMenu;
 	/// <summary>
-	/// Buttons are stored by rec.index; 7*13+2 gives slots 0..92, so every button and tag index
-	/// must stay below 93.
+	/// Buttons are stored by rec.index in slots 0..BUTTON_MAX, so every button and tag index must
+	/// stay at or below BUTTON_MAX.
 	/// </summary>
-	private CsButton[] button = new CsButton[7*13+2];
+	private CsButton[] button = new CsButton[BUTTON_MAX+1];
 
 	private ToggleBar toolBar = new ToggleBar();
 	/// <summary>
 	/// Slot 0 is never filled; bar index 0 means no property bar is shown, and bars 1..8 share one
 	/// spot in the left panel.
 	/// </summary>
-	private ToggleBar[] propertyBar = new ToggleBar[8+1];
+	private ToggleBar[] propertyBar = new ToggleBar[BAR_MAX+1];
 	private int currentPropertyBarIndex = 0;
 	private HintPanel hintPanel = new HintPanel();
 	private ActionBar actionBar = new ActionBar();
@@ -98,7 +98,7 @@ public class MainForm : Form
 		toolBar.Location = new System.Drawing.Point(2, BUTTON_SIZE);
 		leftPanel.Controls.Add(toolBar);
 
-		for (int i = 1; i <= 8; i++)
+		for (int i = 1; i <= BAR_MAX; i++)
 		{
 			ToggleBar pb = new ToggleBar();
 			pb.Location = new Point(2, 110);
@@ -121,7 +121,7 @@ public class MainForm : Form
 		bottomPanel.Dock = DockStyle.Bottom;
 		bottomPanel.Size = new Size(ANY_INT,BOTTOM_MARGIN);
 		bottomPanel.Visible = false;
-		editPanel.Size = new Size(450,BOTTOM_MARGIN);
+		editPanel.Size = new Size(BaseView.PANEL_WIDTH,BOTTOM_MARGIN);
 
 		// Same rule: hScrollPanel, added last, spans the full width at the bottom, vScrollPanel
 		// then takes the right edge above it, and viewportPanel fills the rest.
@@ -155,7 +155,7 @@ public class MainForm : Form
 		viewport.BackColor = SystemColors.Window;
 		viewport.Dock = DockStyle.Fill;
 		
-		MinimumSize = new Size(510, 480);
+		MinimumSize = new Size(MIN_SIZE);
 		Icon = new Icon(GetType(), "Resources.ggmapp.ico");
 		BackColor = Color.White;
 		ClientSize = new Size(650-2, 422);
@@ -246,9 +246,9 @@ public class MainForm : Form
 
 		// context menu
 		contextMenu = new ContextMenu();
-		// Buttons 8 and 12 must have been created by the records, or the lookup below fails on a
-		// null.
-		int[] id = { 8, 12 };
+		// The undo and erase buttons must have been created by the records, or the lookup below
+		// fails on a null.
+		int[] id = { BUTTON_TASK_UNDO, BUTTON_TASK_ERASE };
 		EventHandler onCM = new EventHandler(onPopupMenuClick);
 		for (int i = 0; i < id.Length; i++)
 		{
@@ -454,7 +454,7 @@ public class MainForm : Form
 	public void onConfigChange()
 	{
 		TagImage[] ctags = App.app.getExpandedCurrentConfig().tags;
-		ToggleBar tpb = propertyBar[1];
+		ToggleBar tpb = propertyBar[BAR_FIGURE];
 		tpb.reset();
 		// Trailing empty tags are dropped; slot 0 is never used.
 		int j = ctags.Length-1;
@@ -468,7 +468,7 @@ public class MainForm : Form
 			{
 				// Tag i maps to button TAG_BUTTON+i-1, so tag 1 uses TAG_BUTTON itself.
 				int buttonIndex = CsButton.TAG_BUTTON-1+i;
-				ToggleButton tb = new ToggleButton(t.image, -1, t.name, buttonIndex, 1);
+				ToggleButton tb = new ToggleButton(t.image, -1, t.name, buttonIndex, BAR_FIGURE);
 				// The old button must already be a ToggleButton; its state carries over to the
 				// replacement.
 				ToggleButton ob = (ToggleButton) button[buttonIndex];

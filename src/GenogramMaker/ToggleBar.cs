@@ -63,7 +63,7 @@ public class ToggleBar : MarginPanel
 		{
 			// Buttons past maxN start out of view; the scroll range grows one step per extra row,
 			// so the 13th button (n = 12) gives Maximum 1.
-			b.Location = new Point(0, -22);
+			b.Location = new Point(0, -BUTTON_SIZE);
 			upDown.Maximum = Math.Max(0, (n-maxN)/2+1);
 		}
 		// The scroller is added once, when the first overflow button arrives.
@@ -119,7 +119,7 @@ public class ToggleBar : MarginPanel
 				b.Location = new Point((i%2)*BUTTON_SIZE, (i/2-state)*BUTTON_SIZE);
 			}
 			else
-				b.Location = new Point(-22, 0);
+				b.Location = new Point(-BUTTON_SIZE, 0);
 		}
 	}
 
