@@ -48,7 +48,7 @@ namespace GenogramMaker.Tests
             TestApp app = TestApp.Start();
             app.onMenuClick(Menus.FILE_SAMPLE, 0);
             app.onMenuClick(Menus.FILE_NEW, 0);
-            Blob factory = new Blob(TestApp.Texts()[0]);
+            Blob factory = new Blob(Preload.FACTORY_DEFAULT_GENOGRAM);
             Assert.True(factory.eq(app.getCurrentGenogram()));
             Assert.Equal(RecordCount(factory), Element.elementCount());
             Assert.Empty(app.messages);

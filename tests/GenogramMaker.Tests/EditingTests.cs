@@ -402,7 +402,7 @@ namespace GenogramMaker.Tests
         {
             TestApp app = TestApp.Start();
             string file = Path.Combine(TestApp.Folder, "default.ggm");
-            Blob factory = new Blob(TestApp.Texts()[0]);
+            Blob factory = new Blob(Preload.FACTORY_DEFAULT_GENOGRAM);
             try {
                 app.SampleAtNormalSize();
                 Blob sample = app.getCurrentGenogram();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using com.zallatix.client;
 using GenogramMaker;
@@ -105,21 +104,7 @@ namespace GenogramMaker.Tests
         /// </summary>
         public static string SampleText()
         {
-            return Texts()[1];
-        }
-
-        /// <summary>
-        /// The genogram texts that App.cs holds: the factory genogram, then the sample.
-        /// </summary>
-        public static string[] Texts()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "GenogramMaker.csproj"))) dir = Path.GetDirectoryName(dir);
-            string app = File.ReadAllText(Path.Combine(dir, "src/com/zallatix/client/App.cs"));
-            List<string> texts = new List<string>();
-            foreach (Match m in Regex.Matches(app, "\"(Genogram\\{[0-9A-Za-z#_]+\\})\""))
-                if (!texts.Contains(m.Groups[1].Value)) texts.Add(m.Groups[1].Value);
-            return texts.ToArray();
+            return Preload.SAMPLE_GENOGRAM;
         }
     }
 }
