@@ -139,7 +139,8 @@ public class Printer
 		CsGraphics cs = new CsGraphics(g, false);
 		com.zallatix.client.App.app.printPage(range,
 			selectionOnly, cs, page);
-		// Printing stops after the last page, pageCount; with a pageCount of 0 or 1 a single page is still printed.
+		// Printing stops after page pageCount; with a pageCount of 0 or 1 a single page is still
+		// printed.
 		e.HasMorePages = (page < pageCount);
 		page++;
 	}
