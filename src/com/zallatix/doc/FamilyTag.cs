@@ -26,15 +26,15 @@ public class FamilyTag : Element {
     dragMode = b;
   }
 
-  private void rToX () {
+  private void ratioToX () {
     Rectangle r = ((FamilyBar) getAnchor ()).getRange ();
-    // Interpolates along the bar and keeps 8 pixels from each end; e.g. bar 100 to 200 with ratio 0.5
-    // gives 150.
+    // Interpolates along the bar and keeps 8 pixels from each end; e.g. bar 100 to 200 with ratio
+    // 0.5 gives 150.
     x = GMath.round (this.ratio * r.p2.x + (1.0f - this.ratio) * r.p1.x);
     x = GMath.max (x, r.p1.x + 8);
     x = GMath.min (x, r.p2.x - 8);
   }
-  private void xToR () {
+  private void xToRatio () {
     Rectangle r = ((FamilyBar) getAnchor ()).getRange ();
     // Range is clamped to 0..1; a zero-length bar would divide by zero.
     this.ratio = 1.0f * (x - r.p1.x) / (r.p2.x - r.p1.x);
@@ -53,8 +53,8 @@ public class FamilyTag : Element {
     link (anchor);
     x = p.x;
     // The round trip converts the click point to a ratio, then back to a clamped x.
-    xToR ();
-    rToX ();
+    xToRatio ();
+    ratioToX ();
   }
   public FamilyTag (int handle) : base (handle) {
     properties.init (DEFAULT_PROPERTIES);
@@ -74,7 +74,7 @@ public class FamilyTag : Element {
     // Drops the old anchor without the overriding unlink, which would dispose the tag.
     base.unlink (getAnchor ());
     link (leader);
-    xToR ();
+    xToRatio ();
   }
   public override int getPaintIndex () {
     return Framework.PAINT_FAMILIES;
@@ -91,7 +91,7 @@ public class FamilyTag : Element {
     if (dragMode) {
       x += dx;
       y += dy;
-      xToR ();
+      xToRatio ();
       modifyBody ();
       return;
     }
@@ -99,9 +99,9 @@ public class FamilyTag : Element {
     if (getAnchor ().isSelected ()) {
       return;
     }
-    rToX ();
+    ratioToX ();
     x += dx;
-    xToR ();
+    xToRatio ();
     modifyBody ();
   }
   public override void update () {
@@ -110,7 +110,7 @@ public class FamilyTag : Element {
       if (anchor == null) {
         return;
       }
-      rToX ();
+      ratioToX ();
       // Centres the tag vertically on the bar's stroke.
       y = (anchor.getTopY () + anchor.getBottomY ()) / 2;
     }
